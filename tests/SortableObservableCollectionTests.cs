@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using engineeringTool.Entities;
+using Xunit;
+
+namespace engineeringTool.Tests
+{
+    public class SortableObservableCollectionTests
+    {
+        [Fact]
+        public void SortMovesItemsInPlaceInBothDirections()
+        {
+            var names = new SortableObservableCollection<string>(new List<string> { "c", "a", "b" });
+            int moves = 0;
+            names.CollectionChanged += (s, e) => moves++;
+
+            names.Sort(n => n, ListSortDirection.Ascending);
+            Assert.Equal(new[] { "a", "b", "c" }, names);
+            Assert.True(moves > 0);
+
+            names.Sort(n => n, ListSortDirection.Descending);
+            Assert.Equal(new[] { "c", "b", "a" }, names);
+        }
+    }
+}
