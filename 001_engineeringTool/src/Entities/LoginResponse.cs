@@ -24,14 +24,6 @@ namespace engineeringTool.Entities
 
 
     /// <summary>
-    /// Named policy entry.
-    /// </summary>
-    public class Policy
-    {
-        public string name { get; set; }
-    }
-
-    /// <summary>
     /// User address. Every field is text, including phone and postbox.
     /// </summary>
     public class loginUserAddress

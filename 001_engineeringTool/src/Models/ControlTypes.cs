@@ -451,7 +451,7 @@ namespace engineeringTool.Models
         ALREADY_LOGIN = 403
     }
 
-    public enum UrlType
+    public enum ConfigUrl
     {
         AUTH,
         PLATFORM,
@@ -688,16 +688,6 @@ namespace engineeringTool.Models
     {
         VERIFIED = 1,
         UNVERIFIED = 0
-    }
-
-    public enum DeviceService
-    {
-        /// <summary>
-        /// NONE is 2, so default(DeviceService) is FALSE, not NONE.
-        /// </summary>
-        NONE = 2,
-        TRUE = 1,
-        FALSE = 0
     }
 
     // all these are object icons table
