@@ -1,4 +1,3 @@
-using engineeringTool.Constant;
 using engineeringTool.Models;
 using System;
 using System.Data;

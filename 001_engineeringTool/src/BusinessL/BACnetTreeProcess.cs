@@ -1,6 +1,4 @@
-using engineeringTool.Configurations;
 using engineeringTool.Entities;
-using engineeringTool.GlobalConstant;
 using engineeringTool.Models;
 using engineeringTool.Services;
 using engineeringTool.Views;

@@ -7,8 +7,6 @@ namespace engineeringTool.BusinessL
     using System.Windows.Threading;
     using engineeringTool.Controls;
     using engineeringTool.Models;
-    using engineeringTool.Network;
-    using engineeringTool.Network.Control_IP;
     using engineeringTool.Views;
     using log4net;
     using Xceed.Wpf.AvalonDock;

@@ -1,5 +1,5 @@
 using engineeringTool.Entities;
-using engineeringTool.Entities.TestAndScanMapping;
+using static engineeringTool.Entities.TestAndScanMapping;
 using engineeringTool.Models;
 using Newtonsoft.Json;
 using System;

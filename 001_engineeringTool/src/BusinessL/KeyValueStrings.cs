@@ -454,17 +454,17 @@ namespace engineeringTool.BusinessL
                     // A controller type other than BACnet or Trend still fills the remaining
                     // fields, but leaves objectControllerType and bacnetDeviceId at their
                     // defaults.
-                    if (tv.objectProperty.objectControllerType == (int)Models.ObjectControllerTypes.BACnete)
+                    if (tv.objectProperty.objectControllerType == (int)Models.ObjectControllerType.BACNET)
                     {
                         // If this lookup returns null, reading deviceId throws, and the catch
                         // makes the method return null.
-                        Entities.BacnetObjectInfo bacnetObjectInfo = Utilities.GetObjectInfoFromObjectId(tv.id, (int)Models.ObjectControllerTypes.BACnete);
+                        Entities.BacnetObjectInfo bacnetObjectInfo = Utilities.GetObjectInfoFromObjectId(tv.id, (int)Models.ObjectControllerType.BACNET);
                         melvobexObjectProperties.objectControllerType = "BACnet Object";
                         melvobexObjectProperties.bacnetDeviceId = bacnetObjectInfo.deviceId;
                     }
-                    else if (tv.objectProperty.objectControllerType == (int)Models.ObjectControllerTypes.TREND)
+                    else if (tv.objectProperty.objectControllerType == (int)Models.ObjectControllerType.TREND)
                     {
-                        Entities.BacnetObjectInfo trendObjectInfo = Utilities.GetObjectInfoFromObjectId(tv.id, (int)Models.ObjectControllerTypes.TREND);
+                        Entities.BacnetObjectInfo trendObjectInfo = Utilities.GetObjectInfoFromObjectId(tv.id, (int)Models.ObjectControllerType.TREND);
                         melvobexObjectProperties.objectControllerType = "Trend Object";
                         // Trend objects also report their device id through bacnetDeviceId.
                         melvobexObjectProperties.bacnetDeviceId = trendObjectInfo.deviceId;

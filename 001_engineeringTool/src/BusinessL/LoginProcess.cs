@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Threading.Tasks;
+using UnitTypesRoot = engineeringTool.Models.UnitTypeResponseObject;
+using BacnetUnitType = engineeringTool.Models.UnitType;
 
 namespace engineeringTool.BusinessL
 {

@@ -1,8 +1,7 @@
 using engineeringTool.Entities;
-using engineeringTool.Entities.Enums;
-using engineeringTool.Entities.TestAndScanMapping;
+using static engineeringTool.Entities.TestAndScanMapping;
+using RequestHeader = engineeringTool.Entities.TestAndScanMapping.RequestHeader;
 using engineeringTool.Models;
-using engineeringTool.Models.Generic;
 using engineeringTool.Views;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using engineeringTool.HttpNetwork;
 using engineeringTool.Models;
 using Newtonsoft.Json;
 using System;

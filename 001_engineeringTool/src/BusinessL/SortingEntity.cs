@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using engineeringTool.Entities;
 using engineeringTool.Models;
-using engineeringTool.Models.ContainerModel;
+using static engineeringTool.Models.ContainerModel;
+using Container = engineeringTool.Models.ContainerModel.Container;
 
 namespace engineeringTool.BusinessL
 {

@@ -1,4 +1,3 @@
-using engineeringTool.DataLayer;
 using engineeringTool.Entities;
 using engineeringTool.Models;
 using System;
@@ -14,7 +13,7 @@ namespace engineeringTool.BusinessL
             try
             {
                 string query = " select * from tbl_unitTypes where createdBy='" + SqlText(userId) + "'";
-                dataTable = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                dataTable = DataLayer.SQLiteCallbQuary(query);
 
             }
             catch (Exception ex)
@@ -40,7 +39,7 @@ namespace engineeringTool.BusinessL
                 query += " ," + Utilities.GetCurrentDataTimeMilisecond() + "";
                 query += " ,'" + SqlText(userId) + "');";
                 query += " select last_insert_rowid() as 'rowId' ";
-                dataTable = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                dataTable = DataLayer.SQLiteCallbQuary(query);
 
             }
             catch (Exception ex)

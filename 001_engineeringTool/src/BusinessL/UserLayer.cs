@@ -1,4 +1,3 @@
-using engineeringTool.DataLayer;
 using engineeringTool.Entities;
 using engineeringTool.Models;
 using Newtonsoft.Json;
@@ -17,7 +16,7 @@ namespace engineeringTool.BusinessL
             try
             {
                 string query = "select * from tbl_User where email = '" + SqlText(userId) + "' and password = '" + SqlText(password) + "'";
-                dataTable = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                dataTable = DataLayer.SQLiteCallbQuary(query);
 
             }
             catch (Exception ex)
@@ -34,7 +33,7 @@ namespace engineeringTool.BusinessL
             try
             {
                 string query = "select * from tbl_User where email = '" + SqlText(userId) + "'";
-                dataTable = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                dataTable = DataLayer.SQLiteCallbQuary(query);
 
             }
             catch (Exception ex)
@@ -51,7 +50,7 @@ namespace engineeringTool.BusinessL
             try
             {
                 string query = "select * from tbl_User";
-                dataTable = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                dataTable = DataLayer.SQLiteCallbQuary(query);
 
             }
             catch (Exception ex)
@@ -73,7 +72,7 @@ namespace engineeringTool.BusinessL
                     + "('" + SqlText(userId) + "', '" + SqlText(userName) + "', '" + SqlText(email) + "',  '" + SqlText(loginToken) + "','" + SqlText(password) + "', 1, '" + Utilities.GetCurrentDataTimeMilisecond() + "', '" + SqlText(userId) + "'"
                     + ", '" + Utilities.GetCurrentDataTimeMilisecond() + "', '" + SqlText(userId) + "','" + SqlText(rememberUserId) + "');"
                     + " select last_insert_rowid() as 'rowId'";
-                DataTable dt = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                DataTable dt = DataLayer.SQLiteCallbQuary(query);
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     rowId = int.Parse(dt.Rows[0]["rowId"].ToString());
@@ -103,7 +102,7 @@ namespace engineeringTool.BusinessL
                 if (dataTable != null && dataTable.Rows.Count > 0)
                 {
                     string query = "Update tbl_User set userId='" + SqlText(userId) + "' , loginToken='" + SqlText(loginToken) + "', userName= '" + SqlText(name) + "', password='" + SqlText(password) + "' ,updatedDatetime='" + Utilities.GetCurrentDataTimeMilisecond() + "' ,updatedBy='" + SqlText(userId.ToString()) + "', isRemember='" + SqlText(rememberUserId) + "'  where email='" + SqlText(email) + "'";
-                    rowId = DataLayer.DataLayer.SQLiteboolCallQuary(query);
+                    rowId = DataLayer.SQLiteboolCallQuary(query);
                 }
                 else
                 {
@@ -126,7 +125,7 @@ namespace engineeringTool.BusinessL
             {
                 {
                     string query = "Update tbl_User set userImage='" + SqlText(userImage) + "' , updatedDatetime='" + Utilities.GetCurrentDataTimeMilisecond() + "' ,updatedBy='" + SqlText(userId.ToString()) + "' where email='" + SqlText(email) + "'";
-                    rowId = DataLayer.DataLayer.SQLiteboolCallQuary(query);
+                    rowId = DataLayer.SQLiteboolCallQuary(query);
                 }
 
             }
@@ -149,7 +148,7 @@ namespace engineeringTool.BusinessL
                     + "  createdBy) VALUES "
                     + "('" + SqlText(userId) + "', '" + SqlText(configUrlJson) + "', '" + Utilities.GetCurrentDataTimeMilisecond() + "', '" + SqlText(userId) + "');"
                     + " select last_insert_rowid() as 'rowId'";
-                dataTable = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                dataTable = DataLayer.SQLiteCallbQuary(query);
             }
             catch (Exception ex)
             {
@@ -167,7 +166,7 @@ namespace engineeringTool.BusinessL
             try
             {
                 string query = "SELECT * FROM  tbl_configUrl WHERE userId='" + SqlText(userId) + "'";
-                dataTable = DataLayer.DataLayer.SQLiteCallbQuary(query);
+                dataTable = DataLayer.SQLiteCallbQuary(query);
             }
             catch (Exception ex)
             {

@@ -1,9 +1,6 @@
-using engineeringTool.BusinessL.BusinessLayers;
 using engineeringTool.Entities;
-using engineeringTool.Managers;
 using engineeringTool.Models;
 using engineeringTool.Properties;
-using engineeringTool.TypeEditors.UITypeEditors;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

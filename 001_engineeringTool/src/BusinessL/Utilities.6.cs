@@ -1129,7 +1129,5 @@ namespace engineeringTool.BusinessL
             }
         }
 
-        private static Random random = new Random();
-
     }
 }

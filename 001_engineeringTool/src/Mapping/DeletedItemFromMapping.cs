@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using DataType = engineeringTool.Models.DeviceType;
 
 namespace engineeringTool.Mapping
 {

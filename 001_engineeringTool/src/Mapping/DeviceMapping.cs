@@ -42,7 +42,7 @@ namespace engineeringTool.Mapping
 
                         string mappingAPI = APIurl.ModifyMelvobexMapping(UserDetail.GetSiteId());
 
-                        object mapping = await MappingService.GetInstance().BindModifiedMapping(engineeringToolView, lastMappingDatetime);
+                        object mapping = await Services.MappingService.GetInstance().BindModifiedMapping(engineeringToolView, lastMappingDatetime);
                         string jsonObjectToString = Utilities.JsonSerializerSettings(mapping);
                         EtLogs.WriteLine(string.Format(FixStrings.SendMappingJsonString,jsonObjectToString));
                         if(Utilities.CheckInternetConnectivity())
@@ -127,7 +127,7 @@ namespace engineeringTool.Mapping
 
                     if (templateContainerName.Length == 0)
                     {
-                        object mapping = await MappingService.GetInstance().DesignMappingInDevicesTree(engineeringToolView);
+                        object mapping = await Services.MappingService.GetInstance().DesignMappingInDevicesTree(engineeringToolView);
                         string jsonObjectToString = Utilities.JsonSerializerSettings(mapping);
                         EtLogs.WriteLine(string.Format(FixStrings.SendMappingJsonString, jsonObjectToString));
 

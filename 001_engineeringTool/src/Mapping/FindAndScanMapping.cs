@@ -1,5 +1,4 @@
 using engineeringTool.BusinessL;
-using engineeringTool.BusinessL.Utilities;
 using engineeringTool.Entities;
 using engineeringTool.Models;
 using engineeringTool.Views;

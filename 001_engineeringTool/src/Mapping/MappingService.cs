@@ -1,5 +1,4 @@
 using engineeringTool.BusinessL;
-using engineeringTool.Database.Controller;
 using engineeringTool.Entities;
 using engineeringTool.Models;
 using System;

@@ -1,7 +1,6 @@
 using engineeringTool.BusinessL;
 using engineeringTool.Database;
 using engineeringTool.Entities;
-using engineeringTool.Handlers;
 using engineeringTool.Services;
 using engineeringTool.Views;
 using System;

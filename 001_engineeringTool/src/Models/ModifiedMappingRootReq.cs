@@ -1,4 +1,3 @@
-using CommonModule.CommonModels;
 using System.Collections.Generic;
 
 namespace engineeringTool.Models

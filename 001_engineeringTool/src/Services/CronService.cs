@@ -6,6 +6,7 @@ using System.Collections.Concurrent;
 using System.Data;
 using System.Threading;
 using System.Threading.Tasks;
+using APIStatus = engineeringTool.Models.NormalStatus;
 
 namespace engineeringTool.Services
 {

@@ -1,5 +1,5 @@
 using engineeringTool.Models;
-using engineeringTool.Models.ContainerModel;
+using static engineeringTool.Models.ContainerModel;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -11,6 +11,7 @@ using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using Sites = engineeringTool.Models.Sites;
 
 namespace engineeringTool.Services
 {

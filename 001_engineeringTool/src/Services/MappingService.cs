@@ -1,11 +1,10 @@
 using engineeringTool.BusinessL;
 using engineeringTool.Entities;
-using engineeringTool.Entities.Mapping;
 using engineeringTool.Mapping;
 using engineeringTool.Models;
-using engineeringTool.Models.ContainerModel;
+using static engineeringTool.Models.ContainerModel;
+using Container = engineeringTool.Models.ContainerModel.Container;
 using engineeringTool.Trend;
-using engineeringTool.UserActivities;
 using engineeringTool.Views;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using engineeringTool.BusinessL;
 using engineeringTool.Entities;
 using engineeringTool.Mapping;
-using engineeringTool.Models.TrendModel;
+using static engineeringTool.Models.TrendModel;
 using engineeringTool.Views;
 using java.util;
 using System;

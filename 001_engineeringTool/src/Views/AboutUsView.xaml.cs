@@ -1,8 +1,6 @@
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
-using engineeringTool.Communication;
 using engineeringTool.Entities;
-using engineeringTool.UserInterface;
 using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;

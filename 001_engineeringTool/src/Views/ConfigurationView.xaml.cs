@@ -1,13 +1,10 @@
 using engineeringTool.BusinessL;
-using engineeringTool.BusinessL.BusinessLayer;
 using engineeringTool.CommonControls;
-using engineeringTool.Communication;
 using engineeringTool.Controls;
 using engineeringTool.Entities;
 using engineeringTool.Mapping;
 using engineeringTool.Models;
 using engineeringTool.Services;
-using engineeringTool.UserInterface;
 using System;
 using System.Linq;
 using System.Net.Http;

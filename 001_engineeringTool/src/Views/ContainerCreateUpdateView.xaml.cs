@@ -1,7 +1,10 @@
 using engineeringTool.BusinessL;
 using engineeringTool.Entities;
 using engineeringTool.Models;
-using engineeringTool.Models.ContainerModel;
+using static engineeringTool.Models.ContainerModel;
+using Container = engineeringTool.Models.ContainerModel.Container;
+using ContainerSaveRootObject = engineeringTool.Models.ContainerModel.ContainerSaveRootObject;
+using ContainerResponseRootObject = engineeringTool.Models.ContainerModel.ContainerResponseRootObject;
 using engineeringTool.Services;
 using System;
 using System.Collections.Generic;
@@ -12,6 +15,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using Sites = engineeringTool.Models.Sites;
 
 namespace engineeringTool.Views
 {

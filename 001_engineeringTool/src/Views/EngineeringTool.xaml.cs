@@ -4,15 +4,10 @@ using engineeringTool.CommonControls;
 using engineeringTool.Controls;
 using engineeringTool.Database;
 using engineeringTool.Entities;
-using engineeringTool.Fourteen.Chiller;
-using engineeringTool.IpTool;
 using engineeringTool.Mapping;
 using engineeringTool.Models;
 using engineeringTool.Properties;
 using engineeringTool.Services;
-using engineeringTool.Skipper.Templates;
-using engineeringTool.Ssh;
-using engineeringTool.Terminal;
 using engineeringTool.Trend;
 using System;
 using System.Collections.Generic;
@@ -35,11 +30,6 @@ namespace engineeringTool.Views
 {
     public partial class EngineeringToolView : CustomWindow
     {
-        /// <summary>
-        /// Guards against a second running window: the constructor takes it without waiting, and if
-        /// that fails it closes and creates nothing else.
-        /// </summary>
-        private static Mutex singleton;
         public BacnetClient bacnet_client;
         private CancellationTokenSource cancellationTokenSource = null;
         private CancellationToken cancellationToken = default;
@@ -67,7 +57,6 @@ namespace engineeringTool.Views
         public ObservableCollection<TreeViewData> observableCollectionMelvobexDeviceTree = new ObservableCollection<TreeViewData>();
         public ObservableCollection<TreeViewData> observableCollectionMivonoDeviceTree = new ObservableCollection<TreeViewData>();
         public UserLoginDetail loginDetails = new UserLoginDetail();
-        private static readonly log4net.ILog log;
         public ViewVCNCTrendPort viewVCNCTrendPort;
         public string title = string.Empty;
         public string description = string.Empty;

@@ -1,10 +1,7 @@
 using engineeringTool.BusinessL;
-using engineeringTool.Constants;
 using engineeringTool.Controls;
 using engineeringTool.Entities;
-using engineeringTool.Exceptions;
 using engineeringTool.Mapping;
-using engineeringTool.Resources;
 using engineeringTool.Services;
 using log4net;
 using System;

@@ -94,10 +94,10 @@ namespace engineeringTool.Views
                 {
                     // Check configuration
                     CustomMessageBox.Show(MessageBoxImage.Asterisk.ToString(),
-                                         Resources.CONGI_URL_MISSING,
+                                         Properties.Resources.CONGI_URL_MISSING,
                                          MessageBoxButton.OK,
                                          MessageBoxImage.Asterisk, this);
-                    LoggingService.Information(Resources.CONGI_URL_MISSING, false);
+                    LoggingService.Information(Properties.Resources.CONGI_URL_MISSING, false);
                     return;
                 }
 
@@ -127,23 +127,23 @@ namespace engineeringTool.Views
                     // The fetches run one after another in this order: company, site, unit types,
                     // object icons, devices. If any of them throws, the rest are skipped, along
                     // with the title, indicator and policy steps, and the catch takes over.
-                    BusyIndicatorUI.SetBusyIndicatorMessage(Resources.GETTING_COMPANY_DETAILS);
+                    BusyIndicatorUI.SetBusyIndicatorMessage(Properties.Resources.GETTING_COMPANY_DETAILS);
                     await userService.CheckAndGetCompanyFromServer();
 
-                    BusyIndicatorUI.SetBusyIndicatorMessage(Resources.GETTING_SITE_DETAILS);
+                    BusyIndicatorUI.SetBusyIndicatorMessage(Properties.Resources.GETTING_SITE_DETAILS);
                     await siteService.CheckAndGetSiteFromServer();
 
-                    BusyIndicatorUI.SetBusyIndicatorMessage(Resources.GETTING_UNIT_DETAILS);
+                    BusyIndicatorUI.SetBusyIndicatorMessage(Properties.Resources.GETTING_UNIT_DETAILS);
                     await userService.CheckAndGetUnitTypesFromServer();
 
-                    BusyIndicatorUI.SetBusyIndicatorMessage(Resources.GETTING_OBJECT_DETAILS);
+                    BusyIndicatorUI.SetBusyIndicatorMessage(Properties.Resources.GETTING_OBJECT_DETAILS);
                     await objectIconService.CheckAndGetObjectIconFromServer();
 
-                    BusyIndicatorUI.SetBusyIndicatorMessage(Resources.GETTING_DEVICE_LIST);
+                    BusyIndicatorUI.SetBusyIndicatorMessage(Properties.Resources.GETTING_DEVICE_LIST);
                     await deviceService.GetDeviceFromServer();
 
                     UIControllerOption.SetUserImage(this);
-                    Title = Resources.ENGINEERING_TOOL;
+                    Title = Properties.Resources.ENGINEERING_TOOL;
                     MappingSaveIndicator.SaveIndicatorNone();
                     PolicyCheck(false);
                     BusyIndicatorUI.CloseBusyIndicator();
@@ -370,7 +370,7 @@ namespace engineeringTool.Views
                     try
                     {
                         BusyIndicatorUI.InitControl(busyIndicators, busyMessageBox);
-                        BusyIndicatorUI.SetBusyIndicatorMessage(Resources.GETTING_NEWLY_CREATE_OR_MODIFIED_CONTAINER_AND_DEVICE);
+                        BusyIndicatorUI.SetBusyIndicatorMessage(Properties.Resources.GETTING_NEWLY_CREATE_OR_MODIFIED_CONTAINER_AND_DEVICE);
                         // The login details are re-read after a site is chosen, before the policy
                         // check and the server fetches run.
                         loginDetails = UserDetail.GetUserDetail();
@@ -492,7 +492,7 @@ namespace engineeringTool.Views
                             // transport is terminated and dropped, and all mapping collections and
                             // selections are cleared. The mapping below therefore loads into empty
                             // state.
-                            BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Resources.VARIABLE_INITIALIZATION);
+                            BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Properties.Resources.VARIABLE_INITIALIZATION);
                             UIControllerOption.SetEngineeringToolTitleDescription(dialogResposne.title, dialogResposne.description, this);
                             controllerScan = new ControllerScanModel();
                             viewVCNCTrendPort = new ViewVCNCTrendPort();
@@ -504,12 +504,12 @@ namespace engineeringTool.Views
                             MenuOption.SetMenuAndControllerAfterOpenMapping(this);
                             UIControllerOption.ClearSelectedContainersCollection(this);
                             UIControllerOption.ClearScannedIPDeviceCollection(this);
-                            BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Resources.LOADING_MAPPING_ON_THE_VIEW);
+                            BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Properties.Resources.LOADING_MAPPING_ON_THE_VIEW);
 
                             // An error while deserialising or binding the JSON lands in the inner
                             // catch, which clears the window title and shows the exception text.
                             MappingRoot localMapping = JsonConvert.DeserializeObject<MappingRoot>(dialogResposne.responseJson);
-                            await MappingService.GetInstance().BindMapping(localMapping, this);
+                            await Services.MappingService.GetInstance().BindMapping(localMapping, this);
 
                             // The BACnet and category panels are made visible only after binding
                             // completes without an exception.
@@ -570,8 +570,8 @@ namespace engineeringTool.Views
                     // is closed, the title is cleared and a message is shown.
                     if (Utilities.CheckInternetConnectivity())
                     {
-                        BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Resources.GETTING_MAPPING_FROM_SERVER);
-                        MappingRoot mappedRootObject = await MappingService.GetInstance().GetMappingFromServer();
+                        BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Properties.Resources.GETTING_MAPPING_FROM_SERVER);
+                        MappingRoot mappedRootObject = await Services.MappingService.GetInstance().GetMappingFromServer();
                         // A null mapping or a missing response header is treated as no response
                         // from the server.
                         if (mappedRootObject != null && mappedRootObject.responseHeader != null)
@@ -606,7 +606,7 @@ namespace engineeringTool.Views
                             }
                             else
                             {
-                                BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Resources.VARIABLE_INITIALIZATION);
+                                BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Properties.Resources.VARIABLE_INITIALIZATION);
                                 controllerScan = new ControllerScanModel();
                                 viewVCNCTrendPort = new ViewVCNCTrendPort();
                                 bACnetClientProcess.ClearDevice();
@@ -619,12 +619,12 @@ namespace engineeringTool.Views
                                 UIControllerOption.ClearSelectedContainersCollection(this);
 
 
-                                BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Resources.LOADING_MAPPING_ON_THE_VIEW);
+                                BusyIndicatorUI.SetBusyIndicatorMessage(busyIndicators, busyMessageBox, Properties.Resources.LOADING_MAPPING_ON_THE_VIEW);
 
                                 // Containers modified on the server are fetched before the mapping
                                 // is bound.
                                 await ContainerService.GetInstance().GetModifiedContainerFromServer();
-                                await MappingService.GetInstance().BindMapping(mappedRootObject, this);
+                                await Services.MappingService.GetInstance().BindMapping(mappedRootObject, this);
 
                                 PolicyCheck(true);
                                 BusyIndicatorUI.CloseBusyIndicator(busyIndicators);
@@ -634,16 +634,16 @@ namespace engineeringTool.Views
                         {
                             BusyIndicatorUI.CloseBusyIndicator(busyIndicators);
                             MappingTitleAndDescription.SetWindowTitle(string.Empty, this);
-                            LoggingService.Information(Resources.NO_RESPONSE_FROM_SERVER, true);
-                            CustomMessageBox.Show(MessageBoxType.Information.ToString(), Resources.NO_RESPONSE_FROM_SERVER, MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
+                            LoggingService.Information(Properties.Resources.NO_RESPONSE_FROM_SERVER, true);
+                            CustomMessageBox.Show(MessageBoxType.Information.ToString(), Properties.Resources.NO_RESPONSE_FROM_SERVER, MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
                         }
                     }
                     else
                     {
                         BusyIndicatorUI.CloseBusyIndicator(busyIndicators);
                         MappingTitleAndDescription.SetWindowTitle(string.Empty, this);
-                        LoggingService.Information(Resources.FAILED_GET_DETAIL_FROM_SERVER_DUE_TO_INTERNET, true);
-                        CustomMessageBox.Show(MessageBoxType.Information.ToString(), Resources.FAILED_GET_DETAIL_FROM_SERVER_DUE_TO_INTERNET, MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
+                        LoggingService.Information(Properties.Resources.FAILED_GET_DETAIL_FROM_SERVER_DUE_TO_INTERNET, true);
+                        CustomMessageBox.Show(MessageBoxType.Information.ToString(), Properties.Resources.FAILED_GET_DETAIL_FROM_SERVER_DUE_TO_INTERNET, MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
                     }
                 }
                 else

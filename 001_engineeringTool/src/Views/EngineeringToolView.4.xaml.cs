@@ -14,14 +14,15 @@ using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
 using engineeringTool.Controls;
 using engineeringTool.Entities;
-using engineeringTool.Entities.TestAndScanMapping;
-using engineeringTool.Enums;
+using static engineeringTool.Entities.TestAndScanMapping;
 
 using engineeringTool.Mapping;
 using engineeringTool.Models;
 using engineeringTool.Services;
 using System.IO.BACnet;
 using Xceed.Wpf.Toolkit;
+using WindowState = System.Windows.WindowState;
+using WindowStartupLocation = System.Windows.WindowStartupLocation;
 
 
 namespace engineeringTool.Views
@@ -31,13 +32,6 @@ namespace engineeringTool.Views
     /// </summary>
     public partial class EngineeringToolView : CustomWindow
     {
-        #region Private Services
-
-        private UserService userService;
-        private SiteService siteService;
-        #endregion
-
-
         #region event
         private async void MuiMappedSave_click(object sender, RoutedEventArgs e)
         {
@@ -83,7 +77,7 @@ namespace engineeringTool.Views
                     SetBusyIndicatorMessage(FixStrings.SET_SAVING_MAPPING_IN_DATABASE, false, true);
                     // The mapping is built after the optional scan so that it reflects scanned
                     // values.
-                    Models.MappingRoot mapping = await MappingService.GetInstance().DesignMappingInDevicesTree(this);
+                    Models.MappingRoot mapping = await Services.MappingService.GetInstance().DesignMappingInDevicesTree(this);
                     // Only a result greater than zero counts as saved. Zero or a negative value
                     // shows the not-saved message without throwing.
                     int result = await userService.InsertBSMMapping(UserDetail.GetSiteId(), Utilities.JsonObjectToString(mapping), synchronisationOptions.title, synchronisationOptions.description, UserDetail.GetUserId());

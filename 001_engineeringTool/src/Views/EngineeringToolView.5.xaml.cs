@@ -10,8 +10,6 @@ using engineeringTool.Controls;
 using engineeringTool.CommonControls;
 using engineeringTool.Entities;
 using engineeringTool.Services;
-using engineeringTool.Filters;
-using engineeringTool.Pagination;
 using log4net;
 using System.Web;
 using System.Web.UI;

@@ -1,14 +1,10 @@
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
-using engineeringTool.Constant;
-using engineeringTool.Constants;
 using engineeringTool.Controls;
 using engineeringTool.Entities;
-using engineeringTool.Enums;
-using engineeringTool.Interface;
 using engineeringTool.Mapping;
 using engineeringTool.Models;
-using engineeringTool.Models.TrendModel;
+using static engineeringTool.Models.TrendModel;
 using engineeringTool.Services;
 using System;
 using System.Collections.Generic;
@@ -21,8 +17,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.Xml.Linq;
-using TrendTCP;
-using Utility;
 using Xceed.Wpf.AvalonDock.Layout;
 
 namespace engineeringTool.Views

@@ -1,10 +1,6 @@
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
 using engineeringTool.Controls;
-using engineeringTool.CustomFunctions.BACnet;
-using engineeringTool.CustomFunctions.Encryption;
-using engineeringTool.CustomFunctions.SetupProfile;
-using engineeringTool.CustomFunctions.Trend;
 using engineeringTool.Entities;
 using engineeringTool.Mapping;
 using engineeringTool.Models;

@@ -18,7 +18,7 @@ using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
 using engineeringTool.Controls;
 using engineeringTool.Entities;
-using engineeringTool.Entities.TestAndScanMapping;
+using static engineeringTool.Entities.TestAndScanMapping;
 using engineeringTool.Models;
 using Microsoft.Win32;
 using Newtonsoft.Json;

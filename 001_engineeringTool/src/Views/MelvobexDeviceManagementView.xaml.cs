@@ -1,7 +1,6 @@
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
 using engineeringTool.Controls;
-using engineeringTool.DataLayer;
 using engineeringTool.Entities;
 using engineeringTool.Models;
 using engineeringTool.Services;

@@ -1,10 +1,8 @@
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
-using engineeringTool.Communication;
 using engineeringTool.Controls;
 using engineeringTool.Entities;
 using engineeringTool.Models;
-using engineeringTool.UserInterface;
 using System;
 using System.ComponentModel;
 using System.Net.Http;

@@ -1,10 +1,8 @@
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
-using engineeringTool.Communication;
 using engineeringTool.Entities;
 using engineeringTool.Models;
 using engineeringTool.Services;
-using engineeringTool.UserInterface;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
+using Sites = engineeringTool.Models.Sites;
 
 namespace engineeringTool.Views
 {

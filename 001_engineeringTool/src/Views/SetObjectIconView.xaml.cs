@@ -3,7 +3,6 @@ using engineeringTool.CommonControls;
 using engineeringTool.Controls;
 using engineeringTool.Entities;
 using engineeringTool.Models;
-using engineeringTool.Models.Database;
 using engineeringTool.Properties;
 using engineeringTool.Services;
 using engineeringTool.Trend;

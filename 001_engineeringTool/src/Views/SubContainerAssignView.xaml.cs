@@ -8,15 +8,11 @@ using System.Windows.Controls;
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
 using engineeringTool.Controls;
-using engineeringTool.CustomException;
 using engineeringTool.Entities;
-using engineeringTool.Interfaces;
 using engineeringTool.Models;
-using engineeringTool.Models.ContainerModel;
+using static engineeringTool.Models.ContainerModel;
 using engineeringTool.Properties;
 using engineeringTool.Services;
-using engineeringTool.SpaceManagementView;
-using engineeringTool.ViewModels;
 using Xceed.Wpf.Toolkit;
 using Container = engineeringTool.Models.ContainerModel.Container;
 

@@ -6,7 +6,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
-using BACnetExplorer.Models;
 using Xceed.Wpf.Toolkit.Core.Utilities;
 using System.Windows.Controls.Primitives;
 using Newtonsoft.Json;

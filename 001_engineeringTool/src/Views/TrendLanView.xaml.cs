@@ -1,5 +1,4 @@
 using engineeringTool.BusinessL;
-using engineeringTool.Constants;
 using engineeringTool.Controls;
 using engineeringTool.CommonControls;
 using engineeringTool.Entities;
@@ -10,7 +9,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
-using BACnetExplorer.Models;
 using Xceed.Wpf.Toolkit.Core.Utilities;
 using System.Windows.Controls.Primitives;
 using Newtonsoft.Json;

@@ -6,7 +6,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using engineeringTool.Models;
-using engineeringTool.Models.TrendModel;
+using static engineeringTool.Models.TrendModel;
 using System.Collections.Generic;
 using java.util;
 using System.Linq;

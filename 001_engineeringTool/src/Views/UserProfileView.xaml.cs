@@ -1,10 +1,8 @@
 using engineeringTool.BusinessL;
 using engineeringTool.CommonControls;
-using engineeringTool.Communication;
 using engineeringTool.Entities;
 using engineeringTool.Models;
 using engineeringTool.Services;
-using engineeringTool.UserInterface;
 using System;
 using System.Linq;
 using System.Net.Http;
