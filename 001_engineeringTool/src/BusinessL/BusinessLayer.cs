@@ -56,6 +56,18 @@ namespace engineeringTool.BusinessL
         }
 
         /// <summary>
+        /// Creates, for DatabaseLayer.CreateDatabase, the tables of these scripts that the jobs still
+        /// use. Its tbl_containers and tbl_templateObjects also carry the TableService columns.
+        /// </summary>
+        public static void CreateJobTables()
+        {
+            foreach (string script in new[] { DatabaseCategoryScript(), DatabaseTemplateObjectScript(), DatabaseNetworkDevicesScript(), DatabaseDefaultContainerAggregationScript(), DatabaseMappedSentinellCategoriesScript(), DatabaseMappedSentinellCategoriesObjectScript(), DatabaseMappedSentinellsScript(), DatabaseMappedSentinellSubCategoriesScript(), DatabaseSentinellScript(), DatabaseCompanyDetailsScript(), DatabaseIpToolDeviceScript(), DatabaseItemAggregationScript(), DatabaseObjectIcon() })
+            {
+                RunScript(script);
+            }
+        }
+
+        /// <summary>
         /// Run Script for creating tables
         /// <param name="sqlScript">String</param>
         /// </summary>
@@ -305,7 +317,12 @@ namespace engineeringTool.BusinessL
                                                 updatedDatetime   long  NULL,
                                                 updatedBy   nvarchar (50) NULL,
                                                 siteId   nvarchar (50) NULL,
-                                                companyId  nvarchar (50) NULL )";
+                                                companyId  nvarchar (50) NULL,
+                                                parentContainerName nvarchar(250) NULL,
+                                                parentTemplateClientId nvarchar(50) NULL,
+                                                parentTemplateId nvarchar(50) NULL,
+                                                systemType  nvarchar(50) NULL,
+                                                status int NULL)";
             return script;
         }
 
@@ -816,7 +833,12 @@ namespace engineeringTool.BusinessL
                                                 companyId    nvarchar (50) NULL,
 
                                                 createdDatetime   long  NULL,
-                                                createdBy   nvarchar (50) NULL) ";
+                                                createdBy   nvarchar (50) NULL,
+                                                bsmObjectClientId nvarchar(50) NULL,
+                                                instanceNumber nvarchar(50) NULL,
+                                                parentTemplateId nvarchar(50) NULL,
+                                                objectControllerType nvarchar(50) NULL,
+                                                status int NULL) ";
             return script;
         }
 

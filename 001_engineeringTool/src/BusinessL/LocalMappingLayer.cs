@@ -94,7 +94,7 @@ namespace engineeringTool.BusinessL
             string queryStatement = string.Empty;
             try
             {
-                queryStatement += "delete from tbl_melvobexMapping where id = '" + EscapeSqlValue(siteId) + "'";
+                queryStatement += "delete from tbl_melvobexMapping where siteId = '" + EscapeSqlValue(siteId) + "'";
                 statementStatus = DataLayer.SQLiteCallbQuaryWithBoolStatus(queryStatement);
             }
             catch (Exception err)

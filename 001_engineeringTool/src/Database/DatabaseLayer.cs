@@ -73,12 +73,10 @@ namespace engineeringTool.Database
                             DataLayer.SQLiteCallbQuaryWithBoolStatus(tableService.TableObjectIconsScript());
                             //////////BSM Mapping
                             DataLayer.SQLiteCallbQuaryWithBoolStatus(tableService.TableBSMMappingScript());
-                            ///TemplateObject
-                            DataLayer.SQLiteCallbQuaryWithBoolStatus(tableService.TableTemplateObjectsScript());
                             ///Units
                             DataLayer.SQLiteCallbQuaryWithBoolStatus(tableService.TableUnitsScript());
-                            //////Containers
-                            DataLayer.SQLiteCallbQuaryWithBoolStatus(tableService.TableContainersScript());
+                            //////Containers, TemplateObjects and the other tables of BusinessLayer's scripts
+                            BusinessLayer.CreateJobTables();
                             //Company
                             DataLayer.SQLiteCallbQuaryWithBoolStatus(tableService.TableCompanyScript());
                             //company contacts

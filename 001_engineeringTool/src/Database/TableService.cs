@@ -168,6 +168,7 @@ namespace engineeringTool.Database
             // mappingData is text, so a site's whole mapping is kept in one column of unbounded
             // length.
             string sql = @"CREATE TABLE tbl_bsmMapping(
+            id INTEGER PRIMARY KEY,
             siteId nvarchar(50) NULL,
             mappingData text NULL,
             description text  NULL,

@@ -891,7 +891,7 @@ namespace engineeringTool.Services
         }
 
         /// <summary>
-        /// A null or empty argument returns every mapping. Otherwise rows are matched on siteId.
+        /// A null or empty argument returns every mapping. Otherwise the row is matched on id.
         /// </summary>
         public Task<DataTable> GetBSMMappingById(string mappingId)
         {
@@ -903,7 +903,7 @@ namespace engineeringTool.Services
                     string query = "SELECT * FROM tbl_bsmMapping";
                     if (mappingId != null && mappingId.Length > 0)
                     {
-                        query = query + " WHERE siteId='" + SqlValue(mappingId) + "'";
+                        query = query + " WHERE id='" + SqlValue(mappingId) + "'";
                     }
                     dataTable = DataLayer.SQLiteCallbQuary(query);
                 }
