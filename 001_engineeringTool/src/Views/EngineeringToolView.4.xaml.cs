@@ -23,8 +23,6 @@ using System.IO.BACnet;
 using Xceed.Wpf.Toolkit;
 using WindowState = System.Windows.WindowState;
 using WindowStartupLocation = System.Windows.WindowStartupLocation;
-using WindowState = System.Windows.WindowState;
-using WindowStartupLocation = System.Windows.WindowStartupLocation;
 
 
 namespace engineeringTool.Views
