@@ -1,13 +1,12 @@
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using cli;
 using java;
 using java.io;
 using java.lang;
 using java.util;
 
-public class ClientManager : object, NewTDeviceListener
+public class ClientManager : java.lang.Object, NewTDeviceListener
 {
 	[Signature("Ljava/util/HashMap<Ljava/lang/String;LTestTrendTCPClient;>;")]
 	internal HashMap devices;

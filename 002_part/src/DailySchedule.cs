@@ -1,11 +1,10 @@
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using cli;
 using java;
 using java.lang;
 using java.util;
 
-public class DailySchedule : object
+public class DailySchedule : java.lang.Object
 {
 	/// <summary>
 	/// Entries keep insertion order; nothing sorts them or rejects duplicates.

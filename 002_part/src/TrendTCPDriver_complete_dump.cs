@@ -107,6 +107,12 @@ public sealed class SubObjectType : java.lang.Enum
 		}
 	}
 
+	/// <summary>
+	/// Obfuscated name used by TTransport and TestCode. The names follow declaration order (ai..am
+	/// for the five constants), so al is the fourth, BINARY_OUTPUT_DRIVER.
+	/// </summary>
+	public static SubObjectType al => BINARY_OUTPUT_DRIVER_;
+
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public int getSubObjectType()
 	{
@@ -288,6 +294,18 @@ public class TObjectType : java.lang.Object
 		}
 	}
 
+	// Obfuscated names used by TTransport and TestCode, in declaration order (checked against the
+	// type letters: at is "S", av "K", aw "I", ay "W").
+	public static TObjectType at => analogInput_;
+	public static TObjectType au => analogOutput_;
+	public static TObjectType av => analogValue_;
+	public static TObjectType aw => binaryInput_;
+	public static TObjectType ax => binaryOutput_;
+	public static TObjectType ay => binaryValue_;
+	public static TObjectType az => binaryTimeSchedule_;
+	public static TObjectType ba => multiStateTimeSchedule_;
+	public static TObjectType bb => analogTimeSchedule_;
+
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public virtual string gettType()
 	{
@@ -409,9 +427,9 @@ public interface AbstractClient
 	public const string BROADCAST_IP = "255.255.255.255";
 
 	/// <summary>
-	/// Lookup table for the hex helpers; it is declared here without an initialiser.
+	/// Lookup table for the hex helpers.
 	/// </summary>
-	public static readonly char[] HEX_ARRAY;
+	public static readonly char[] HEX_ARRAY = "0123456789ABCDEF".ToCharArray();
 
 	[IKVM.Attributes.Modifiers(Modifiers.Public)]
 	byte[] hexStringToByteArray(string hexString);
@@ -424,6 +442,39 @@ public interface AbstractClient
 
 	[IKVM.Attributes.Modifiers(Modifiers.Public)]
 	string byteToHex(byte byt);
+
+	/// <summary>
+	/// Bodies of the interface's default methods, called by the implementing clients.
+	/// </summary>
+	public static byte[] hexStringToByteArray(AbstractClient client, string hexString)
+	{
+		return utils.Utility.hexStringToByteArray(hexString);
+	}
+
+	public static string bytesToHex(AbstractClient client, byte[] bytes)
+	{
+		return utils.Utility.bytesToHex(bytes);
+	}
+
+	public static string byteToHex(AbstractClient client, byte byt)
+	{
+		return utils.Utility.byteToHex(byt);
+	}
+
+	public static byte[] __hexStringToByteArray(AbstractClient client, string hexString)
+	{
+		return hexStringToByteArray(client, hexString);
+	}
+
+	public static string __bytesToHex(AbstractClient client, byte[] bytes)
+	{
+		return bytesToHex(client, bytes);
+	}
+
+	public static string __byteToHex(AbstractClient client, byte byt)
+	{
+		return byteToHex(client, byt);
+	}
 
 	[IKVM.Attributes.HideFromJava]
 	public static class __Fields
