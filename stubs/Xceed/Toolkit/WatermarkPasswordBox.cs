@@ -12,7 +12,7 @@ namespace Xceed.Wpf.Toolkit
             DependencyProperty.Register(nameof(Password), typeof(string), typeof(WatermarkPasswordBox),
                 new FrameworkPropertyMetadata(string.Empty, (d, e) => ((WatermarkPasswordBox)d).ShowMask()));
 
-        public char PasswordChar { get; set; } = '\u25CF';
+        const char PasswordChar = '\u25CF';
 
         bool masking;
 
