@@ -89,7 +89,15 @@ namespace Backend
                 {
                     return;
                 }
-                try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
+                try
+                {
+                    listener.Stop();
+                    listener.Close();
+                }
+                catch (Exception)
+                {
+                    // Already closed; the accept loop ends either way.
+                }
                 acceptThread?.Join(2000);
                 listener = null;
                 acceptThread = null;
