@@ -6,7 +6,6 @@ namespace java.io
 {
     public class IOException : java.lang.Exception
     {
-        public IOException() { }
         public IOException(string message) : base(message) { }
         public IOException(string message, Exception cause) : base(message, cause) { }
     }

@@ -69,15 +69,11 @@ namespace java.lang
             }
             throw new ClassNotFoundException(name);
         }
-
-        public override string toString() => (type.IsInterface ? "interface " : "class ") + getName();
     }
 
     public class Throwable : global::System.Exception
     {
         private readonly string detailMessage;
-
-        public Throwable() { }
 
         public Throwable(string message) : base(message) { detailMessage = message; }
 
@@ -96,14 +92,12 @@ namespace java.lang
 
     public class Exception : Throwable
     {
-        public Exception() { }
         public Exception(string message) : base(message) { }
         public Exception(string message, global::System.Exception cause) : base(message, cause) { }
     }
 
     public class RuntimeException : Exception
     {
-        public RuntimeException() { }
         public RuntimeException(string message) : base(message) { }
         public RuntimeException(string message, global::System.Exception cause) : base(message, cause) { }
     }
@@ -274,10 +268,6 @@ namespace java.lang
 
         public int intValue() => value;
 
-        public override bool Equals(object obj) => obj is Integer other && other.value == value;
-
-        public override int GetHashCode() => value;
-
         public override string toString() => String.valueOf(value);
     }
 
@@ -306,10 +296,6 @@ namespace java.lang
 
         public static Character valueOf(char c) => new Character(c);
 
-        public override bool Equals(object obj) => obj is Character other && other.value == value;
-
-        public override int GetHashCode() => value;
-
         public override string toString() => value.ToString();
     }
 
@@ -335,17 +321,11 @@ namespace java.lang
     public abstract class Enum : Object
     {
         private readonly string enumName;
-        private readonly int enumOrdinal;
 
         protected Enum(string name, int ordinal)
         {
             enumName = name;
-            enumOrdinal = ordinal;
         }
-
-        public string name() => enumName;
-
-        public int ordinal() => enumOrdinal;
 
         public override string toString() => enumName;
 

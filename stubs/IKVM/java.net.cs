@@ -70,10 +70,6 @@ namespace java.net
 
         public string getHostAddress() => address.ToString();
 
-        public override bool Equals(object obj) => obj is InetAddress other && other.address.Equals(address);
-
-        public override int GetHashCode() => address.GetHashCode();
-
         public override string toString() => "/" + getHostAddress();
     }
 
@@ -93,8 +89,6 @@ namespace java.net
             }
             return null;
         }
-
-        public string getName() => nic.Name;
 
         public override string toString() => "name:" + nic.Name;
     }

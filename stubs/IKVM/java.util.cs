@@ -44,7 +44,7 @@ namespace java.util
         public object next()
         {
             if (position >= items.Length)
-                throw new InvalidOperationException("NoSuchElementException");
+                throw new InvalidOperationException("no more elements");
             return items[position++];
         }
     }
@@ -149,8 +149,6 @@ namespace java.util
         }
 
         public void clear() => map.Clear();
-
-        public override string toString() => "{" + string.Join(", ", map.Select(e => java.lang.String.valueOf(e.Key) + "=" + java.lang.String.valueOf(e.Value))) + "}";
     }
 
     public static class Arrays
