@@ -1836,5 +1836,16 @@ namespace engineeringTool.BusinessL
         public static readonly string DEVICE_HAVE_BSMID = "The device have BSMID.";
         public static readonly string SYSTEM_USER_TYPE = "ET";
         public static readonly string DEVICE_HAVE_NOT_BSMID = "BSMID does not exist in the device.";
+
+        //////////////////////////////////////// Tree node kinds ////////////////////////////////////////
+        /// <summary>
+        /// Node kinds (TreeViewData.property.type) the BACnet tree loader looks for: the BACnet
+        /// folder that holds the IP controllers, an MS/TP device, a template (not searched below)
+        /// and a mapped object.
+        /// </summary>
+        public static readonly int ipController = -1;
+        public static readonly int MSTPController = 2;
+        public static readonly int BacnetObjectMapModel = 7;
+        public static readonly int MappedObjectModel = 9;
     }
 }

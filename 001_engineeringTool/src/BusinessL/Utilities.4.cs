@@ -12,7 +12,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using TrendTCPDriver;
 
 namespace engineeringTool.BusinessL
 {
@@ -39,6 +38,66 @@ namespace engineeringTool.BusinessL
                 unit = unit,
                 type = types,
                 itemProperties = mappingDeviceProperties
+            };
+            return objProperty;
+        }
+
+        /// <summary>
+        ///     For setting value to object property, with the full property text and the Mivono
+        ///     display settings (decimal places, increment, readability, limits) and the object
+        ///     controller type. The settings after id may be left out.
+        /// </summary>
+        /// <returns>Object Property value</returns>
+        public static ObjectProperty SetObjectProperty(string objectId, string objectName, string modifiedObjectName, string value, string max, string min, string unit, string types, string allObjectProperties,
+            string id, string bDecimalplace = "", string bIncrement = "", bool bIsReadable = false, double bMaxValue = 0, double bMinValue = 0, int objectControllerType = 0)
+        {
+            var objProperty = new ObjectProperty
+            {
+                id = id,
+                objectId = objectId,
+                objectName = objectName,
+                modifiedOName = modifiedObjectName,
+                value = value,
+                max = max,
+                min = min,
+                unit = unit,
+                type = types,
+                allObjectProperties = allObjectProperties,
+                bDecimalplace = bDecimalplace,
+                bIncrement = bIncrement,
+                bIsReadable = bIsReadable,
+                bMaxValue = bMaxValue,
+                bMinValue = bMinValue,
+                objectControllerType = objectControllerType
+            };
+            return objProperty;
+        }
+
+        /// <summary>
+        ///     For setting value to the common property of a tree node. The four flags are taken
+        ///     positionally from the callers and have no field on Property, like the last
+        ///     argument (an id the callers repeat); isSave, type and the ids are stored.
+        /// </summary>
+        /// <returns>Property value</returns>
+        public static Property SetCommanProperty(string id, string melvobexId, string containerId, string instanceId, string ipAddress, string deviceId, string port, bool flag1, bool flag2, bool flag3, bool flag4, int types, string description, string comment, bool isSave, string serverId = "", string clientId = "", string templateClientId = "", string templateId = "", string mappedId = "")
+        {
+            var objProperty = new Property
+            {
+                id = id,
+                melvobexId = melvobexId,
+                containerId = containerId,
+                instanceId = instanceId,
+                ipAddress = ipAddress,
+                deviceId = deviceId,
+                port = port,
+                type = types,
+                description = description,
+                comment = comment,
+                isSave = isSave,
+                serverId = serverId,
+                clientId = clientId,
+                templateClientId = templateClientId,
+                templateId = templateId
             };
             return objProperty;
         }
@@ -225,7 +284,7 @@ namespace engineeringTool.BusinessL
         /// <param name="window">Window</param>
         /// <param name="frameworkElement">Element the window is placed on</param>
         /// <returns>retun with set left top values</returns>
-        public static Window SetWindowSizeProperties(object window, FrameworkElement frameworkElement, int windWidth = 1010, int windHeight = 700, bool changeSize = true, bool isDialog = false)
+        public static Window SetWindowSizeProperties(this object window, FrameworkElement frameworkElement, int windWidth = 1010, int windHeight = 700, bool changeSize = true, bool isDialog = false)
         {
 
             // A window argument that is not a Window gives null here, and the next line then

@@ -119,18 +119,26 @@ namespace engineeringTool.BusinessL
             return niceName;
         }
 
-        public static string RemoveIntegers(string input)
+        public static string RemoveIntegers(this string input)
         {
             // Strips hyphens as well as digits, e.g. "ANALOG-12" becomes "ANALOG".
             return Regex.Replace(input, @"[\d-]", string.Empty);
         }
 
-        public static string RemoveSamicolumns(string input)
+        public static string RemoveSamicolumns(this string input)
         {
             return Regex.Replace(input, @":", string.Empty);
         }
 
-        public static string ModifyObjectTypes(string input)
+        /// <summary>
+        /// The number of an enum member, e.g. for a node kind held in property.type.
+        /// </summary>
+        public static int Integer(Enum value)
+        {
+            return Convert.ToInt32(value);
+        }
+
+        public static string ModifyObjectTypes(this string input)
         {
             if (input == null)
             {
@@ -363,7 +371,7 @@ namespace engineeringTool.BusinessL
             }
         }
 
-        public static int GetBacnetObjectTypeId(string objectType)
+        public static int GetBacnetObjectTypeId(this string objectType)
         {
             var values = Enum.GetValues(typeof(BacnetObjectTypes));
             foreach (var value in values)

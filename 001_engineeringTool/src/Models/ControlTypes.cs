@@ -116,7 +116,21 @@ namespace engineeringTool.Models
         TREND_VIEW_CNCS,
         TREND_LAN_NUMBER,
         /***********************Melvobex Type**************************************/
-        MELVOBEX_PROPERTIES
+        MELVOBEX_PROPERTIES,
+        /// <summary>
+        /// Node kinds and panel views compared through GetHashCode with property.type and the
+        /// panel view. Those whose number would be shared with a member named in the menus keep
+        /// their own number after MELVOBEX_PROPERTIES; the others carry the node kind (999
+        /// object, 6 category) or panel view (3 category, 4 group).
+        /// </summary>
+        EQUIPMENT_TEMPLATE,
+        DEVICE,
+        DEVICEGROUP,
+        BAC_GROUP,
+        DEVICE_EQUIPMENT_CATEGORY_VIEW = 3,
+        DEVICE_GROUP_MAPPING = 4,
+        DEVICE_EQUIPMENT_CATAGORY = 6,
+        MELVOBEX = 999
     }
 
     /// <summary>
@@ -141,6 +155,12 @@ namespace engineeringTool.Models
         SaveToServer = 1,
         SaveToServerInternetIssue = 3,
         CloseWithoutAnyActions = 4,
+        /// <summary>
+        /// deviceActionOn of the Melvobex (Sentinell) and Mivono panels. These names are only
+        /// compared as numbers.
+        /// </summary>
+        SentinellDeviceActionOn = 1,
+        MivonoDeviceActionOn = 2,
     }
 
     /// <summary>
@@ -182,7 +202,23 @@ namespace engineeringTool.Models
         TREND_DEVICE_LAN_NODE = 995,
         TREND_OBJECT_TYPE = 997,
         TREND_OBJECT = 996,
-        TREND_MSTP_DEVICE = 993
+        TREND_MSTP_DEVICE = 993,
+        /// <summary>
+        /// Further names for node kinds, compared only as numbers: the Trend folder, a Trend IP
+        /// outstation, a LAN node, an MS/TP (IQeco) outstation, and meter containers. The object
+        /// type nodes built during a Trend scan take 998, a number of their own, because the
+        /// names of 997, 999 and the other kinds above are compared as text.
+        /// </summary>
+        TREND_LAN_DEVICE = -2,
+        TREND_CONTROLLER = 994,
+        TREND_LAN = 995,
+        TREND_DEVICE_IQECO = 993,
+        TREND_OBJECT_DEVICE = 998,
+        METER = 8,
+        SUB_METER = 10,
+        VIRTUAL_METER = 11,
+        AGGREGATE_METER = 12,
+        DG_METER = 13
     };
 
     public enum DeletedItem
@@ -233,6 +269,7 @@ namespace engineeringTool.Models
     {
         CATEGORY = 1,
         GROUP = 9,
+        TEMPLATE = 2,
     }
 
     public enum MappingSave
@@ -326,6 +363,15 @@ namespace engineeringTool.Models
         SUCCESS = 1,
         FAILED = 0,
         ERROR = 2,
+        /// <summary>
+        /// Mapping save outcomes beside the three above; every value differs, because SUCCESS,
+        /// FAILED and ERROR are compared as text with server statuses. FAILURE is the status of
+        /// a MappingResponse nothing has set (nothing to save, or the user said No).
+        /// SERVERTIMEOUT is returned while a template container is not frozen.
+        /// </summary>
+        FAILURE = -1,
+        SERVERTIMEOUT = 3,
+        WARNING = 4,
     }
 
     /// <summary>
@@ -448,7 +494,12 @@ namespace engineeringTool.Models
     /// </summary>
     public enum StatusCode
     {
-        ALREADY_LOGIN = 403
+        ALREADY_LOGIN = 403,
+        /// <summary>
+        /// Where the site dialog asks to open the mapping from, as OpenMappingFrom numbers it.
+        /// </summary>
+        SERVER = 1,
+        LOCAL = 2
     }
 
     public enum ConfigUrl
@@ -722,7 +773,12 @@ namespace engineeringTool.Models
     public enum DeviceType
     {
         MELVOBEX = 1,
-        MIVONO = 2
+        MIVONO = 2,
+        /// <summary>
+        /// The two kinds an object node of the Mivono tree has (9, 999).
+        /// </summary>
+        BACNET_DEVICE = 9,
+        CNC = 999
     }
 
     public enum IpToolCommand
@@ -738,11 +794,13 @@ namespace engineeringTool.Models
     {
         IP_CONTROLLER = 1,
         MSTP_CONTROLLER = 2,
-        NONE = -1
+        NONE = -1,
+        IP_NETWORK = 1
     }
 
     public enum ObjectControllerType
     {
+        DEFAULT = 0,
         BACNET = 1,
         TREND = 2
     }
@@ -763,5 +821,761 @@ namespace engineeringTool.Models
         BACNET_DEVICE_OBJECT = 5,
         TREND_DEVICE = 6,
         TREND_OBJECT = 7
+    }
+
+    /*
+     * Node kinds held in TreeViewData.property.type. The trees use one numbering, the one of
+     * CustomEnumOfMelvobexMapping: -1 BACnet folder, -2 Trend folder, 1 BACnet IP controller,
+     * 2 BACnet MS/TP device, 3 BACnet object-type node, 4 BACnet object, 5 Melvobex/Mivono device,
+     * 6 category, 7 template, 8 and 10-14 meters, 9 object, 15 group category, 16 composite
+     * category, 99 template category, 993-997 the Trend kinds. Container codes as the server and
+     * tbl_containers keep them (Utilities.ContainerTypeId) are 1 category, 2 template, 3-8 meters,
+     * 9 group, 10 composite, 99 template category. The enums below that name node kinds or
+     * container codes use these numbers so the code that sets a kind and the code that tests it
+     * agree. Members that are only compared as (int) may share a value; a member whose name is
+     * compared with text from outside the enum has a value of its own.
+     */
+
+    /// <summary>
+    /// Network controller node kinds, with the Melvobex-side numbers for the same controllers
+    /// (see the list in Utilities.CollectObject). TREND_LOG_CHILD_NODE is the LAN node under the
+    /// Trend folder; TREND_CONTROLLER_ORION_LABS is the controller type text of a Trend IP
+    /// outstation.
+    /// </summary>
+    public enum ControllerTypes
+    {
+        BACNET_IP_NETWORK = 1,
+        BACNET_IP_MSTP_NETWORK = 2,
+        SMTP_NETWORK = 3,
+        JACE_7_PLUS_PLUS = 4,
+        MELVOBEX_BACNET_IP_MSTP_NETWORK = 993,
+        MELVOBEX_BACNET_IP_NETWORK = 994,
+        TREND_LOG_CHILD_NODE = 995,
+        MELVOBEX_BACNET_JACE_7_PLUS_PLUS_NETWORK = 996,
+        MELVOBEX_BACNET_SMTP_NETWORK = 997,
+        TREND_CONTROLLER_ORION_LABS = 1
+    }
+
+    /// <summary>
+    /// Node kinds of the Melvobex device tree: the BACnet folder, devices, categories, templates
+    /// (SContainers), group categories (MelvoBexRoutes, container code "9") and objects.
+    /// </summary>
+    public enum CustomContainerTypes
+    {
+        BACnetNetworkCategory = -1,
+        Device = 5,
+        Containers = 6,
+        SContainers = 7,
+        Objects = 9,
+        MelvoBexRoutes = 15
+    }
+
+    /// <summary>
+    /// Container codes for the container type lists, by name. Select_Container_Type is the
+    /// placeholder entry (-1). TEMPLATE and TEMPLATE_CONTAINER are the template code again.
+    /// </summary>
+    public enum ContainerType
+    {
+        Select_Container_Type = -1,
+        Category = 1,
+        Template = 2,
+        Digital_Three_Phase_Electric_Meter = 3,
+        Digital_Gas_Meter = 4,
+        Digital_Water_Meter = 5,
+        Digital_Heat_Meter = 6,
+        Digital_Hybrid_Meter = 7,
+        Digital_Single_Phase_Electric_Meter = 8,
+        Group_Category = 9,
+        Composite_Category = 10,
+        Template_Category = 99,
+        TEMPLATE = 2,
+        TEMPLATE_CONTAINER = 2
+    }
+
+    /// <summary>
+    /// Names under which the time of the last successful download is kept (APIActionCalling).
+    /// </summary>
+    public enum APIType
+    {
+        CONTAINER,
+        DEVICE,
+        MAPPING
+    }
+
+    /// <summary>
+    /// HTTP methods; the name is the request method.
+    /// </summary>
+    public enum APIMethod
+    {
+        GET,
+        POST,
+        PUT
+    }
+
+    /// <summary>
+    /// Aggregation types. TOTAL_ON to STATE_CHANGE_COUNT are the type numbers an object
+    /// aggregation may have (Utilities.CheckObjectAggregationType), 1 to 5 as in
+    /// ObjectAggregation. The other members are used only for their names in the type lists,
+    /// whose numbers are given there, so they take values of their own.
+    /// </summary>
+    public enum AggregationType
+    {
+        Select_Aggregation = -1,
+        TOTAL_ON = 1,
+        PERCENT_ON = 2,
+        PERCENT_OFF = 3,
+        TOTAL_OFF = 4,
+        STATE_CHANGE_COUNT = 5,
+        Value = 11,
+        Percentage = 12,
+        Delay_Time = 13,
+        Binary_Change_Value = 14,
+        Analog_Change_Value = 15
+    }
+
+    /// <summary>
+    /// Aggregation type numbers grouped by the object kinds that accept them: binary points take
+    /// BOOLEAN (value) and STRING (delay time); analog points also take COUNTER (percentage) and
+    /// ACCUMULATE/AVERAGE (binary and analog change value).
+    /// </summary>
+    public enum AggregationTypeEnum
+    {
+        BOOLEAN = 1,
+        COUNTER = 2,
+        STRING = 3,
+        ACCUMULATE = 4,
+        AVERAGE = 5
+    }
+
+    public enum EngineeringToolTreeTypeEnum
+    {
+        DEVICE = 5,
+        TEMPLATE = 7,
+        OBJECT = 9
+    }
+
+    public static class CommonEnum
+    {
+        public enum STATUSENUM
+        {
+            INACTIVE = 0,
+            ACTIVE = 1
+        }
+    }
+
+    /// <summary>
+    /// Node kinds as the assign-to-container dialog names them.
+    /// </summary>
+    public enum NavigationTreeViewTypes
+    {
+        IOSERVERDEVICE = 5,
+        DATAPOINT = 6,
+        CONTAINER = 15,
+        OBJECT = 9,
+        IOSERVER = 7
+    }
+
+    /// <summary>
+    /// The device panel views (EngineeringToolView.DeviceMelvobexPanelView/DeviceMivonoPanelView):
+    /// 3/5 category views, 4/6 group views.
+    /// </summary>
+    public enum CommonDevcieViewType
+    {
+        DataPoint = 3,
+        Object = 4,
+        Container = 5,
+        Group = 6
+    }
+
+    /// <summary>
+    /// TreeViewData.panelType of a node in the assign-to-container dialog.
+    /// </summary>
+    public enum AddContainerViewType
+    {
+        Item = 0,
+        Category = 1,
+        Group = 2
+    }
+
+    /// <summary>
+    /// Node kinds as the copy-containers dialog names them: the device the copy goes under, the
+    /// meters and category that get a wrapping container, and objects.
+    /// </summary>
+    public enum CustomEnumOfDeviceTreeType
+    {
+        CONTAINER_ADDRESS = 5,
+        MELVOBEX_CONTAINER = 6,
+        MIVONO_DRUM = 8,
+        MIVONO_GAS = 10,
+        MIVONO_RACE_FOOL = 11,
+        MIVONO_RACE_COOL = 12,
+        MIVONO_ICE = 13,
+        OBJECT_DRUM = 9,
+        COMMON_OBJECT = 999
+    }
+
+    /// <summary>
+    /// Node kinds of the BACnet tree as the mapping service names them.
+    /// </summary>
+    public enum CustomEnumOfBACnetType
+    {
+        TREND_NETWORK_CONTROLLER = -2,
+        BACNET_NETWORK_CONTROLLER = 1,
+        DEVICE = 1,
+        BACNET_CATEGORY = 2,
+        TREND_CHILD_CATEGORY = 993,
+        TREND_CATEGORY = 994,
+        CNC_TYPE = 995
+    }
+
+    public enum CustomEnumOfDataType
+    {
+        BACNET_TYPE = 3,
+        MELVOBEX_DEVICE = 5,
+        OBJECT = 9,
+        TREND_TYPE = 997
+    }
+
+    /// <summary>
+    /// Panel views set after a mapping is opened: the Melvobex and Mivono category views.
+    /// </summary>
+    public enum CustomEnumOfDevicePanelView
+    {
+        DEVICEONLY = 3,
+        DEVICE_AND_CONTAINER_AND_OBJECT = 5
+    }
+
+    public static class MappingEnums
+    {
+        /// <summary>
+        /// deviceType of a mapped device: 1 Melvobex, 2 Mivono.
+        /// </summary>
+        public enum MappingDeviceType
+        {
+            MELVOBEX = 1,
+            MIVONO = 2
+        }
+    }
+
+    public enum ActualContainerEnum
+    {
+        TEMPLATE = 2
+    }
+
+    /// <summary>
+    /// controllerType of a mapped BACnet device: 1 IP controller, 2 MS/TP device.
+    /// </summary>
+    public enum ActualControllerTypeEnum
+    {
+        Bacnet = 1,
+        BacnetforIoT = 2
+    }
+
+    public enum TreeViewElementStatus
+    {
+        TREE_PROTOCOL = -2,
+        TREE_ROOT = -1,
+        TREE_MSTP_DEVICE = 2,
+        TREE_DEVICE_OBJECT = 4,
+        TREE_JACE_DRIVER = 993,
+        TREE_TREND_DRIVER = 994,
+        TREE_DRIVER_OBJECT = 996
+    }
+
+    /// <summary>
+    /// Device types "1" Melvobex and "2" Mivono, and the template container code "2".
+    /// </summary>
+    public enum CustomEnumOFTreeView
+    {
+        MELVOBEX = 1,
+        MIVONO = 2,
+        TEMPLATE_CONTAINER = 2
+    }
+
+    public enum ItemAggregationStatus
+    {
+        MAPPED = 1
+    }
+
+    public enum IsTreeActive
+    {
+        NO = 0,
+        YES = 1
+    }
+
+    /// <summary>
+    /// EngineeringToolView.deviceActionOn: 1 Melvobex (Sentinell) panel, 2 Mivono panel.
+    /// </summary>
+    public enum DeviceActionOn
+    {
+        SENINLL_DEVICE = 1,
+        MIVONO_DEVICE = 2,
+        CEF = 3,
+        TreeView = 4
+    }
+
+    /// <summary>
+    /// Scan-time states: FunctionStatusResponse.status "2" is a finished scan and "4" a timeout;
+    /// IpToolPhysicalDevice.isScanningDevice 2 ends the polling.
+    /// </summary>
+    public enum DeviceScanStatus
+    {
+        SCANNED = 2,
+        SCAN_COMPLETE = 2,
+        TIMEOUT = 4
+    }
+
+    public enum PanelChange
+    {
+        MelvobexDeviceCategoryView = 3,
+        MelvobexDeviceGroupView = 4,
+        MivonoDeviceCategoryView = 5,
+        MivonoDeviceGroupView = 6
+    }
+
+    /// <summary>
+    /// deviceActionOn values for the two device panels.
+    /// </summary>
+    public enum BACnetDevice
+    {
+        MELVOBEX_DEVICE = 1,
+        MIVONO_DEVICE = 2
+    }
+
+    public static class PMType
+    {
+        public enum ApplicationType
+        {
+            slotIsDisabled = 0,
+            level_2 = 2
+        }
+    }
+
+    /// <summary>
+    /// BACnet object type numbers of the local device and of a binary output.
+    /// </summary>
+    public enum BACnetDeviceObjectReference
+    {
+        Binary_Output = 4,
+        Bacnet_Local_Device = 8
+    }
+
+    public enum CompositeContainerType
+    {
+        Master
+    }
+
+    public enum TreeViewChilds
+    {
+        Type_Group = 3
+    }
+
+    /// <summary>
+    /// Device application types sent to and read from the edge device (1 Melvobex, 2 Mivono).
+    /// DEVICE_IP_TOOL is the header kind that shows the IP address (Utilities.SetIPAddressInDeviceHeader).
+    /// </summary>
+    public enum SsdDeviceType
+    {
+        DEVICE_MELVOBEX = 1,
+        DEVICE_MIVONO = 2,
+        DEVICE_IP_TOOL = 5
+    }
+
+    /// <summary>
+    /// Edge device reply: socket status and commandStatus 1 mean success.
+    /// </summary>
+    public enum ApplicationStatus
+    {
+        FAILED = 0,
+        SUCCESS = 1
+    }
+
+    /// <summary>
+    /// Edge device reply: tokenStatus 0 is a valid token, anything else asks for a new login.
+    /// </summary>
+    public enum BACnetCommandTokenStatus
+    {
+        VALID = 0,
+        INVALID = 1
+    }
+
+    public enum SocketStaus
+    {
+        Failed = 0,
+        Success = 1
+    }
+
+    public enum DeviceCommandStatus
+    {
+        Failed = 0,
+        Success = 1
+    }
+
+    /// <summary>
+    /// Node kinds of the Trend tree. TREND_OBJECT_MSTP is an object of a BACnet MS/TP device.
+    /// </summary>
+    public enum TrendTreeType
+    {
+        TREND_OBJECT_MSTP = 4,
+        TREND_DEVICE_MSTP_OUTSTATION = 993,
+        TREND_DEVICE_OUTSTATION = 994,
+        TREND_DEVICE_LAN = 995,
+        TREND_OBJECT = 996,
+        TREND_OBJECT_TYPE = 997
+    }
+
+    /// <summary>
+    /// objectControllerType of an object: 1 BACnet, 2 Trend (as ObjectControllerType).
+    /// </summary>
+    public enum BacnetControllerType
+    {
+        BACNET_MSTP = 1,
+        BACNET_TRENDOBJECT = 2
+    }
+
+    /// <summary>
+    /// BACnet object type numbers of the Trend log object kinds.
+    /// </summary>
+    public enum TrendLogObjectType
+    {
+        AI = 0,
+        AO = 1,
+        AV = 2,
+        BI = 3,
+        BO = 4,
+        BV = 5
+    }
+
+    public enum TrendLogObjectControllerType
+    {
+        BACNET_IP_DEVICE = 1,
+        BACNET_MSTP_DEVICE = 2
+    }
+
+    /// <summary>
+    /// The device header kind that shows the IP address after the name.
+    /// </summary>
+    public enum MelvobexDevicesConnectionModel
+    {
+        ETHERNET_HTTPS_BAI_ID = 5
+    }
+
+    public enum CategoryType
+    {
+        INPUT,
+        OUTPUT,
+        SYSTEM
+    }
+
+    /// <summary>
+    /// OBJECT_DEVICE is the kind of an object node in a device tree; the value types are the
+    /// BACnet object type numbers.
+    /// </summary>
+    public enum BacnetObjectTypeConstant
+    {
+        OBJECT_ANALOG_VALUE = 2,
+        OBJECT_BINARY_VALUE = 5,
+        OBJECT_DEVICE = 9,
+        OBJECT_MULTI_STATE_VALUE = 19
+    }
+
+    public enum CustomBacnetObjectTypeConstant
+    {
+        OBJECT_TEMPLATE_CONTAINER = 7
+    }
+
+    /// <summary>
+    /// TreeViewData.status of a node: 1 active, 0 deleted.
+    /// </summary>
+    public enum DragAndDropServicesStatus
+    {
+        STATUS_DELETED = 0,
+        STATUS_ACTIVE = 1
+    }
+
+    /// <summary>
+    /// Input control used for an object's value.
+    /// </summary>
+    public enum UIObjectTypeLocalForObjects
+    {
+        NONE = 0,
+        INPUT_TEXTBOX = 1,
+        DROPDOWN_LIST = 2
+    }
+
+    /// <summary>
+    /// TreeViewData.panelType of a node.
+    /// </summary>
+    public enum PanelTypes
+    {
+        BASIC_PANEL = 0,
+        OBJECT_PANEL = 1,
+        OBJECT_TYPE_PANEL = 2
+    }
+
+    /// <summary>
+    /// TEMPLATE_LAN is the template container code, whose header gets the template mark.
+    /// </summary>
+    public enum ContainerAndTemplateTypes
+    {
+        TEMPLATE_LAN = 2
+    }
+
+    /// <summary>
+    /// TreeViewData.status of a device assigned from the device list before it is connected.
+    /// </summary>
+    public enum Statuses
+    {
+        STATUSES_DISCONNECTED = 2
+    }
+
+    /// <summary>
+    /// Node kinds: a Melvobex/Mivono device, the Trend folder and a Trend IP outstation.
+    /// </summary>
+    public enum BACnetObjectTypes
+    {
+        TREND_SERVER = -2,
+        OBJECT_DEVICE = 5,
+        TREND_DEVICE = 994
+    }
+
+    /// <summary>
+    /// Node kinds of the BACnet tree as the BACnet client names them. NODE_BACNETMASTER is an IP
+    /// controller, NODE_BACNETDEVICE an MS/TP device.
+    /// </summary>
+    public enum MappingBacnetObjectTypes
+    {
+        NODE_UDPIP = 1,
+        NODE_BACNETMASTER = 1,
+        NODE_MSTP = 2,
+        NODE_BACNETDEVICE = 2,
+        NODE_BACNETTYPE = 3,
+        NODE_BACNETOBJECT = 4
+    }
+
+    public enum BacnetObjectNodeTypes
+    {
+        NODE_BACNETTYPE_TREE = -1,
+        NODE_MSTP = 2
+    }
+
+    public enum PluginIndex
+    {
+        BacnetTreeviewSetting = 1
+    }
+
+    /// <summary>
+    /// isActive of a mapping row.
+    /// </summary>
+    public enum State
+    {
+        INACTIVE = 0,
+        ACTIVE = 1
+    }
+
+    /// <summary>
+    /// isActive filter meaning any state.
+    /// </summary>
+    public enum CustomActiveStatus
+    {
+        All = -1
+    }
+
+    public enum CustomBacnetObjectTypes
+    {
+        AnalogInput = 0,
+        BinaryValue = 5
+    }
+
+    public enum CustomObjectTypes
+    {
+        Analog = 1,
+        Binary = 2
+    }
+
+    /// <summary>
+    /// Aggregation types a binary template object keeps: value and binary change value.
+    /// </summary>
+    public enum BACnetAggregationFunction
+    {
+        DEFAULT = 1,
+        ONSTATECHANGE = 4
+    }
+
+    public enum MelvobexGroupByViewType
+    {
+        Monitor = 3,
+        AGGREGATION = 4,
+        LiveValue = 5,
+        CHANNLMONITOR = 6
+    }
+
+    public enum SelectedContainerViewType
+    {
+        MainFolder = 1,
+        Template = 2
+    }
+
+    public enum MelvobexDeviceType
+    {
+        METERCONTROLLER = 1
+    }
+
+    /// <summary>
+    /// controllerType of a saved network device: 1 IP controller, 2 MS/TP device.
+    /// </summary>
+    public enum CustomEnumOfControllerType
+    {
+        IPController = 1,
+        MSTPController = 2
+    }
+
+    /// <summary>
+    /// networkDeviceType of a saved network device.
+    /// </summary>
+    public enum CustomEnumOfNetworkDevices
+    {
+        BACnet = 1,
+        Trend = 2
+    }
+
+    /// <summary>
+    /// Node kinds used when a saved local mapping is rebuilt: BACnet type and object nodes, Trend
+    /// type (997) and object (996) nodes, and Melvobex objects.
+    /// </summary>
+    public enum UsedForm
+    {
+        BACnetDevice = 3,
+        BACnetObjectTypes = 4,
+        MelvobexObject = 9,
+        TrendType996 = 996,
+        TrendDevice997 = 997
+    }
+
+    /// <summary>
+    /// Item type text of a stored aggregation.
+    /// </summary>
+    public enum EnumOfReportType
+    {
+        CONTAINER,
+        OBJECT
+    }
+
+    public enum ErrorCodes
+    {
+        ExceptionOccurred = -1
+    }
+
+    public static class CustomEnum
+    {
+        /// <summary>
+        /// deviceActionOn of the panel the container dialog works on.
+        /// </summary>
+        public enum Actions
+        {
+            ASSIGN_CONTAINER_TO_MELVOBEX = 1,
+            ASSIGN_CONTAINER_TO_AC_CONTROLLER = 2
+        }
+
+        public enum ContainerType
+        {
+            CUSTOM = 2
+        }
+
+        public enum NodeTypes
+        {
+            CONTAINER_OBJECT = 9
+        }
+    }
+
+    public enum CustomEnumOfContainerType
+    {
+        TEMPLATE_CONTAINER = 2
+    }
+
+    public static class CustomEnumerators
+    {
+        /// <summary>
+        /// Site types as SiteType numbers them.
+        /// </summary>
+        public enum CustomEnumOfSiteTypes
+        {
+            MELVOBEX = 1,
+            MIVONO = 2,
+            MIVONO_MELVOBEX = 3
+        }
+    }
+
+    /// <summary>
+    /// Where a mapping is opened from, as OpenMappingFrom numbers it.
+    /// </summary>
+    public enum CustomEnumOfSaveMapping
+    {
+        SERVER = 1,
+        LOCAL = 2
+    }
+
+    /// <summary>
+    /// Melvobex objects whose properties are shown: the two kinds an object node has (9, 999).
+    /// </summary>
+    public enum ObjectType
+    {
+        Value = 9,
+        Switch = 999
+    }
+
+    public enum ObjectTypes
+    {
+        ANALOG = 9
+    }
+
+    public static class BSMDeviceProperty
+    {
+        public enum ControllerType
+        {
+            MELVOBEX = 1,
+            MIVONO = 2
+        }
+    }
+
+    public enum DevicePropertyType
+    {
+        BACnetDeviceObject = 1
+    }
+
+    public enum DeviceAction
+    {
+        Create = 0,
+        Merge = 1
+    }
+
+    /// <summary>
+    /// A Trend object node kind and the Trend object controller type.
+    /// </summary>
+    public enum DeviceCommisionControllerTypes
+    {
+        TREND_CONTROLLER_OBJECT = 2,
+        TREND_CONTROLLER_DEVICE = 996
+    }
+
+    public enum BACnetAddressTypes
+    {
+        TREND_TYPE = 997
+    }
+
+    /// <summary>
+    /// Column of the company detail table.
+    /// </summary>
+    public enum CompanyDetailTable
+    {
+        COMPANYDETAILS
+    }
+
+    /// <summary>
+    /// Number of groups the objects are split into for the scan threads of a mapping save.
+    /// </summary>
+    public enum ScanningAbortableTaskTime
+    {
+        ThreadForMapping = 7
     }
 }

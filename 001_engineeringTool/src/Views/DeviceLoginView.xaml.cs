@@ -298,8 +298,8 @@ namespace engineeringTool.Views
                                             ipToolWindowResponse.password = InputConfirmPassword.Password;
                                             ipToolWindowResponse.token = token;
 
-                                            int result = IpDeviceLayer.UpdatePassword(ipToolDevice.macAddress, InputConfirmPassword.Text, (int)NormalStatus.ACTIVE, UserDetail.GetUserId(), Utilities.GetCurrentDataTimeMilisecond());
-                                            int resultMelvobexDevice = MelvobexDeviceLayer.UpdateMelvobexDevice(InputMelvobexDeviceId.Text, InputConfirmPassword.Password.ToString(), (int)NormalStatus.ACTIVE, UserDetail.GetUserId());
+                                            int result = IpDeviceLayer.UpdatePassword(ipToolDevice.macAddress, InputConfirmPassword.Text, (int)NormalStatusResponse.ACTIVE, UserDetail.GetUserId(), Utilities.GetCurrentDataTimeMilisecond());
+                                            int resultMelvobexDevice = MelvobexDeviceLayer.UpdateMelvobexDevice(InputMelvobexDeviceId.Text, InputConfirmPassword.Password.ToString(), (int)NormalStatusResponse.ACTIVE, UserDetail.GetUserId());
                                             busyIndicator.IsBusy = false;
                                             CustomMessageBox.Show(FixStrings.MessageBoxInformationString, responseRootObjects.response.message.ToString(), MessageBoxButton.OK, MessageBoxImage.Information, this);
 
