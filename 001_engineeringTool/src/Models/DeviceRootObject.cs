@@ -17,7 +17,6 @@ namespace engineeringTool.Models
     /// </summary>
     public class ModifiedDeviceRoot
     {
-        public ResponseHeader responseHeader { get; set; }
         public Sites site { get; set; }
         public List<BsmDevice> newDevices { get; set; }
         public List<BsmDevice> modifiedDevices { get; set; }

@@ -8,7 +8,6 @@ namespace engineeringTool.Models
     /// </summary>
     public class MappedTrendDevice
     {
-        public string id { get; set; }
         public string trendDeviceClientId { get; set; }
         public bool isActive { get; set; }
         public string ip { get; set; }
@@ -31,7 +30,6 @@ namespace engineeringTool.Models
     /// </summary>
     public class MappedTrendObject
     {
-        public string id { get; set; }
         public string trendObjectClientId { get; set; }
         public string objectName { get; set; }
         public string objectType { get; set; }
