@@ -62,8 +62,8 @@ namespace engineeringTool.BusinessL
             {
                 engineeringToolView.observableCollectionMelvobexDeviceTree.Clear();
                 engineeringToolView.observableCollectionMivonoDeviceTree.Clear();
-                engineeringToolView.TreeViewMivonoCategoryView.ItemsSource = engineeringToolView.observableCollectionMelvobexDeviceTree;
-                engineeringToolView.TreeViewMelvobexCategoryView.ItemsSource = engineeringToolView.observableCollectionMivonoDeviceTree;
+                engineeringToolView.TreeViewMivonoCategoryView.ItemsSource = engineeringToolView.observableCollectionMivonoDeviceTree;
+                engineeringToolView.TreeViewMelvobexCategoryView.ItemsSource = engineeringToolView.observableCollectionMelvobexDeviceTree;
                 engineeringToolView.ItemsPropertiesGrid.SelectedObject = null;
             }));
         }
@@ -75,8 +75,8 @@ namespace engineeringTool.BusinessL
                engineeringToolView.observableCollectionMelvobexDeviceTree.Clear();
                engineeringToolView.observableCollectionMivonoDeviceTree.Clear();
                engineeringToolView.TreeViewBACnet.ItemsSource = engineeringToolView.observableCollectionBACnetTree;
-               engineeringToolView.TreeViewMivonoCategoryView.ItemsSource = engineeringToolView.observableCollectionMelvobexDeviceTree;
-               engineeringToolView.TreeViewMelvobexCategoryView.ItemsSource = engineeringToolView.observableCollectionMivonoDeviceTree;
+               engineeringToolView.TreeViewMivonoCategoryView.ItemsSource = engineeringToolView.observableCollectionMivonoDeviceTree;
+               engineeringToolView.TreeViewMelvobexCategoryView.ItemsSource = engineeringToolView.observableCollectionMelvobexDeviceTree;
                engineeringToolView.ItemsPropertiesGrid.SelectedObject = null;
                engineeringToolView.BacnetDeviceWaterMark();
                engineeringToolView.MelvobexDeviceWaterMark();

@@ -288,7 +288,7 @@ namespace engineeringTool.Views
             CopyRenameContainerView copyRenameContainerView = new CopyRenameContainerView(copyTreeViewData);
             copyRenameContainerView.Owner = Window.GetWindow(this);
             // Sized as 535 by 220 relative to this window's content.
-            copyRenameContainerView = BusinessL.Utilities.SetWindowSizeProperties(copyRenameContainerView, Content as FrameworkElement, 535, 220);
+            copyRenameContainerView = (CopyRenameContainerView)BusinessL.Utilities.SetWindowSizeProperties(copyRenameContainerView, Content as FrameworkElement, 535, 220);
             copyRenameContainerView.ShowDialog();
         }
         private void ChkContainerItem_Checked(object sender, RoutedEventArgs e)

@@ -434,11 +434,11 @@ namespace engineeringTool.Views
                     }
                     if (siteSelectWindow.openMappingFrom == (int)StatusCode.SERVER)
                     {
-                        MuiOpenFromLocally_click(sender, e);
+                        MuiOpenFromServer_click(sender, e);
                     }
                     else if (siteSelectWindow.openMappingFrom == (int)StatusCode.LOCAL)
                     {
-                        MuiOpenFromServer_click(sender, e);
+                        MuiOpenFromLocally_click(sender, e);
                     }
                     else
                     {
@@ -726,7 +726,7 @@ namespace engineeringTool.Views
 
                         //Saving mapping
                         SetBusyIndicatorMessage(BusyIndicatorMessageAndActionListeners.SendingToServerString, false, true);
-                        MappingResponse mappingResponse = await DeviceMapping.SavingDeviceMapping(options.description, options.title, this);
+                        MappingResponse mappingResponse = await DeviceMapping.SavingDeviceMapping(options.title, options.description, this);
                         // The window title takes the entered title whatever the save status,
                         // including ERROR.
                         Title = options.title.ToString();

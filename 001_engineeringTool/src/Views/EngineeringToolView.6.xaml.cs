@@ -16,7 +16,6 @@ using engineeringTool.Models;
 using engineeringTool.Services;
 using Newtonsoft.Json;
 using engineeringTool.Trend;
-using TrendTCPDriver;
 
 namespace engineeringTool.Views
 {
@@ -37,7 +36,7 @@ namespace engineeringTool.Views
                 ObservableCollection<TreeViewData> rootTreeNodes = null;
 
                 TreeViewData seletedMelvobexItems = new TreeViewData();
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 MenuItem treeViewitem = sender as MenuItem;
                 seletedMelvobexItems = treeViewitem.DataContext as TreeViewData;
                 // deviceActionOn is set when the Melvobex or Mivono context menu opens, so it names
@@ -150,7 +149,7 @@ namespace engineeringTool.Views
         {
             try
             {
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 MenuItem treeViewitem = sender as MenuItem;
                 TreeViewData seletedMelvobexItems = treeViewitem.DataContext as TreeViewData;
                 string messageString = UserMessages.AreYouSureYouWantToSetDefaultAggregationstring;
@@ -245,7 +244,7 @@ namespace engineeringTool.Views
         /// </summary>
         private void MuiSaveTemplate_click(object sender, RoutedEventArgs e)
         {
-            this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+            this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
             string messageString = UserMessages.AreYouSureYouWantSaveTemplateString;
             MenuItem treeViewItem = sender as MenuItem;
             TreeViewData seletedTreeViewData = treeViewItem.DataContext as TreeViewData;
@@ -296,7 +295,7 @@ namespace engineeringTool.Views
             try
             {
                 ObservableCollection<TreeViewData> rootTreeNodes = null;
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 MenuItem treeViewitem = sender as MenuItem;
                 TreeViewData seletedTreeViewData = treeViewitem.DataContext as TreeViewData;
                 if (this.deviceActionOn == (int)DeviceActionOn.MIVONO_DEVICE)
@@ -361,7 +360,7 @@ namespace engineeringTool.Views
         {
             try
             {
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 MenuItem treeViewitem = sender as MenuItem;
                 TreeViewData seletedTreeViewData = treeViewitem.DataContext as TreeViewData;
                 SetObjectIconView setObjectIconView = new SetObjectIconView(seletedTreeViewData, this);
@@ -391,7 +390,7 @@ namespace engineeringTool.Views
         {
             try
             {
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 MenuItem treeViewitem = sender as MenuItem;
                 TreeViewData seletedTreeViewData = treeViewitem.DataContext as TreeViewData;
                 string messageString = UserMessages.AreYouSureYouWantToDeleteString;
@@ -419,7 +418,7 @@ namespace engineeringTool.Views
             try
             {
                 ObservableCollection<TreeViewData> rootTreeNodes = null;
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 MenuItem treeViewitem = sender as MenuItem;
                 TreeViewData seletedTreeViewData = treeViewitem.DataContext as TreeViewData;
                 AssignObjectInContainerOrGroupView assignObject = null;
@@ -458,7 +457,7 @@ namespace engineeringTool.Views
         {
             try
             {
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 MenuItem treeViewitem = sender as MenuItem;
                 TreeViewData seletedTreeViewData = treeViewitem.DataContext as TreeViewData;
                 // When nothing is multi-selected, the clicked item is added on its own so the
@@ -494,7 +493,7 @@ namespace engineeringTool.Views
                 // This records that the following menu actions apply to the Melvobex tree. The
                 // Mivono handler sets the other value.
                 this.deviceActionOn = (int)DeviceActionOn.SENINLL_DEVICE;
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 ContextMenu seletedTreeViewData = sender as ContextMenu;
                 // The open menu is kept in cMenu while it is open. The Closed handlers reset it to
                 // null.
@@ -527,7 +526,7 @@ namespace engineeringTool.Views
             try
             {
                 this.deviceActionOn = (int)DeviceActionOn.MIVONO_DEVICE;
-                this.SetBusyIndicatorMessage(string.Empty, isSetOnlyMessage: false, isVisble: false);
+                this.SetBusyIndicatorMessage(string.Empty, showCancelButton: false, showAbortButton: false);
                 ContextMenu seletedTreeViewData = sender as ContextMenu;
                 cMenu = seletedTreeViewData;
                 TreeViewData menuDataContext = seletedTreeViewData.DataContext as TreeViewData;

@@ -290,7 +290,7 @@ namespace engineeringTool.Views
                     InitializedCancellationToken();
                     SaveMappingConfirmationView iViewS = new SaveMappingConfirmationView(FixStrings.SaveMappingString, DynamicMessage.DoYouWantToSaveTheChangesToNot(title));
                     iViewS.Owner = Window.GetWindow(this);
-                    iViewS = (SaveMappingConfirmationView)iViewS.SetWindowSizeProperties((FrameworkElement)Content, 550, 235, false, false);
+                    iViewS = (SaveMappingConfirmationView)Utilities.SetWindowSizeProperties(iViewS, (FrameworkElement)Content, 550, 235, false, false);
                     iViewS.Activate();
                     iViewS.ShowDialog();
 
@@ -487,7 +487,7 @@ namespace engineeringTool.Views
             // Nothing happens when no cancellable task has set up a token source.
             if (cancellationTokenSource != null)
             {
-                SetBusyIndicatorOnlyMessage(FixStrings.SET_TASK_CANCELED, messageDescription: false, cancelButton: true);
+                SetBusyIndicatorOnlyMessage(FixStrings.SET_TASK_CANCELED, showCancelButton: false, showAbortButton: true);
                 // The flag is set before Cancel() because callbacks registered on the token run
                 // inside Cancel() itself, and they must already see which button was pressed. Here
                 // 1 means cancel; the abort button sets 2.
@@ -505,7 +505,7 @@ namespace engineeringTool.Views
         {
             if (cancellationTokenSource != null)
             {
-                SetBusyIndicatorOnlyMessage(FixStrings.SET_TASK_CANCELED, messageDescription: true, cancelButton: false);
+                SetBusyIndicatorOnlyMessage(FixStrings.SET_TASK_CANCELED, showCancelButton: true, showAbortButton: false);
                 // Abort uses the same token as cancel and differs only in this flag value, 2, and
                 // in the busy indicator's layout. The flag must be set before Cancel() for the
                 // same reason as in the cancel handler.

@@ -45,7 +45,7 @@ namespace engineeringTool.Views
                 MappingResponse mappingResponse = new MappingResponse();
                 EngineeringToolView iView = sender as EngineeringToolView;
                 System.Windows.Window iViewc = null;
-                bool isOpened = Utilities.IsWindowOpen<System.Windows.Window>(FixStrings.IpToolString, out iViewc);
+                bool isOpened = Utilities.IsWindowOpen<System.Windows.Window>(FixStrings.IpToolString, ref iViewc);
                 // For Closing the scan and find in the engineering tool
                 if (iView.Uid.ToString() == WindowConfirmation.CLOSINGFROMHEAD.ToString())
                 {
@@ -258,7 +258,7 @@ namespace engineeringTool.Views
         {
             bool isPresent = false;
             System.Windows.Window iView = null;
-            Utilities.IsWindowOpen<System.Windows.Window>(FixStrings.IpToolString, out iView);
+            Utilities.IsWindowOpen<System.Windows.Window>(FixStrings.IpToolString, ref iView);
             // An open IP tool window supplies its live scan list. Otherwise the
             // scannedIpToolDevices list held by this view is used.
             if (iView != null)
