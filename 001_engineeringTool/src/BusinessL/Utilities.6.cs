@@ -917,11 +917,11 @@ namespace engineeringTool.BusinessL
             try
             {
                 if (parentContainerId.Length <= 0 &&
-                    (containerType == ((int)ContainerTypes.EQUIPMENT_TYPE) ||
-                    containerType == ((int)ContainerTypes.SYSTEM_TYPE) ||
-                    containerType == ((int)ContainerTypes.INSTALLATION_TYPE) ||
-                    containerType == ((int)ContainerTypes.GROUP_TYPE) ||
-                    (containerType == ((int)ContainerTypes.COMPOSITE_TYPE) &&
+                    (containerType == ((int)ContainerTypeIds.EQUIPMENT_TYPE) ||
+                    containerType == ((int)ContainerTypeIds.SYSTEM_TYPE) ||
+                    containerType == ((int)ContainerTypeIds.INSTALLATION_TYPE) ||
+                    containerType == ((int)ContainerTypeIds.GROUP_TYPE) ||
+                    (containerType == ((int)ContainerTypeIds.COMPOSITE_TYPE) &&
                     defaultConpositeType == CategoryType.SYSTEM.ToString().ToLower())))
                 {
                     isContainerTypeValid = true;
@@ -1046,22 +1046,22 @@ namespace engineeringTool.BusinessL
         }
 
         /// <summary>
-        /// Pasting is allowed only when acting on the tree view, and only for the listed container
-        /// types plus raw type 7. A null container gives false.
+        /// True (the paste is refused) when pasting into the Mivono tree a template or meter
+        /// container (ContainerTypeIds and raw type 7, the hybrid meter). A null container gives false.
         /// </summary>
         public static bool CheckCopyPasteContainerType(TreeViewData copyContainerData, int deviceActionOn)
         {
             bool result = false;
             try
             {
-                if(copyContainerData!=null && deviceActionOn == (int)DeviceActionOn.TreeView)
+                if(copyContainerData!=null && deviceActionOn == (int)DeviceActionOn.MIVONO_DEVICE)
                 {
-                    if (copyContainerData.property.type == (int)ContainerTypes.EQUIPMENT_TYPE ||
-                        copyContainerData.property.type == (int)ContainerTypes.SYSTEM_TYPE ||
-                        copyContainerData.property.type == (int)ContainerTypes.COMPOSITE_TYPE ||
-                        copyContainerData.property.type == (int)ContainerTypes.LOOP_TYPE ||
-                        copyContainerData.property.type == (int)ContainerTypes.INSTALLATION_TYPE ||
-                        copyContainerData.property.type == (int)ContainerTypes.GROUP_TYPE||
+                    if (copyContainerData.property.type == (int)ContainerTypeIds.EQUIPMENT_TYPE ||
+                        copyContainerData.property.type == (int)ContainerTypeIds.SYSTEM_TYPE ||
+                        copyContainerData.property.type == (int)ContainerTypeIds.COMPOSITE_TYPE ||
+                        copyContainerData.property.type == (int)ContainerTypeIds.LOOP_TYPE ||
+                        copyContainerData.property.type == (int)ContainerTypeIds.INSTALLATION_TYPE ||
+                        copyContainerData.property.type == (int)ContainerTypeIds.GROUP_TYPE||
                         copyContainerData.property.type == 7)
                     {
                         result = true;
@@ -1129,5 +1129,18 @@ namespace engineeringTool.BusinessL
             }
         }
 
+    }
+    /// <summary>
+    /// Container type ids checked by CheckCopyPasteContainerType and
+    /// CheckContainerTypeForCategoryAndGroupView: the template and meter ids of ContainerType.
+    /// </summary>
+    public enum ContainerTypeIds
+    {
+        EQUIPMENT_TYPE = ContainerType.Template,
+        SYSTEM_TYPE = ContainerType.Digital_Three_Phase_Electric_Meter,
+        COMPOSITE_TYPE = ContainerType.Digital_Gas_Meter,
+        LOOP_TYPE = ContainerType.Digital_Water_Meter,
+        INSTALLATION_TYPE = ContainerType.Digital_Heat_Meter,
+        GROUP_TYPE = ContainerType.Digital_Single_Phase_Electric_Meter
     }
 }

@@ -29,7 +29,7 @@ namespace engineeringTool.Mapping
             System.Collections.ObjectModel.ObservableCollection<IpToolPhysicalDevice> scanTimeDevices = new System.Collections.ObjectModel.ObservableCollection<IpToolPhysicalDevice>();
             FunctionStatusResponse functionStatusResponse = new FunctionStatusResponse();
             Window ipToolWindow = null;
-            bool ipToolWindowReturn = Utilities.IsWindowOpen<Window>(FixStrings.IpToolString, out ipToolWindow);
+            bool ipToolWindowReturn = Utilities.IsWindowOpen<Window>(FixStrings.IpToolString, ref ipToolWindow);
             int deviceInProgressMode = 0;
             // The open IP tool window's list takes precedence. The view's list is used only when
             // no such window is found. A window that is not an IpToolView yields no devices.

@@ -94,8 +94,8 @@ namespace engineeringTool.Services
                         engineeringToolView.DeviceMelvobexPanelView = Utilities.Integer(CustomEnumOfDevicePanelView.DEVICEONLY);
                         engineeringToolView.DeviceMivonoPanelView = Utilities.Integer(CustomEnumOfDevicePanelView.DEVICE_AND_CONTAINER_AND_OBJECT);
 
-                        engineeringToolView.observableCollectionMelvobexDeviceTree = TreeViewDataPropertyService.ChangeMelvobexDeviceCategoryView(engineeringToolView.observableCollectionMelvobexDeviceTree);
-                        engineeringToolView.observableCollectionMivonoDeviceTree = TreeViewDataPropertyService.ChangeMivonoDeviceCategoryView(engineeringToolView.observableCollectionMivonoDeviceTree);
+                        TreeViewDataPropertyService.ChangeMelvobexDeviceCategoryView(engineeringToolView.observableCollectionMelvobexDeviceTree);
+                        TreeViewDataPropertyService.ChangeMivonoDeviceCategoryView(engineeringToolView.observableCollectionMivonoDeviceTree);
 
                         engineeringToolView.BacnetDeviceWaterMark();
                         engineeringToolView.MelvobexDeviceWaterMark();
