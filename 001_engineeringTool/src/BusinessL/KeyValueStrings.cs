@@ -212,8 +212,10 @@ namespace engineeringTool.BusinessL
         {
             int description;
             // The reserved argument must be 0. The connection flags written to description are not
-            // used; only the boolean result is returned.
-            return InternetGetConnectedState(out description, 0);
+            // used; only the boolean result is returned. Where wininet.dll is missing (Mono), .NET's
+            // own network-availability test answers.
+            try { return InternetGetConnectedState(out description, 0); }
+            catch (DllNotFoundException) { return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable(); }
         }
     }
 

@@ -86,7 +86,7 @@ namespace engineeringTool.Services
         // fetch devices modified after
         public async Task<object> GetModifiedDevicesFromServer()
         {
-            return await Task.Run(async () =>
+            return await Task.Run<object>(async () =>
             {
                 if (Utilities.CheckInternetConnectivity())
                 {
