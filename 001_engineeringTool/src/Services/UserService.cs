@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading.Tasks;
 using APIStatus = engineeringTool.Models.NormalStatus;
+using UserLoginObject = engineeringTool.Entities.LoginEngineeringToolRootObject;
 
 namespace engineeringTool.Services
 {
