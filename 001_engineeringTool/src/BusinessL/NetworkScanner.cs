@@ -23,6 +23,12 @@ namespace engineeringTool.BusinessL
         private bool cancel = false;
         private List<int> scannedIps;
         private System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        /// <summary>
+        /// The Windows Forms timer ticks only through a Windows message loop. Elsewhere (Mono, where
+        /// Windows Forms needs an X display) a thread-pool timer gives the same one-second ticks.
+        /// </summary>
+        private static readonly bool formsMessageLoop = Environment.OSVersion.Platform == PlatformID.Win32NT;
+        private System.Threading.Timer poolTimer;
         private Action<int, List<IPInfo>> progress;
         private int TotalIps;
         private int RequistedIPCount;
@@ -37,7 +43,10 @@ namespace engineeringTool.BusinessL
             this.progress = Progress;
             timer.Interval = 1000;
             timer.Tick += new EventHandler(this.Timer_Tick);
-            timer.Start();
+            if (formsMessageLoop)
+                timer.Start();
+            else
+                poolTimer = new System.Threading.Timer(state => Timer_Tick(null, EventArgs.Empty), null, timer.Interval, timer.Interval);
             scannedIps = new List<int>();
             Ips = new SortedList<int, IPInfo>();
             IPAddress IP = IPBase;
@@ -64,7 +73,7 @@ namespace engineeringTool.BusinessL
                     TotalIps++;
                     t.Start();
 
-                    if (i % 20 == 0)
+                    if (i % 20 == 0 && formsMessageLoop)
                     {
                         Application.DoEvents();
                     }
@@ -115,7 +124,10 @@ namespace engineeringTool.BusinessL
             int count = cancel ? TotalIps : scannedIps.Count;
             if (count == TotalIps)
             {
-                timer.Stop();
+                if (formsMessageLoop)
+                    timer.Stop();
+                else
+                    poolTimer.Dispose();
             }
             lock (Ips)
             {

@@ -137,5 +137,18 @@ namespace engineeringTool.Properties {
                 return ((decimal)(this["DefaultTimeout"]));
             }
         }
+
+        /// <summary>
+        /// Network the IP tool sweeps (.0 to .253 of this /24 base). This machine's loopback network by default; empty sweeps the network of the host's first IPv4 address.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SettingsDescriptionAttribute("Network the IP tool sweeps (.0 to .253 of this /24 base). This machine's loopback network by default; empty sweeps the network of the host's first IPv4 address.")]
+        [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.0")]
+        public string IpToolSweepBase {
+            get {
+                return ((string)(this["IpToolSweepBase"]));
+            }
+        }
     }
 }

@@ -1337,13 +1337,19 @@ namespace engineeringTool.Views
         }
 
         /// <summary>
-        /// The result is the /24 network address of the first IPv4 address of this host, with the
-        /// last octet replaced by 0. Host a.b.c.d gives "a.b.c.0". Returns null when the host has
+        /// The result is the IpToolSweepBase setting when it is set. Otherwise it is the /24 network
+        /// address of the first IPv4 address of this host, with the last octet replaced by 0. Host a.b.c.d gives "a.b.c.0". Returns null when the host has
         /// no IPv4 address or name resolution fails.
         /// </summary>
         private static string GetSystemNetworkGateway()
         {
             string Gateway = null;
+            // The sweep base comes from the settings (this machine's loopback network by
+            // default); only an empty setting sweeps the host's own network.
+            if (Properties.Settings.Default.IpToolSweepBase.Trim().Length > 0)
+            {
+                return Properties.Settings.Default.IpToolSweepBase.Trim();
+            }
             try
             {
                 string hostname = Dns.GetHostName();
