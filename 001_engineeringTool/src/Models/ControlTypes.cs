@@ -204,14 +204,15 @@ namespace engineeringTool.Models
         TREND_OBJECT = 996,
         TREND_MSTP_DEVICE = 993,
         /// <summary>
-        /// Further names for node kinds, compared only as numbers: the Trend folder, a Trend IP
-        /// outstation, a LAN node, an MS/TP (IQeco) outstation, and meter containers. The object
+        /// Further names for node kinds, compared only as numbers: the Trend folder (twice: the
+        /// Add LAN dialog acts on the folder, under which it adds the LAN node), a Trend IP
+        /// outstation, an MS/TP (IQeco) outstation, and meter containers. The object
         /// type nodes built during a Trend scan take 998, a number of their own, because the
         /// names of 997, 999 and the other kinds above are compared as text.
         /// </summary>
         TREND_LAN_DEVICE = -2,
         TREND_CONTROLLER = 994,
-        TREND_LAN = 995,
+        TREND_LAN = -2,
         TREND_DEVICE_IQECO = 993,
         TREND_OBJECT_DEVICE = 998,
         METER = 8,

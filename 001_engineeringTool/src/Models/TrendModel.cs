@@ -1,4 +1,4 @@
-using TControl = TrendTCPDriver.Control;
+using TControl = TObjectType;
 
 namespace engineeringTool.Models
 {
@@ -18,10 +18,10 @@ namespace engineeringTool.Models
             public string deviceId { get; set; }
             public int portNo { get; set; }
             /// <summary>
-            /// TControl is the alias for TrendTCPDriver.Control. Both type and objectType describe
+            /// TControl is the alias for the driver's TObjectType. Both type and objectType describe
             /// a type, and nothing here keeps them in step.
             /// </summary>
-            public TControl.TObjectType objectType { get; set; }
+            public TControl objectType { get; set; }
             public int CNCsPort { get; set; }
         }
 

@@ -10,7 +10,6 @@ using static engineeringTool.Models.TrendModel;
 using System.Collections.Generic;
 using java.util;
 using System.Linq;
-using TrendTCPDriver;
 using engineeringTool.Trend;
 using engineeringTool.Mapping;
 using engineeringTool.BACnet;
