@@ -555,6 +555,8 @@ namespace engineeringTool.BACnet
                     if (ReadProperty(comm, adr, object_id, BacnetPropertyIds.PROP_PROPERTY_LIST, ref value_list_tmp))
                     {
                         BacnetPropertyValue prop_all = value_list_tmp.Last();
+                        // A property list never holds the object name, so it is read on its own.
+                        ReadProperty(comm, adr, object_id, BacnetPropertyIds.PROP_OBJECT_NAME, ref value_list_tmp);
                         foreach (BacnetValue p in prop_all.value)
                         {
                             BacnetPropertyIds prop = (BacnetPropertyIds)(uint)p.Value;

@@ -253,9 +253,9 @@ namespace engineeringTool.BusinessL
             {
                 try
                 {
-                    if (eToolView.observableCollectionBACnetTree != null)
+                    if (BACnetTree != null)
                     {
-                        foreach (var ipController in eToolView.observableCollectionBACnetTree)
+                        foreach (var ipController in BACnetTree)
                         {
                             if (ipController.property.type == (int)BacnetObjectNodeTypes.NODE_BACNETTYPE_TREE)
                             {
@@ -289,7 +289,7 @@ namespace engineeringTool.BusinessL
                                             // Invoke waits for the UI thread while locker is held,
                                             // the UI thread must not wait on locker during this
                                             // call.
-                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
+                                            InvokeOnTree(delegate ()
                                             {
                                                 mstpController.childNodes.Add(bindMstpController);
                                             });
@@ -315,7 +315,7 @@ namespace engineeringTool.BusinessL
                                         if (searchIp == null)
                                         {
                                             var bindIPController = DesignControllerForTree(ipController, adr, deviceName, deviceId, portNo, strBacnetAddress, (int)MappingBacnetObjectTypes.NODE_UDPIP);
-                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
+                                            InvokeOnTree(delegate ()
                                             {
                                                 ipController.childNodes.Add(bindIPController);
                                             });
@@ -334,10 +334,14 @@ namespace engineeringTool.BusinessL
                                 foreach (var itemIp in ipController.childNodes.ToList())
                                 {
                                     foreach (var itemMstp in ipController.childNodes.ToList())
-                                        if (((itemIp.property.ipAddress.Trim() == itemMstp.bacnetAddress.adr.ToString().Trim() && itemMstp.bacnetAddress.adr.ToString().Trim() != null) && itemIp.bacnetAddress.RoutedSource == null))
+                                        if (((itemIp.property.ipAddress.Trim() == itemMstp.bacnetAddress.ToString().Trim() && itemMstp.bacnetAddress.RoutedSource != null) && itemIp.bacnetAddress.RoutedSource == null))
                                         {
-                                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate ()
+                                            // A routed device that came before its router moves under
+                                            // it and becomes an MS/TP node, as if it had come after.
+                                            InvokeOnTree(delegate ()
                                             {
+                                                itemMstp.parentNode = itemIp;
+                                                itemMstp.property.type = (int)MappingBacnetObjectTypes.NODE_MSTP;
                                                 itemIp.childNodes.Add(itemMstp);
                                                 ipController.childNodes.Remove(itemMstp);
                                             });
@@ -348,8 +352,7 @@ namespace engineeringTool.BusinessL
                                 // change then marks the mapping as unsaved.
                                 if (UserDetail.GetSiteId().Length > 0)
                                 {
-                                    eToolView.IsSave = false;
-                                    eToolView.BindMappingStatusImage(engineeringTool.Models.MappingSave.UNSAVED);
+                                    MarkMappingUnsaved();
                                 }
                             }
 
@@ -364,6 +367,31 @@ namespace engineeringTool.BusinessL
                     EtLogs.WriteLine(FixStrings.TraceErrorString + Utilities.GetCurrentMethodName() + ex.Message);
                 }
             }
+        }
+
+        /// <summary>
+        /// The BACnet tree the I-Ams go into: the main window's.
+        /// </summary>
+        protected virtual ObservableCollection<TreeViewData> BACnetTree
+        {
+            get { return eToolView.observableCollectionBACnetTree; }
+        }
+
+        /// <summary>
+        /// Runs a change of the bound BACnet tree on the UI thread; Invoke waits until it is done.
+        /// </summary>
+        protected virtual void InvokeOnTree(ThreadStart change)
+        {
+            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, change);
+        }
+
+        /// <summary>
+        /// Marks the site mapping as unsaved after a tree change.
+        /// </summary>
+        protected virtual void MarkMappingUnsaved()
+        {
+            eToolView.IsSave = false;
+            eToolView.BindMappingStatusImage(engineeringTool.Models.MappingSave.UNSAVED);
         }
 
         /// <summary>
@@ -856,6 +884,8 @@ namespace engineeringTool.BusinessL
                 if (ret)
                 {
                     var lastValue = properties.Last();
+                    // A property list never holds the object name, so it is read on its own.
+                    ReadProperty(comm, adr, object_id, BacnetPropertyIds.PROP_OBJECT_NAME, ref properties, uint.MaxValue);
 
                     foreach (BacnetValue propertyValue in lastValue.value)
                     {
