@@ -271,7 +271,7 @@ namespace engineeringTool.Services
         public Task<Object> GetModifiedContainerFromServer()
         {
 
-            return Task.Run(async () =>
+            return Task.Run<Object>(async () =>
             {
                 if (Utilities.CheckInternetConnectivity())
                 {
