@@ -117,8 +117,8 @@ namespace engineeringTool.BACnet
 
         /// <summary>
         /// Rescans one group node. It re-reads the device's whole object list and keeps only
-        /// entries whose text, with RemoveIntegers applied, equals the node's types. Children are
-        /// cleared only when the list was read.
+        /// entries whose text, with RemoveIntegers and RemoveSamicolumns applied, equals the node's
+        /// types. Children are cleared only when the list was read.
         /// </summary>
         public static System.Collections.ObjectModel.ObservableCollection<TreeViewData> ScanControllerTypeBacnetValue(TreeViewData treeViewData, BacnetClient bacnetClient)
         {
@@ -145,7 +145,7 @@ namespace engineeringTool.BACnet
                 }
                 if (bacnetObjects != null && bacnetObjects.Count > 0)
                 {
-                    List<BacnetValue> bacnetObjValues = (from o in bacnetObjects where o.Value.ToString().RemoveIntegers() == treeViewData.types select o).ToList();
+                    List<BacnetValue> bacnetObjValues = (from o in bacnetObjects where o.Value.ToString().RemoveIntegers().RemoveSamicolumns() == treeViewData.types select o).ToList();
                     // The child collection is replaced, not changed in place.
                     treeViewData.childNodes = GetBacnetValueByType(bacnetObjValues, treeViewData);
                 }

@@ -425,10 +425,10 @@ namespace engineeringTool.Views
                     if (treeViewData.childNodes.Count > 0 && bacnetValues != null)
                     {
                         // Iterates a snapshot so that removals do not invalidate the enumeration.
-                        // Only children of type Binary_Output are removed before regrouping.
+                        // Only the type group children are removed before regrouping.
                         foreach (var item in treeViewData.childNodes.ToList())
                         {
-                            if (item.property.type == (int)BACnetDeviceObjectReference.Binary_Output)
+                            if (item.property.type == (int)TreeViewChilds.Type_Group)
                             {
                                 // Invoke is synchronous, so each removal has finished before the
                                 // loop continues.
