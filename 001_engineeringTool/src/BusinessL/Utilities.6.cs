@@ -45,18 +45,18 @@ namespace engineeringTool.BusinessL
                         if (treeViewData.property.type == (int)ControllerTypes.BACNET_IP_NETWORK ||
                             treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_IP_NETWORK)
                         {
-                            objectList = DeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject = false);
+                            objectList = DeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject);
                         }
                         //mstp device
                         else if (treeViewData.property.type == (int)ControllerTypes.BACNET_IP_MSTP_NETWORK ||
                             treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_IP_MSTP_NETWORK)
                         {
-                            objectList = MstpDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject = false);
+                            objectList = MstpDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject);
                         }
                         else if (treeViewData.property.type == (int)ControllerTypes.SMTP_NETWORK ||
                                 treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_SMTP_NETWORK)
                         {
-                            objectList = TypeDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject = false);
+                            objectList = TypeDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject);
                         }
                         else if (treeViewData.property.type == (int)ControllerTypes.JACE_7_PLUS_PLUS ||
                                  treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_JACE_7_PLUS_PLUS_NETWORK)
@@ -125,19 +125,19 @@ namespace engineeringTool.BusinessL
                         if (treeViewData.property.type == (int)ControllerTypes.BACNET_IP_NETWORK ||
                             treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_IP_NETWORK)
                         {
-                            objectList = DeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject = false);
+                            objectList = DeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject);
                         }
 
                         //mstp device
                         else if (treeViewData.property.type == (int)ControllerTypes.BACNET_IP_MSTP_NETWORK ||
                                  treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_IP_MSTP_NETWORK)
                         {
-                            objectList = MstpDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject = false);
+                            objectList = MstpDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject);
                         }
                         else if (treeViewData.property.type == (int)ControllerTypes.SMTP_NETWORK ||
                                  treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_SMTP_NETWORK)
                         {
-                            objectList = TypeDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject = false);
+                            objectList = TypeDeviceCollectObject(treeViewData, objectList, bACnetClientProcess, wantReScannedObject);
                         }
                         else if (treeViewData.property.type == (int)ControllerTypes.JACE_7_PLUS_PLUS ||
                                  treeViewData.property.type == (int)ControllerTypes.MELVOBEX_BACNET_JACE_7_PLUS_PLUS_NETWORK)
@@ -184,12 +184,12 @@ namespace engineeringTool.BusinessL
                 if (childNode.property.type == (int)ControllerTypes.SMTP_NETWORK ||
                     childNode.property.type == (int)ControllerTypes.MELVOBEX_BACNET_SMTP_NETWORK)
                 {
-                    objectList = TypeDeviceCollectObject(childNode, objectList, bACnetClientProcess, wantReScannedObject=false);
+                    objectList = TypeDeviceCollectObject(childNode, objectList, bACnetClientProcess, wantReScannedObject);
                 }
                 else if (childNode.property.type == (int)ControllerTypes.BACNET_IP_MSTP_NETWORK ||
                          childNode.property.type == (int)ControllerTypes.MELVOBEX_BACNET_IP_MSTP_NETWORK)
                 {
-                    objectList = MstpDeviceCollectObject(childNode, objectList, bACnetClientProcess, wantReScannedObject = false);
+                    objectList = MstpDeviceCollectObject(childNode, objectList, bACnetClientProcess, wantReScannedObject);
                 }
             } 
             return objectList;
@@ -203,7 +203,7 @@ namespace engineeringTool.BusinessL
         {
             foreach (var childNode in items.childNodes)
             {
-                objectList = TypeDeviceCollectObject(childNode, objectList, bACnetClientProcess, wantReScannedObject = false);
+                objectList = TypeDeviceCollectObject(childNode, objectList, bACnetClientProcess, wantReScannedObject);
             }
 
             return objectList;

@@ -150,11 +150,15 @@ namespace engineeringTool.Views
         }
 
         /// <summary>
-        /// Runs on every close, including the one caused by setting DialogResult, and sets Tag to
+        /// Runs on every close; unless a choice closed the dialog, it sets Tag to
         /// CloseWithoutAnyActions.
         /// </summary>
         private void CustomWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            if (DialogResult == true)
+            {
+                return;
+            }
             SaveMapping whereToShowSpace = new SaveMapping();
             whereToShowSpace.saveFor = MappingConfirmation.CloseWithoutAnyActions.ToString();
             Tag = whereToShowSpace;

@@ -27,6 +27,8 @@ namespace engineeringTool.Views
             LabelTitle.Text = message.ToString();
             LabelSiteName.Text = windows.loginDetails.siteName.ToString();
             LabelCompanyName.Text = windows.loginDetails.companyName.ToString();
+            InputMappingName.Text = title;
+            InputMappingDescriptions.Text = description;
         }
 
         /// <summary>
