@@ -44,7 +44,17 @@ namespace engineeringTool.Tests
         }
     }
 
-    public class TrendDriverTests : IClassFixture<TrendControllerFixture>
+    /// <summary>
+    /// The stand-in and the driver's single transport are shared by every Trend test class, so those
+    /// classes run one after another in this collection.
+    /// </summary>
+    [CollectionDefinition("Trend controller")]
+    public class TrendControllerCollection : ICollectionFixture<TrendControllerFixture>
+    {
+    }
+
+    [Collection("Trend controller")]
+    public class TrendDriverTests
     {
         private readonly TrendControllerFixture fixture;
 
