@@ -135,7 +135,15 @@ namespace Devices
                 {
                     using (client)
                     {
-                        try { handler(client); } catch (Exception) { }
+                        try
+                        {
+                            client.ReceiveTimeout = 5000;
+                            handler(client);
+                            // The client closes first (it reads one reply and closes), so the closed
+                            // connection waits out on its side and the port can be bound again at once.
+                            client.GetStream().Read(new byte[256], 0, 256);
+                        }
+                        catch (Exception) { }
                     }
                 });
             }
