@@ -67,7 +67,8 @@ namespace Tests
             try
             {
                 DatabaseLayer.CreateDatabase();
-                userService.DeleteAllData().Wait();
+                // The wipe a changed server URL runs (ConfigurationView); one missing table fails the whole batch.
+                Assert.True(userService.DeleteAllData().Result >= 0);
                 DataDetail.ClearDeviceData();
                 DataDetail.ClearContainerData();
                 UserDetail.InitUserDetail();
@@ -390,7 +391,7 @@ namespace Tests
             Assert.True(ValidationService.GetInstance().CheckTokenExpiredStatus(answer.responseHeader));
         }
 
-        /// <summary>Runs the server with a one-second token lifetime.</summary>
+        /// <summary>Runs the server with a three-second token lifetime (whole seconds: at least two after login).</summary>
         [Collection("Backend and local database")]
         public class ExpiredToken : IDisposable
         {
@@ -411,12 +412,12 @@ namespace Tests
                     seed = reader.ReadToEnd();
                 }
                 JObject data = JObject.Parse(seed);
-                data["tokenLifetimeSeconds"] = 1;
+                data["tokenLifetimeSeconds"] = 3;
                 File.WriteAllText(dataFile, data.ToString());
                 using (AccountJobsTests jobs = new AccountJobsTests(dataFile))
                 {
                     await jobs.LogIn(Engineer, EngineerPassword);
-                    await Task.Delay(2100);
+                    await Task.Delay(4100);
 
                     ContainerResponseRootObject answer = await ContainerService.GetInstance().UpdateContainerOnServer(
                         DesignJsonClass.UpdateContainerClassObject("any", string.Empty, "x", string.Empty));

@@ -634,7 +634,7 @@ namespace engineeringTool.Services
 
         /// <summary>
         /// Clears cached data tied to a user and company but keeps tbl_bsmMapping, tbl_units,
-        /// tbl_lastLogin and tbl_objectIcons, so saved mappings, unit types and last-login entries
+        /// tbl_lastLogin and tbl_objectIcon, so saved mappings, unit types and last-login entries
         /// survive a company switch. All statements go to the database in one call. Nothing is
         /// caught here, so a failure reaches the caller.
         /// </summary>
@@ -684,7 +684,7 @@ namespace engineeringTool.Services
                 query += "DELETE FROM tbl_bsmMapping;";
                 query += "DELETE FROM tbl_units;";
                 query += "DELETE FROM tbl_lastLogin;";
-                query += "DELETE FROM tbl_objectIcons;";
+                query += "DELETE FROM tbl_objectIcon;";
                 result = DataLayer.SQLiteCallbQuaryWithBoolStatus(query);
                 return result;
             });
