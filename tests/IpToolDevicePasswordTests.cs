@@ -26,7 +26,7 @@ namespace Tests
         const string DeviceIp = "127.0.0.4";
         const string NewPassword = "Device#2024";
 
-        readonly EdgeDevice device = EdgeDevice.Start(DeviceIp);
+        readonly EdgeDevice device = EdgeDevice.Start(DeviceIp, 0);
 
         public IpToolDevicePasswordTests()
         {
@@ -43,9 +43,9 @@ namespace Tests
             BackendServer.Stop();
         }
 
-        static async Task<CommanResponseRootObject> Send(object command)
+        async Task<CommanResponseRootObject> Send(object command)
         {
-            SocketCommandRequestResponse reply = await Utilities.SocketConnectAndDispose(DeviceIp, EdgeDevice.DefaultPort, Utilities.JsonObjectToString(command));
+            SocketCommandRequestResponse reply = await Utilities.SocketConnectAndDispose(DeviceIp, device.Port, Utilities.JsonObjectToString(command));
             return JsonConvert.DeserializeObject<CommanResponseRootObject>(reply.message);
         }
 

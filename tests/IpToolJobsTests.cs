@@ -16,7 +16,7 @@ namespace Tests
     /// <summary>
     /// The IP tool jobs (discover, log in, set credentials, set the base URL, start/stop the service, scan time,
     /// log out) through the program's command builders, socket helpers and scan-time process, against the edge
-    /// device stand-in (stubs/Devices/EdgeDevice.cs) on 127.0.0.3, port 8080 as the IP tool uses for every host.
+    /// device stand-in (stubs/Devices/EdgeDevice.cs) on 127.0.0.3.
     /// </summary>
     public class IpToolJobsTests : IDisposable
     {
@@ -25,8 +25,14 @@ namespace Tests
         const string DeviceClientId = "MLV-0001";
         const string DevicePassword = "Device#2024";
 
-        readonly EdgeDevice device = EdgeDevice.Start(DeviceIp);
-        readonly IpToolPhysicalDevice row = new IpToolPhysicalDevice { ipAddress = DeviceIp, portNo = 8080 };
+        // A free command port rather than 8080, so that test runs side by side do not share one device.
+        readonly EdgeDevice device = EdgeDevice.Start(DeviceIp, 0);
+        readonly IpToolPhysicalDevice row;
+
+        public IpToolJobsTests()
+        {
+            row = new IpToolPhysicalDevice { ipAddress = DeviceIp, portNo = device.Port };
+        }
 
         public void Dispose()
         {
@@ -126,6 +132,21 @@ namespace Tests
             Assert.Equal(1, changed.commandStatus);
             Assert.Equal(0, Login(DeviceClientId, DevicePassword).commandStatus);
             Assert.Equal(1, Login(DeviceClientId, "Changed#2024").commandStatus);
+        }
+
+        [Fact]
+        public void Master_login_and_reset_return_the_device_to_its_factory_login()
+        {
+            LoginAndSetCredentials();
+            // DeviceLoginView's "forgot password": master-login with the device's user id, then reset-device.
+            CommanResponseRootObject master = Send(row, DesignJsonClass.PrepareCommands(DeviceClientId, Utilities.ConvertPlainTextToBase64(EdgeDevice.MasterPassword), PhysicalDeviceCommand.CommandMasterLogin));
+            Assert.Equal(1, master.commandStatus);
+            Assert.Equal(1, Send(row, DesignJsonClass.PrepareResetTime(PhysicalDeviceCommand.CommandReset, master.token)).commandStatus);
+
+            Assert.Equal(0, Login(DeviceClientId, DevicePassword).commandStatus);
+            CommanResponseRootObject factory = Login(EdgeDevice.FactoryUserName, EdgeDevice.FactoryPassword);
+            Assert.Equal(1, factory.commandStatus);
+            Assert.False(factory.response.isConfigured);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 // Stands in for an edge device (the Melvobex/Mivono configuration service) on the LAN, for the
 // program's IP tool: it takes one JSON command per TCP connection (one line in, one line back;
-// notes: api.md §2.7, bacnet.md §4.2) on a loopback address and keeps its own state: factory and
-// master logins, the user credentials set by set-credentials, the tokens it issued, the login/edge
+// notes: api.md §2.7, bacnet.md §4.2) on a loopback address and keeps its own state: the factory
+// login and the master password, the user credentials set by set-credentials, the tokens it issued, the login/edge
 // URLs, whether its service runs, and a scan-time job whose progress rises with time. For the IP
 // tool's discovery it also answers HTTP GET / on port 80 of the same address with a page <title>
 // (bacnet.md §4.1). Only loopback addresses are accepted.
@@ -28,8 +28,7 @@ namespace Devices
         /// <summary>Factory login, accepted by auth-login until set-credentials has run.</summary>
         public const string FactoryUserName = "admin";
         public const string FactoryPassword = "Admin#123";
-        /// <summary>Master login (master-login), for reset and password change.</summary>
-        public const string MasterUserName = "master";
+        /// <summary>Master password (master-login with the device's user id), for reset and password change.</summary>
         public const string MasterPassword = "Master#123";
         public const string PageTitle = "Edge Device stand-in";
         public const string MacAddress = "02:00:7f:00:00:01";
@@ -197,7 +196,7 @@ namespace Devices
                     case "auth-login":
                         return Login(command, data, userName, password);
                     case "master-login":
-                        return Login(command, data, MasterUserName, MasterPassword);
+                        return Login(command, data, userName, MasterPassword);
                 }
                 string token = (string)request["token"];
                 if (string.IsNullOrEmpty(token) || !tokens.Contains(token))
