@@ -38,25 +38,6 @@ namespace Tests
         readonly string baseUrl;
         readonly UserService userService = UserService.GetInstance();
 
-        /// <summary>
-        /// The program keeps its database in a folder beside its entry assembly, and the test domain has none: the
-        /// path would follow whichever thread asks. Executing engineeringTool.exe makes it the entry assembly; its
-        /// WPF Main cannot run under Mono and stops at once.
-        /// </summary>
-        static AccountJobsTests()
-        {
-            if (System.Reflection.Assembly.GetEntryAssembly() == null)
-            {
-                try
-                {
-                    AppDomain.CurrentDomain.ExecuteAssembly(typeof(UserService).Assembly.Location);
-                }
-                catch (Exception)
-                {
-                }
-            }
-        }
-
         public AccountJobsTests() : this(null)
         {
         }
