@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using engineeringTool.Services;
+using engineeringTool.Trend;
 using Xunit;
 
 // The program keeps its state in statics (the signed-in user, the service singletons) and in one
@@ -40,6 +41,15 @@ namespace engineeringTool.Tests
                 {
                 }
             }
+
+            // Mono cannot lay out the main window's class (its WPF fields have no types here). The first
+            // method compiled that reads one of its fields (in the BACnet property tests, the rename task
+            // BACnetScanning.ChangeTreeNodePropertyName starts) marks it failed for the rest of the run, and
+            // from then on Mono refuses to lay out any class holding a field of that type. Test classes run
+            // in a random order, so the Trend classes that keep the window in a field are laid out here,
+            // before any test runs.
+            RuntimeHelpers.RunClassConstructor(typeof(TrendClient).TypeHandle);
+            RuntimeHelpers.RunClassConstructor(typeof(TrendOnUI).TypeHandle);
         }
     }
 }
