@@ -138,6 +138,13 @@ namespace engineeringTool.Tests
             Assert.Equal("degC", roomTemp.objectProperty.unit);
             Assert.Equal("50.00", roomTemp.objectProperty.max);
             Assert.Equal("-10.00", roomTemp.objectProperty.min);
+
+            // A schedule (type 1000, no BACnet type name) is asked for as itself (Z1), not as S1.
+            var schedule = node.childNodes.SelectMany(t => t.childNodes).Single(o => o.objectProperty.objectName == "Occupancy");
+            type = TObjectType.getObjectType(Utilities.GetBacnetObjectTypeId(schedule.objectProperty.type));
+            read = await client.GetTrendObjectProperties(schedule.otherControllerDetail.trendDevice, controller, type, int.Parse(schedule.objectProperty.objectId));
+            trendOnUI.BindTrendDeviceObjectPropertiesInTreeViewData(schedule, read);
+            Assert.Equal("Occupancy", schedule.objectProperty.objectName);
         }
     }
 }

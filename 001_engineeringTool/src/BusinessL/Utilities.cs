@@ -382,7 +382,10 @@ namespace engineeringTool.BusinessL
                     return (int)value;
                 }
             }
-            return 0;
+            // The digits GetBacnetObjectTypeByTypeId gives for a type with no enum member (the Trend
+            // schedules 1000-1002) read back as that number.
+            int typeId;
+            return int.TryParse(objectType.Trim(' '), out typeId) ? typeId : 0;
         }
 
         public static string GetBacnetObjectTypeByTypeId(int object_type)
