@@ -51,26 +51,8 @@ namespace engineeringTool.BusinessL
         public static ObjectProperty SetObjectProperty(string objectId, string objectName, string modifiedObjectName, string value, string max, string min, string unit, string types, string allObjectProperties,
             string id, string bDecimalplace = "", string bIncrement = "", bool bIsReadable = false, double bMaxValue = 0, double bMinValue = 0, int objectControllerType = 0)
         {
-            var objProperty = new ObjectProperty
-            {
-                id = id,
-                objectId = objectId,
-                objectName = objectName,
-                modifiedOName = modifiedObjectName,
-                value = value,
-                max = max,
-                min = min,
-                unit = unit,
-                type = types,
-                allObjectProperties = allObjectProperties,
-                bDecimalplace = bDecimalplace,
-                bIncrement = bIncrement,
-                bIsReadable = bIsReadable,
-                bMaxValue = bMaxValue,
-                bMinValue = bMinValue,
-                objectControllerType = objectControllerType
-            };
-            return objProperty;
+            return engineeringTool.Services.TreeViewDataPropertyService.SetObjectProperty(objectId, objectName, modifiedObjectName, value, max, min, unit, types, allObjectProperties,
+                id, bDecimalplace, bIncrement, bIsReadable, bMaxValue, bMinValue, objectControllerType);
         }
 
         /// <summary>
@@ -81,25 +63,7 @@ namespace engineeringTool.BusinessL
         /// <returns>Property value</returns>
         public static Property SetCommanProperty(string id, string melvobexId, string containerId, string instanceId, string ipAddress, string deviceId, string port, bool flag1, bool flag2, bool flag3, bool flag4, int types, string description, string comment, bool isSave, string serverId = "", string clientId = "", string templateClientId = "", string templateId = "", string mappedId = "")
         {
-            var objProperty = new Property
-            {
-                id = id,
-                melvobexId = melvobexId,
-                containerId = containerId,
-                instanceId = instanceId,
-                ipAddress = ipAddress,
-                deviceId = deviceId,
-                port = port,
-                type = types,
-                description = description,
-                comment = comment,
-                isSave = isSave,
-                serverId = serverId,
-                clientId = clientId,
-                templateClientId = templateClientId,
-                templateId = templateId
-            };
-            return objProperty;
+            return engineeringTool.Services.TreeViewDataPropertyService.SetCommanProperty(id, melvobexId, containerId, instanceId, ipAddress, deviceId, port, types, description, comment, isSave, serverId, clientId, templateClientId, templateId, 0);
         }
 
         /// <summary>

@@ -366,7 +366,7 @@ namespace engineeringTool.Services
         /// All arguments are positional and most are strings, so a swapped pair still compiles.
         /// Check the order against the initializer below when adding a caller.
         /// </summary>
-        private static Property SetCommanProperty(string id, string melvobexId, string containerId, string instanceId, string ipAddress, string deviceId, string port, int types, string description, string comment, bool isSave, string serverId, string clientId, string templateClientId, string templateId,int lanNumber)
+        internal static Property SetCommanProperty(string id, string melvobexId, string containerId, string instanceId, string ipAddress, string deviceId, string port, int types, string description, string comment, bool isSave, string serverId, string clientId, string templateClientId, string templateId,int lanNumber)
         {
 
             Property objProperty = new Property()
@@ -397,7 +397,7 @@ namespace engineeringTool.Services
         /// Same care as SetCommanProperty: id is the tenth argument, right after
         /// allObjectProperties.
         /// </summary>
-        private static ObjectProperty SetObjectProperty(string objectId, string objectName, string modifiedObjectName, string value, string max, string min, string unit, string types, string allObjectProperties,
+        internal static ObjectProperty SetObjectProperty(string objectId, string objectName, string modifiedObjectName, string value, string max, string min, string unit, string types, string allObjectProperties,
             string id, string bDecimalplace, string bIncrement, bool bIsReadable, double bMaxValue, double bMinValue, int objectControllerType)
         {
 
