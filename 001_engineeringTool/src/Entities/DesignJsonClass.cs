@@ -193,7 +193,7 @@ namespace engineeringTool.Entities
         /// </summary>
         public static GetInformationRequestRootObject StartStopPrepareCommands(string command, string token)
         {
-            return new GetInformationRequestRootObject { command = command, token = token };
+            return PrepareCommands(command, token);
         }
 
         /// <summary>
