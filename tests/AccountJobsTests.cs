@@ -69,14 +69,6 @@ namespace Tests
             BackendServer.Stop();
         }
 
-        /// <summary>ConfigUrlService is internal to the program.</summary>
-        static Task<List<ConfigurationUrl>> FetchConfigurationUrls()
-        {
-            Type type = typeof(ConfigurationService).Assembly.GetType("engineeringTool.Services.ConfigUrlService", true);
-            object service = type.GetMethod("GetInstance").Invoke(null, null);
-            return (Task<List<ConfigurationUrl>>)type.GetMethod("GetConfigurationUrlFromServer").Invoke(service, null);
-        }
-
         /// <summary>What LoginView does on OK: sign in, decode the token, fetch the service URLs and the user.</summary>
         async Task<LoginResponseObject> LogIn(string email, string password)
         {
@@ -85,7 +77,7 @@ namespace Tests
             if (login != null && login.responseHeader != null && login.responseHeader.status == NormalStatus.SUCCESS.ToString())
             {
                 userService.UpdateUserDetail(login);
-                UserDetail.SetConfigurationUrl(await FetchConfigurationUrls());
+                UserDetail.SetConfigurationUrl(await ConfigUrls.FetchFromServer());
                 LoginUserRootObject user = await userService.GetUserFromServer();
                 UserDetail.SetUserName(user.name);
                 userService.UpdateUser(user, login.token);

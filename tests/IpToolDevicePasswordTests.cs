@@ -54,10 +54,8 @@ namespace Tests
         {
             LoginResponseObject login = await UserService.GetInstance().UserLogin(Engineer, EngineerPassword);
             UserService.GetInstance().UpdateUserDetail(login);
-            // As LoginView: the service URLs from the platform (ConfigUrlService is internal to the program).
-            Type configUrlService = typeof(ConfigurationService).Assembly.GetType("engineeringTool.Services.ConfigUrlService", true);
-            object service = configUrlService.GetMethod("GetInstance").Invoke(null, null);
-            UserDetail.SetConfigurationUrl(await (Task<List<ConfigurationUrl>>)configUrlService.GetMethod("GetConfigurationUrlFromServer").Invoke(service, null));
+            // As LoginView: the service URLs from the platform.
+            UserDetail.SetConfigurationUrl(await ConfigUrls.FetchFromServer());
             UserDetail.SetSiteId(HeadOffice);
             string clientId = Utilities.GetClientId(string.Empty, 0);
             ResponseModel created = await DeviceService.GetInstance().DeviceSaveorUpdateOnServer(

@@ -76,9 +76,7 @@ namespace Tests
             LoginResponseObject login = await userService.UserLogin("engineer@example.com", "Engineer#1");
             Assert.Equal("SUCCESS", login.responseHeader.status);
             userService.UpdateUserDetail(login);
-            Type configUrls = typeof(ConfigurationService).Assembly.GetType("engineeringTool.Services.ConfigUrlService", true);
-            UserDetail.SetConfigurationUrl(await (Task<List<ConfigurationUrl>>)configUrls.GetMethod("GetConfigurationUrlFromServer")
-                .Invoke(configUrls.GetMethod("GetInstance").Invoke(null, null), null));
+            UserDetail.SetConfigurationUrl(await ConfigUrls.FetchFromServer());
             Assert.Equal(baseUrl, UserDetail.GetConfigurationUrl(ConfigUrl.MAPPING));
             Sites site = new Sites { id = HeadOffice, name = "Head Office", bsmSiteType = "3", includeEnergyUnitRates = true };
             UserDetail.SetSiteId(site.id);
