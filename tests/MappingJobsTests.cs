@@ -262,7 +262,7 @@ namespace Tests
         static async Task<MappingRootObject> SendMapping(Trees trees)
         {
             string last = APIActionCalling.GetLastDateOfAPICall(APIType.MAPPING.ToString(), UserDetail.GetUserId(), UserDetail.GetSiteId());
-            ModifiedMappingRoot changes = await ModifiedMapping(trees, last);
+            ModifiedMappingRoot changes = await ModifiedMapping(trees, last.Length == 0 ? "0" : last);
             string response = APICallingMethod.PutAPI(Utilities.JsonSerializerSettings(changes), APIurl.ModifyMelvobexMapping(UserDetail.GetSiteId()), UserDetail.GetUserToken());
             MappingRootObject answer = JsonConvert.DeserializeObject<MappingRootObject>(response);
             if (answer.responseHeader.status == NormalStatus.SUCCESS.ToString())
@@ -429,14 +429,18 @@ namespace Tests
         }
 
         [Fact]
-        public async Task SaveToThePlatform_WithoutAPriorOpenHasNoSyncTimeAndFails()
+        public async Task SaveToThePlatform_WithoutAPriorOpenSendsTheWholeMapping()
         {
             await SignInWithDevicesAndContainers();
             Trees trees = BuildTrees();
 
-            // No MAPPING row: the change-set filter parses an empty time and the save ends as not saved.
+            // No MAPPING row yet: every stamped item counts as changed.
             Assert.Equal(string.Empty, APIActionCalling.GetLastDateOfAPICall(APIType.MAPPING.ToString(), UserDetail.GetUserId(), UserDetail.GetSiteId()));
-            await Assert.ThrowsAsync<TargetInvocationException>(() => ModifiedMapping(trees, string.Empty));
+            Assert.Equal("SUCCESS", (await SendMapping(trees)).responseHeader.status);
+
+            Trees opened = await OpenFromServer();
+            Assert.Equal(Describe(trees.Melvobex), Describe(opened.Melvobex));
+            Assert.Equal(Describe(trees.Mivono), Describe(opened.Mivono));
         }
 
         [Fact]

@@ -36,9 +36,13 @@ namespace engineeringTool.Mapping
                     {
                         // This is the time recorded by SaveAPICall after the last successful
                         // mapping save. It is recorded again only on SUCCESS, so a failed save
-                        // leaves it unchanged for the next try.
+                        // leaves it unchanged for the next try. With none yet (no sync of this
+                        // site), every stamped item counts as changed and the whole mapping is sent.
                         string lastMappingDatetime = APIActionCalling.GetLastDateOfAPICall(APIType.MAPPING.ToString(),
                                 UserDetail.GetUserId(), UserDetail.GetSiteId());
+                        if (lastMappingDatetime.Length == 0)
+                            lastMappingDatetime = "0";
+                        MappingTitleAndDescription.SetTitleAndDescriptionOfMapping(title, description, engineeringToolView);
 
                         string mappingAPI = APIurl.ModifyMelvobexMapping(UserDetail.GetSiteId());
 

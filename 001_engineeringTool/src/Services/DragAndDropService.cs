@@ -349,6 +349,7 @@ namespace engineeringTool.Services
                         // never in two child lists at once.
                         draggedItem.parentNode.childNodes.Remove(draggedItem);
                         targetItemOfTreeView.childNodes.Add(newObject);
+                        newObject.parentNode = targetItemOfTreeView;
                         // Replaces the target's child collection with the sorted result instead of
                         // reordering in place.
                         targetItemOfTreeView.childNodes = Utilities.SortTreeviewData(targetItemOfTreeView.childNodes);

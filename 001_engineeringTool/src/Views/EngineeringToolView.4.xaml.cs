@@ -76,7 +76,8 @@ namespace engineeringTool.Views
                     }
                     SetBusyIndicatorMessage(FixStrings.SET_SAVING_MAPPING_IN_DATABASE, false, true);
                     // The mapping is built after the optional scan so that it reflects scanned
-                    // values.
+                    // values, with the title and description entered in the dialog.
+                    MappingTitleAndDescription.SetTitleAndDescriptionOfMapping(synchronisationOptions.title, synchronisationOptions.description, this);
                     Models.MappingRoot mapping = await Services.MappingService.GetInstance().DesignMappingInDevicesTree(this);
                     // Only a result greater than zero counts as saved. Zero or a negative value
                     // shows the not-saved message without throwing.
