@@ -277,7 +277,7 @@ namespace Backend
             // AUTH base
             new Route("POST", "auth/v2/web/login", false, (s, r) => s.Login(r)),
             new Route("GET", "auth/v2/getURLConfigs", true, (s, r) => s.UrlConfigs(r)),
-            new Route("POST", "auth/v2/user/logout", true, (s, r) => s.Logout(r)),
+            new Route("POST", "auth/v2/user/logout", false, (s, r) => s.Logout(r)),
             new Route("PUT", "auth/v2/device/updateDeviceUserPassword", true, (s, r) => s.UpdateDevicePassword(r)),
             // PLATFORM base
             new Route("GET", "platform/v2/user/{userId}", true, (s, r) => s.UserById(r)),

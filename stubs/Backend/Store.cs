@@ -161,9 +161,18 @@ namespace Backend
             return Envelope.Ok(request, "Configuration URLs.", new JObject { ["confJson"] = confJson });
         }
 
-        /// <summary>POST /auth/v2/user/logout: the token stops working.</summary>
+        /// <summary>
+        /// POST /auth/v2/user/logout: the token stops working. It needs no valid session: a token this server
+        /// signed is logged out even when it has expired or was logged out already (the program logs out on the
+        /// token-change status); one it never signed gets that status.
+        /// </summary>
         public JObject Logout(ApiRequest request)
         {
+            JObject payload = Jwt.Read(request.Token, tokenKey);
+            if (payload == null || UserOf(Str(payload, "id")) == null)
+            {
+                return Envelope.Fail(request, "ERROR", TokenChangeStatus, "Your session has expired or was changed. Please log in again.");
+            }
             revokedTokens.Add(request.Token.Trim());
             return Envelope.Ok(request, "Logged out successfully.");
         }

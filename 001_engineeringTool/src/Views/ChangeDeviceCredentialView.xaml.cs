@@ -39,7 +39,7 @@ namespace engineeringTool.Views
             {
                 btnYes.IsEnabled = false;
 
-                if (UserDetail.GetSiteId().Length > 0)
+                if (UserDetail.GetSiteId().Length == 0)
                 {
                     InputMappingMessage.Text = UserMessages.OpenMappingfromServerOrLocalString;
                 }

@@ -82,6 +82,7 @@ namespace engineeringTool.Views
                            container.parentIdName != null ? container.parentIdName.name : string.Empty, InputDescription.Text.Trim(' '));
                         BusyIndicatorUI.CloseBusyIndicator(busyIndicator);
                         CustomMessageBox.Show(MessageBoxType.Information.ToString(), serverResponse.responseHeader.message, MessageBoxButton.OK, MessageBoxImage.Information, this);
+                        Tag = new WindowResponse { name = selectedContainer.headerName };
                         DialogResult = true;
                     }
                     else
@@ -117,6 +118,7 @@ namespace engineeringTool.Views
                     DataDetail.AddUpdateLocalContainer(selectedContainer.id, previousContainer);
                     BusyIndicatorUI.CloseBusyIndicator(busyIndicator);
                     CustomMessageBox.Show(MessageBoxType.Information.ToString(), Properties.Resources.CONTAINER_HAS_UPDATED_SUCCESSFULLY, MessageBoxButton.OK, MessageBoxImage.Information, this);
+                    Tag = new WindowResponse { name = selectedContainer.headerName };
                     DialogResult = true;
                 }
 

@@ -305,7 +305,7 @@ namespace engineeringTool.Views
                 if (renameView.DialogResult == true)
                 {
                     WindowResponse windowResponse = renameView.Tag as WindowResponse;
-                    // The meter name is stored untrimmed, unlike the template and object renames.
+                    // The dialog hands back the name as it stored it (trimmed).
                     seletedMelvobexItems.headerName = windowResponse.name;
                     seletedMelvobexItems.modifiedHeaderName = windowResponse.name.ToString();
                     MelvobexDeviceWaterMark();
