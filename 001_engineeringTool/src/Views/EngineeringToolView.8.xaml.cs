@@ -51,7 +51,9 @@ namespace engineeringTool.Views
                 {
                     // The event must be cancelled before the first await. Once the handler awaits,
                     // Closing has already returned, so only this synchronous assignment holds the
-                    // window open. Closing is then raised again through Close() with a new Uid.
+                    // window open. Closing is then raised again through Close() with a new Uid,
+                    // posted to run after this Closing has returned (WPF refuses Close() while the
+                    // window is closing), so this one stays cancelled.
                     e.Cancel = true;
                     //Check Previous close Button Confirmation
                     FunctionStatusResponse name = await PreviousFindAndScanTimeClose(FixStrings.SET_CLOSE);
@@ -70,19 +72,17 @@ namespace engineeringTool.Views
                             // unchanged, so the window stays open.
                             if (BoxResult == MessageBoxResult.Yes)
                             {
-                                e.Cancel = false;
                                 // Uid Yes sends the Closing event raised by this Close() into the
                                 // save branch below.
                                 this.Uid = WindowConfirmation.Yes.ToString();
-                                Close();
+                                Dispatcher.BeginInvoke(new Action(Close));
                             }
                             else if (BoxResult == MessageBoxResult.No)
                             {
-                                e.Cancel = false;
                                 // Uid CLOSED sends the next Closing event into the branch that
                                 // closes without saving.
                                 this.Uid = WindowConfirmation.CLOSED.ToString();
-                                Close();
+                                Dispatcher.BeginInvoke(new Action(Close));
                             }
                         }
                         else
@@ -92,21 +92,20 @@ namespace engineeringTool.Views
                             // confirmation is asked instead, and No keeps the window open.
                             if (CustomMessageBox.Show(MessageBoxType.Information.ToString(), message, MessageBoxButton.YesNo, MessageBoxImage.Asterisk, this) == MessageBoxResult.Yes)
                             {
-                                e.Cancel = false;
                                 this.Uid = WindowConfirmation.CLOSED.ToString();
-                                Close();
+                                Dispatcher.BeginInvoke(new Action(Close));
                             }
                         }
                     }
                 }
 
                 // For Yes Button
-                if (iView.Uid.ToString() == WindowConfirmation.Yes.ToString())
+                else if (iView.Uid.ToString() == WindowConfirmation.Yes.ToString())
                 {
-                    // The Uid tests in this handler are separate ifs, so a Uid set earlier in the
-                    // same call is tested again here. A save is offered only when a user and a
-                    // site are set, at least one of the three mapping collections has items, and
-                    // the mapping is unsaved. Otherwise the window closes at once.
+                    // Each Closing event takes one branch: a Uid set above is acted on by the
+                    // Closing event its posted Close() raises. A save is offered only when a user
+                    // and a site are set, at least one of the three mapping collections has items,
+                    // and the mapping is unsaved. Otherwise the window closes at once.
                     if (UserDetail.GetUserId().Length > 0 && (observableCollectionMivonoDeviceTree.Count > 0 || observableCollectionMelvobexDeviceTree.Count > 0 || observableCollectionBACnetTree.Count > 0) && UserDetail.GetSiteId().Length > 0 && !IsSave)
                     {
                         //Setting Current Window Uid To NULL And Showing Save Window
@@ -132,13 +131,15 @@ namespace engineeringTool.Views
                             // nothing.
                             if (saveMapping.saveFor.ToString() == MappingConfirmation.SaveToServer.ToString() || saveMapping.saveFor.ToString() == MappingConfirmation.SaveToLocal.ToString())
                             {
+                                // The window is held open while the save runs; a successful save
+                                // closes it afterwards.
+                                e.Cancel = true;
                                 busyIndicators.IsBusy = true;
                                 mappingResponse = await DeviceMapping.SaveMappingAfterWindowClosing(saveMapping, bacnet_client, cancellationToken, this);
                                 // Status 1 is the only outcome treated as success. Any other
                                 // status shows mappingResponse.message and leaves the window open.
                                 if (mappingResponse.status == 1)
                                 {
-                                    e.Cancel = false;
                                     BusyIndicatorUI.CloseBusyIndicator(busyIndicators);
                                     var result = CustomMessageBox.Show(MessageBoxType.Information.ToString(), mappingResponse.message, MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
                                     // isOpened was read when the handler started, so it reflects
@@ -149,7 +150,7 @@ namespace engineeringTool.Views
                                     {
                                         iViewc.Close();
                                     }
-                                    Close();
+                                    Dispatcher.BeginInvoke(new Action(Close));
                                 }
                                 else
                                 {
@@ -166,23 +167,22 @@ namespace engineeringTool.Views
                     }
                     else
                     {
+                        // This Closing goes on and closes the window.
                         e.Cancel = false;
                         if (isOpened)
                         {
                             iViewc.Close();
                         }
-                        Close();
                     }
                 }
                 //For NO Button
-                if (iView.Uid.ToString() == WindowConfirmation.CLOSED.ToString() || iView.Uid.ToString() == WindowConfirmation.CLOSEDCONFIRMED.ToString() || iView.Uid.ToString() == WindowConfirmation.No.ToString())
+                else if (iView.Uid.ToString() == WindowConfirmation.CLOSED.ToString() || iView.Uid.ToString() == WindowConfirmation.CLOSEDCONFIRMED.ToString() || iView.Uid.ToString() == WindowConfirmation.No.ToString())
                 {
                     e.Cancel = false;
                     if (isOpened)
                     {
                         iViewc.Close();
                     }
-                    Close();
 
                 }
 
