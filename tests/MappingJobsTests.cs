@@ -475,8 +475,9 @@ namespace Tests
         public async Task PastingContainers_MetersAndTemplatesAreRefusedOnlyInTheMivonoTree()
         {
             await SignInWithDevicesAndContainers();
-            TreeViewData meter = new TreeViewData { types = "3", property = new Property { type = (int)ContainerType.Digital_Three_Phase_Electric_Meter } };
-            TreeViewData category = new TreeViewData { types = "1", property = new Property { type = (int)ContainerType.Category } };
+            // Copied tree nodes carry the mapped kind (Utilities.ContainerTypeId) of their container type.
+            TreeViewData meter = new TreeViewData { types = "4", property = new Property { type = Utilities.ContainerTypeId(((int)ContainerType.Digital_Gas_Meter).ToString()) } };
+            TreeViewData category = new TreeViewData { types = "1", property = new Property { type = Utilities.ContainerTypeId(((int)ContainerType.Category).ToString()) } };
 
             Assert.True(Utilities.CheckCopyPasteContainerType(meter, (int)DeviceActionOn.MIVONO_DEVICE));
             Assert.False(Utilities.CheckCopyPasteContainerType(meter, (int)DeviceActionOn.SENINLL_DEVICE));

@@ -16,9 +16,9 @@ namespace engineeringTool.BusinessL
     {
         /// <summary>
         /// Works on the existing items of contextMenu in place and returns nothing. Node kinds are
-        /// told apart by comparing the stored integer type with GetHashCode of the ControlTypes
-        /// value. Each branch first sets a default visibility per item and then narrows it by Tag,
-        /// so the order of assignments inside a branch decides the result.
+        /// told apart by comparing the stored integer type with GetHashCode of the node kind
+        /// (CustomEnumOfMelvobexMapping). Each branch first sets a default visibility per item and
+        /// then narrows it by Tag, so the order of assignments inside a branch decides the result.
         /// </summary>
         public static void MenuOperations(EngineeringToolView engineeringToolView, ContextMenu contextMenu, TreeViewData treeData)
         {
@@ -27,9 +27,9 @@ namespace engineeringTool.BusinessL
             // final branch hides every item.
             if ((treeData.isFocused || treeData.isSelected == FixStrings.ColorBlueString) && UserDetail.GetUserPolicy() == PolicyAction.CONFIG.ToString())
             {
-                // A MELVOBEX node is an object row, and its rules depend on the parent node and
-                // the selection count.
-                if (treeData.property.type == ControlTypes.MELVOBEX.GetHashCode())
+                // An object row (9, or 999 as SubContainerAssignView and DeviceTreeViewProcess
+                // build it), and its rules depend on the parent node and the selection count.
+                if (treeData.property.type == CustomEnumOfMelvobexMapping.MELVOBEX_OBJECT.GetHashCode() || treeData.property.type == CustomEnumOfMelvobexMapping.OBJECTS.GetHashCode())
                 {
                     // The parent is read once for all items. A node without a parent hides every
                     // item.
@@ -61,11 +61,11 @@ namespace engineeringTool.BusinessL
 
                                     // Under a saved equipment template no action is offered on the
                                     // object, so every item is hidden.
-                                    if (parentTreeViewData.property.type == ControlTypes.EQUIPMENT_TEMPLATE.GetHashCode() && parentTreeViewData.property.isSave)
+                                    if (parentTreeViewData.property.type == CustomEnumOfMelvobexMapping.TEMPLATE.GetHashCode() && parentTreeViewData.property.isSave)
                                     {
                                         mnitem.Visibility = Visibility.Collapsed;
                                     }
-                                    else if (parentTreeViewData.property.type == ControlTypes.EQUIPMENT_TEMPLATE.GetHashCode() && !parentTreeViewData.property.isSave)
+                                    else if (parentTreeViewData.property.type == CustomEnumOfMelvobexMapping.TEMPLATE.GetHashCode() && !parentTreeViewData.property.isSave)
                                     {
                                         // For an object under an unsaved template everything
                                         // starts hidden, so only the items listed below can
@@ -259,12 +259,12 @@ namespace engineeringTool.BusinessL
                                         // header is left as it was.
                                         if (mnitem.Tag.ToString() == ControlTypes.MELVOBEX_ASSIGN_IN_CONTAINER.ToString())
                                         {
-                                            if (engineeringToolView.DeviceMelvobexPanelView == ControlTypes.DEVICE_GROUP_MAPPING.GetHashCode())
+                                            if (engineeringToolView.DeviceMelvobexPanelView == PanelChange.MelvobexDeviceGroupView.GetHashCode())
                                             {
                                                 mnitem.Header = FixStrings.ASSIGN_IN_GROUP;
                                             }
 
-                                            if (engineeringToolView.DeviceMelvobexPanelView == ControlTypes.DEVICE_EQUIPMENT_CATEGORY_VIEW.GetHashCode())
+                                            if (engineeringToolView.DeviceMelvobexPanelView == PanelChange.MelvobexDeviceCategoryView.GetHashCode())
                                             {
                                                 mnitem.Header = FixStrings.ASSIGN_IN_CATEGORY;
                                             }
@@ -287,11 +287,11 @@ namespace engineeringTool.BusinessL
                                 {
                                     // This covers selection counts other than one while the
                                     // right-clicked object sits under a template.
-                                    if (parentTreeViewData.property.type == ControlTypes.EQUIPMENT_TEMPLATE.GetHashCode() && parentTreeViewData.property.isSave)
+                                    if (parentTreeViewData.property.type == CustomEnumOfMelvobexMapping.TEMPLATE.GetHashCode() && parentTreeViewData.property.isSave)
                                     {
                                         mnitem.Visibility = Visibility.Collapsed;
                                     }
-                                    else if (parentTreeViewData.property.type == ControlTypes.EQUIPMENT_TEMPLATE.GetHashCode() && !parentTreeViewData.property.isSave)
+                                    else if (parentTreeViewData.property.type == CustomEnumOfMelvobexMapping.TEMPLATE.GetHashCode() && !parentTreeViewData.property.isSave)
                                     {
                                         mnitem.Visibility = Visibility.Collapsed;
 
@@ -508,7 +508,7 @@ namespace engineeringTool.BusinessL
                         }
                     }
                 }
-                else if (treeData.property.type == ControlTypes.EQUIPMENT_TEMPLATE.GetHashCode())
+                else if (treeData.property.type == CustomEnumOfMelvobexMapping.TEMPLATE.GetHashCode())
                 {
                     foreach (var treeInfo in contextMenu.Items)
                     {
@@ -640,7 +640,7 @@ namespace engineeringTool.BusinessL
                         }
                     }
                 }
-                else if (treeData.property.type == ControlTypes.DEVICE.GetHashCode())
+                else if (treeData.property.type == CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE.GetHashCode())
                 {
                     foreach (var treeInfo in contextMenu.Items)
                     {
@@ -677,7 +677,7 @@ namespace engineeringTool.BusinessL
                         }
                     }
                 }
-                else if (treeData.property.type == ControlTypes.DEVICEGROUP.GetHashCode())
+                else if (treeData.property.type == CustomEnumOfMelvobexMapping.TEMPLATE_CATEGORY.GetHashCode())
                 {
                     foreach (var treeInfo in contextMenu.Items)
                     {
@@ -713,7 +713,7 @@ namespace engineeringTool.BusinessL
                         }
                     }
                 }
-                else if (treeData.property.type == ControlTypes.DEVICE_EQUIPMENT_CATAGORY.GetHashCode() || treeData.property.type == ControlTypes.BAC_GROUP.GetHashCode())
+                else if (treeData.property.type == CustomEnumOfMelvobexMapping.CATEGORY.GetHashCode() || treeData.property.type == CustomEnumOfMelvobexMapping.GROUP_CATEGORY.GetHashCode())
                 {
                     foreach (var treeInfo in contextMenu.Items)
                     {

@@ -1047,7 +1047,7 @@ namespace engineeringTool.BusinessL
 
         /// <summary>
         /// True (the paste is refused) when pasting into the Mivono tree a template or meter
-        /// container (ContainerTypeIds and raw type 7, the hybrid meter). A null container gives false.
+        /// container (the meter kinds of ContainerTypeIds and 7, the template). A null container gives false.
         /// </summary>
         public static bool CheckCopyPasteContainerType(TreeViewData copyContainerData, int deviceActionOn)
         {
@@ -1132,15 +1132,16 @@ namespace engineeringTool.BusinessL
     }
     /// <summary>
     /// Container type ids checked by CheckCopyPasteContainerType and
-    /// CheckContainerTypeForCategoryAndGroupView: the template and meter ids of ContainerType.
+    /// CheckContainerTypeForCategoryAndGroupView: the meter kinds a tree node's property.type
+    /// carries (Utilities.ContainerTypeId).
     /// </summary>
     public enum ContainerTypeIds
     {
-        EQUIPMENT_TYPE = ContainerType.Template,
-        SYSTEM_TYPE = ContainerType.Digital_Three_Phase_Electric_Meter,
-        COMPOSITE_TYPE = ContainerType.Digital_Gas_Meter,
-        LOOP_TYPE = ContainerType.Digital_Water_Meter,
-        INSTALLATION_TYPE = ContainerType.Digital_Heat_Meter,
-        GROUP_TYPE = ContainerType.Digital_Single_Phase_Electric_Meter
+        EQUIPMENT_TYPE = CustomEnumOfMelvobexMapping.THREE_PHASE_ELECTRIC_METER,
+        SYSTEM_TYPE = CustomEnumOfMelvobexMapping.SINGLE_PHASE_GAS_METER,
+        COMPOSITE_TYPE = CustomEnumOfMelvobexMapping.SINGLE_PHASE_WATER_METER,
+        LOOP_TYPE = CustomEnumOfMelvobexMapping.SINGLE_PHASE_HEAT_METER,
+        INSTALLATION_TYPE = CustomEnumOfMelvobexMapping.HYBRID_METER,
+        GROUP_TYPE = CustomEnumOfMelvobexMapping.SINGLE_PHASE_ELECTRIC_METER
     }
 }

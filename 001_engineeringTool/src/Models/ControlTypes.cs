@@ -116,21 +116,7 @@ namespace engineeringTool.Models
         TREND_VIEW_CNCS,
         TREND_LAN_NUMBER,
         /***********************Melvobex Type**************************************/
-        MELVOBEX_PROPERTIES,
-        /// <summary>
-        /// Node kinds and panel views compared through GetHashCode with property.type and the
-        /// panel view. Those whose number would be shared with a member named in the menus keep
-        /// their own number after MELVOBEX_PROPERTIES; the others carry the node kind (999
-        /// object, 6 category) or panel view (3 category, 4 group).
-        /// </summary>
-        EQUIPMENT_TEMPLATE,
-        DEVICE,
-        DEVICEGROUP,
-        BAC_GROUP,
-        DEVICE_EQUIPMENT_CATEGORY_VIEW = 3,
-        DEVICE_GROUP_MAPPING = 4,
-        DEVICE_EQUIPMENT_CATAGORY = 6,
-        MELVOBEX = 999
+        MELVOBEX_PROPERTIES
     }
 
     /// <summary>

@@ -284,7 +284,7 @@ namespace engineeringTool.Views
         private void MuRemaneItems_Click(object sender, RoutedEventArgs e)
         {
             MenuItem menuItem = sender as MenuItem;
-            CopyTreeViewData copyTreeViewData = menuItem.DataContext as CopyTreeViewData;
+            TreeViewData copyTreeViewData = menuItem.DataContext as TreeViewData;
             CopyRenameContainerView copyRenameContainerView = new CopyRenameContainerView(copyTreeViewData);
             copyRenameContainerView.Owner = Window.GetWindow(this);
             // Sized as 535 by 220 relative to this window's content.
@@ -455,7 +455,7 @@ namespace engineeringTool.Views
         private void ContextMenu_Opened(object sender, RoutedEventArgs e)
         {
             ContextMenu contextMenu = sender as ContextMenu;
-            CopyTreeViewData copyTreeViewData = contextMenu.DataContext as CopyTreeViewData;
+            TreeViewData copyTreeViewData = contextMenu.DataContext as TreeViewData;
             // Menu items are only ever made visible here, and only when the node is not focused.
             if (!copyTreeViewData.isFocused)
             {

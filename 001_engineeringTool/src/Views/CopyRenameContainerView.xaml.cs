@@ -18,9 +18,9 @@ namespace engineeringTool.Views
     /// </summary>
     public partial class CopyRenameContainerView : CustomWindow
     {
-        private CopyTreeViewData selected;
+        private TreeViewData selected;
 
-        public CopyRenameContainerView(CopyTreeViewData selectedContainer)
+        public CopyRenameContainerView(TreeViewData selectedContainer)
         {
             InitializeComponent();
             selected = selectedContainer;
@@ -61,7 +61,7 @@ namespace engineeringTool.Views
             this.Close();
         }
 
-        private void GetContainers(CopyTreeViewData cContainer)
+        private void GetContainers(TreeViewData cContainer)
         {
             this.busyIndicator.IsBusy = true;
             try
