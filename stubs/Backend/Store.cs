@@ -81,6 +81,9 @@ namespace Backend
 
         JObject Fail(ApiRequest request, string statusCode, string message) => Envelope.Fail(request, "FAILED", statusCode, message);
 
+        /// <summary>The token-change status (ValidationService.CheckTokenExpiredStatus) for a token that does not pass.</summary>
+        JObject TokenRefused(ApiRequest request) => Envelope.Fail(request, "ERROR", TokenChangeStatus, "Your session has expired or was changed. Please log in again.");
+
         JObject UserOf(string userId) => users.FirstOrDefault(u => Str(u, "id") == userId);
 
         JObject CompanyOf(string companyId) => companies.FirstOrDefault(c => Str(c, "id") == companyId);
@@ -103,7 +106,7 @@ namespace Backend
             long expires = payload == null ? 0 : (long?)payload["exp"] ?? 0;
             if (user == null || expires <= DateTimeOffset.UtcNow.ToUnixTimeSeconds() || revokedTokens.Contains(request.Token.Trim()) || !Flag(user, "status"))
             {
-                return Envelope.Fail(request, "ERROR", TokenChangeStatus, "Your session has expired or was changed. Please log in again.");
+                return TokenRefused(request);
             }
             request.User = user;
             return null;
@@ -171,7 +174,7 @@ namespace Backend
             JObject payload = Jwt.Read(request.Token, tokenKey);
             if (payload == null || UserOf(Str(payload, "id")) == null)
             {
-                return Envelope.Fail(request, "ERROR", TokenChangeStatus, "Your session has expired or was changed. Please log in again.");
+                return TokenRefused(request);
             }
             revokedTokens.Add(request.Token.Trim());
             return Envelope.Ok(request, "Logged out successfully.");
