@@ -316,16 +316,16 @@ namespace engineeringTool.BusinessL
                                             }
                                         }
                                         // The header is changed in place on the shared MenuItem,
-                                        // and only for view values 5 and 6. For any other value
-                                        // the entry keeps whatever header an earlier call left on
-                                        // it.
+                                        // and only in the group and category views. For any other
+                                        // value the entry keeps whatever header an earlier call
+                                        // left on it.
                                         if (curTab.Tag.ToString() == ControlTypes.MIVONO_ASSIGN_IN_CONTAINER.ToString())
                                         {
-                                            if (engineeringToolView.DeviceMivonoPanelView == 5)
+                                            if (engineeringToolView.DeviceMivonoPanelView == PanelChange.MivonoDeviceGroupView.GetHashCode())
                                             {
                                                 curTab.Header = FixStrings.ASSIGN_IN_GROUP;
                                             }
-                                            if (engineeringToolView.DeviceMivonoPanelView == 6)
+                                            if (engineeringToolView.DeviceMivonoPanelView == PanelChange.MivonoDeviceCategoryView.GetHashCode())
                                             {
                                                 curTab.Header = FixStrings.ASSIGN_IN_CATEGORY;
                                             }
