@@ -316,9 +316,9 @@ namespace engineeringTool.BusinessL
                                             }
                                         }
                                         // The header is changed in place on the shared MenuItem,
-                                        // and only in the group and category views. For any other
-                                        // value the entry keeps whatever header an earlier call
-                                        // left on it.
+                                        // and only for view values 5 and 6. For any other value
+                                        // the entry keeps whatever header an earlier call left on
+                                        // it.
                                         if (curTab.Tag.ToString() == ControlTypes.MIVONO_ASSIGN_IN_CONTAINER.ToString())
                                         {
                                             if (engineeringToolView.DeviceMivonoPanelView == PanelChange.MivonoDeviceGroupView.GetHashCode())
