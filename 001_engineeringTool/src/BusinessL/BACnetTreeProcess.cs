@@ -134,14 +134,22 @@ namespace engineeringTool.BusinessL
                     {
                         foreach (MappingBacnetDevice item in mappingBacnetDevices)
                         {
-                            var bacnetAddress = JsonConvert.DeserializeObject<BacnetAddress>(item.bacnetAddress);
-                            if (item.controllerType == ConfigurationProperties.ipController.ToString() && bacnetAddress.RoutedSource == null)
+                            try
                             {
-                                TreeViewData localDevice = DesignBACnetDeviceInTreeViewData(deviceTree, item, true, bacnetTreeview);
-                                if (localDevice != null)
+                                var bacnetAddress = JsonConvert.DeserializeObject<BacnetAddress>(item.bacnetAddress);
+                                if (item.controllerType == ConfigurationProperties.ipController.ToString() && bacnetAddress.RoutedSource == null)
                                 {
-                                    deviceTree.childNodes.Add(localDevice);
+                                    TreeViewData localDevice = DesignBACnetDeviceInTreeViewData(deviceTree, item, true, bacnetTreeview);
+                                    if (localDevice != null)
+                                    {
+                                        deviceTree.childNodes.Add(localDevice);
+                                    }
                                 }
+                            }
+                            catch (Exception e)
+                            {
+                                EtLogs.WriteLinePrintLog(FixStrings.TraceErrorString + Utilities.GetCurrentMethodName() + FixStrings.DESIGN_BACNET_DEVICE_TREE_FAILED, PrintLogs.YES.ToString());
+                                EtLogs.WriteLine(FixStrings.TraceErrorString + Utilities.GetCurrentMethodName() + e.Message);
                             }
                         }
                         //Upload devices based on mstp and ip devices
