@@ -144,7 +144,7 @@ namespace engineeringTool.BusinessL
                     FileInfo myfile = new System.IO.FileInfo(newDatabaseLocation);
                     if (myfile.Length == 0)
                     {
-                        checkDatabaseCreated = false;
+                        return false;
                     }
                 }
                 checkDatabaseCreated = true;
