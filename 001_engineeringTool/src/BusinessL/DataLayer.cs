@@ -167,8 +167,9 @@ namespace engineeringTool.BusinessL
                         {
 
                             myCommand.CommandText = query;
-                            res = myCommand.ExecuteNonQuery();
+                            int count = myCommand.ExecuteNonQuery();
                             transaction.Commit();
+                            res = count;
                         }
                         myCommand.Dispose();
                     }
@@ -204,8 +205,9 @@ namespace engineeringTool.BusinessL
                             {
                                 myCommand.Parameters.AddRange(parameters);
                             }
-                            res = myCommand.ExecuteNonQuery();
+                            int count = myCommand.ExecuteNonQuery();
                             transaction.Commit();
+                            res = count;
                         }
                         myCommand.Dispose();
                     }
