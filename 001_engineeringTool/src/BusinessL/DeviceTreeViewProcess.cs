@@ -413,13 +413,13 @@ namespace engineeringTool.BusinessL
                                      UserDetail.GetSiteId(),
                                      UserDetail.GetUserId());
 
-                            // An item-level row is appended for every device listed on the
-                            // template, with the default flag fixed at 1. Template containers
+                            // An item-level row is appended for the device passed in, as the
+                            // caller runs once per device, with the default flag fixed at 1. Template containers
                             // always pass 0 as the container default flag, but their item rows
                             // always pass 1.
                             if (mappingTemplateContainer.devices != null)
                             {
-                                foreach (MappingDeviceIdClientId itemAggDevice in mappingTemplateContainer.devices)
+                                foreach (MappingDeviceIdClientId itemAggDevice in mappingTemplateContainer.devices.Where(x => x == mappingDeviceIdClientId))
 
                                     insertContainerAndAggregations += AggregationLayer.DesignBulkItemAggregation(string.Empty,
                                     mappingTemplateContainer.containerClientId,
@@ -939,7 +939,6 @@ namespace engineeringTool.BusinessL
                         // place. A null templateId falls back to templateClientId.
                         childNode.property = Utilities.SetCommanProperty(string.Empty, mappingDevice.deviceClientId, itemMappedContainers.containerClientId, string.Empty, string.Empty, string.Empty, string.Empty, false, true, true, true, Utilities.ContainerTypeId(itemMappedContainers.containerType), string.Empty, string.Empty, true, itemMappedContainers.id != null ? itemMappedContainers.id : itemMappedContainers.containerClientId, itemMappedContainers.containerClientId != null ? itemMappedContainers.containerClientId : itemMappedContainers.containerClientId, itemMappedContainers.templateClientId != null ? itemMappedContainers.templateClientId : string.Empty, itemMappedContainers.templateId != null ? itemMappedContainers.templateId : itemMappedContainers.templateClientId);
                         // Top-level containers filter their aggregations to this device.
-                        // Sub-containers at 862 keep every rule without a device filter.
                         childNode.aggregations = FindAggregation(itemMappedContainers.aggregations, mappingDevice);
                         childNode.childNodes = GetMappedSubContainers(mappingDevice, mappingRoot, subContainers, childNode, deviceType);
                         treeViewDataCollection.Add(childNode);
@@ -995,7 +994,7 @@ namespace engineeringTool.BusinessL
                         childNode.isUsed = false;
                         childNode.parentNode = parentNode;
                         childNode.property = Utilities.SetCommanProperty(string.Empty, mappingDevice.deviceClientId, itemContainer.containerClientId, string.Empty, string.Empty, string.Empty, string.Empty, false, true, true, true, Utilities.ContainerTypeId(itemContainer.containerType), string.Empty, string.Empty, true, itemContainer.id != null ? itemContainer.id : itemContainer.containerClientId, itemContainer.containerClientId != null ? itemContainer.containerClientId : itemContainer.containerClientId, itemContainer.templateClientId != null ? itemContainer.templateClientId : string.Empty, itemContainer.templateId != null ? itemContainer.templateId : itemContainer.templateClientId);
-                        childNode.aggregations = FindDeviceAggregation(itemContainer.aggregations);
+                        childNode.aggregations = FindAggregation(itemContainer.aggregations, mappingDevice);
                         // Each level recurses with the full sub-container list and the new node as
                         // parent. Parent links must therefore form a tree: a cycle in
                         // parentContainerId would recurse without end.
@@ -1387,14 +1386,13 @@ namespace engineeringTool.BusinessL
         /// </summary>
         public static List<engineeringTool.Entities.Aggregations> FindAggregation(List<MappingAggregation> mappingAggregations, MappingDevice device)
         {
-            // Identical rules are collapsed before the device filter is applied. Only the first
-            // rule of each group has its device compared, so a rule shared by several devices is
-            // kept for this device only when this device holds the first copy. Unlike its
+            // Rules are filtered to this device before identical rules are collapsed, so a rule
+            // shared by several devices is kept for each of them. Unlike its
             // siblings, this method never returns null: null or empty input yields an empty list.
             List<engineeringTool.Entities.Aggregations> exitingAggregation = new List<engineeringTool.Entities.Aggregations>();
             if (mappingAggregations != null && mappingAggregations.Count > 0)
             {
-                var distinctIds = mappingAggregations.GroupBy(o => new { o.sequenceNumber, o.plusPercentage, o.minusPercentage, o.matchValueWith, o.delayTimeSeconds, o.aggregationType, o.aggregationOperator }).Select(o => o.FirstOrDefault());
+                var distinctIds = mappingAggregations.Where(o => o.devices != null && o.devices.deviceClientId == device.deviceClientId).GroupBy(o => new { o.sequenceNumber, o.plusPercentage, o.minusPercentage, o.matchValueWith, o.delayTimeSeconds, o.aggregationType, o.aggregationOperator }).Select(o => o.FirstOrDefault());
                 foreach (MappingAggregation item in distinctIds)
                 {
                     try
