@@ -22,8 +22,10 @@ namespace engineeringTool.BusinessL
                     switch (item.Value.Type)//Parse child elements recursively
                     {
                         case JTokenType.Object:
-                        case JTokenType.Array:
                             childNode.Items.Add(Json2Tree((JObject)item.Value, item.Key));
+                            break;
+                        case JTokenType.Array:
+                            childNode.Items.Add(Json2Tree((JArray)item.Value, item.Key));
                             break;
                         default:
                             childNode.Items.Add(GetChild(item));
