@@ -976,7 +976,15 @@ namespace engineeringTool.BusinessL
                         // Asks only for changes between the stored last-call timestamp and now.
                         string apiResponse = APICallingMethod.GetAPI(APIurl.GetDeviceBySiteIdAndFromDateAndToDate
                         (siteId.ToString(), ApilastTimeStamp, Utilities.GetCurrentDataTimeMilisecond()), token);
-                        ModifiedDeviceRoot modifiedDeviceRoot = Newtonsoft.Json.JsonConvert.DeserializeObject<ModifiedDeviceRoot>(apiResponse);
+                        ModifiedDeviceRoot modifiedDeviceRoot = null;
+                        try
+                        {
+                            modifiedDeviceRoot = Newtonsoft.Json.JsonConvert.DeserializeObject<ModifiedDeviceRoot>(apiResponse);
+                        }
+                        catch (Exception ex)
+                        {
+                            EtLogs.WriteLine(FixStrings.TraceErrorString + Utilities.GetCurrentMethodName() + ex.Message);
+                        }
                         DataTable dtAllDevices = GetMelvobexDevice(companyId);
                         if (modifiedDeviceRoot != null)
                         {
