@@ -828,13 +828,16 @@ namespace engineeringTool.BusinessL
             else
             {
                 // Without focus or blue highlight, or without the CONFIG policy, every entry is
-                // hidden. Unlike the branches above, this loop does not filter by type, so every
-                // entry in Items is cast to MenuItem.
+                // hidden. Unlike the branches above, this loop does not filter by type name; every
+                // entry in Items is cast to MenuItem and entries that are not MenuItem are skipped.
                 foreach (var treeInfo in contextMenu.Items)
                 {
                     Type t = treeInfo.GetType();
                     MenuItem mnitem = (treeInfo as MenuItem);
-                    mnitem.Visibility = Visibility.Collapsed;
+                    if (mnitem != null)
+                    {
+                        mnitem.Visibility = Visibility.Collapsed;
+                    }
                 }
             }
         }
