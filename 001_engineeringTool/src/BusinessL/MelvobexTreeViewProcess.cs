@@ -751,6 +751,7 @@ namespace engineeringTool.BusinessL
                     // A single bulk save for all new objects. If an exception occurs in the loop,
                     // this save is skipped and nothing from this call is written.
                     int tamplateAggregatedResultObject = TemplateObjectLayer.SaveBulkTemplateObjects(templateObjectAggregations);
+                    isSaved = tamplateAggregatedResultObject >= 0;
                 }
                 catch (Exception ex)
                 {
