@@ -878,7 +878,7 @@ namespace engineeringTool.BusinessL
                 // Without focus or configuration rights the whole menu is hidden.
                 foreach (var item in contextMenu.Items)
                 {
-                    var curTab = item as MenuItem;
+                    var curTab = item as System.Windows.UIElement;
                     curTab.Visibility = System.Windows.Visibility.Collapsed;
                 }
             }
