@@ -52,6 +52,7 @@ namespace engineeringTool.BusinessL
             IPAddress IP = IPBase;
             RequistedIPCount = IpCount;
             TotalIps = 0;
+            cancel = false;
             Task.Run(() =>
             {
                 for (int i = 1; i <= IpCount; i++)
@@ -67,7 +68,7 @@ namespace engineeringTool.BusinessL
                     Thread t = new Thread(new ThreadStart(p.Ping));
 
                     // Wait for previous to complete
-                    while (TotalIps - scannedIps.Count > 100)
+                    while (!cancel && TotalIps - scannedIps.Count > 100)
                         Thread.Sleep(100);
 
                     TotalIps++;
