@@ -155,7 +155,8 @@ namespace engineeringTool.BusinessL
                 {
                    // Skips the first 12 characters and the quotes, so 'Basic realm="Admin"' yields
                    // Admin.
-                   string headerValue = response.Headers?["WWW-Authenticate"]?.Substring(12).Trim('"');
+                   string header = response.Headers?["WWW-Authenticate"];
+                   string headerValue = header != null && header.Length >= 12 ? header.Substring(12).Trim('"') : header;
                     w.Dispose();
                     return headerValue;
                     ;
