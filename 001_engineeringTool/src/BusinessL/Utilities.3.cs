@@ -107,6 +107,11 @@ namespace engineeringTool.BusinessL
                 catch (Exception ex)
                 {
                     EtLogs.WriteLine(FixStrings.TraceErrorString + GetCurrentMethodName() + ex.Message);
+                    socket.Close();
+                    if (i < 2)
+                    {
+                        socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    }
                     // On failure, response holds the exception text and status stays 0. That text
                     // is not JSON, so SocketResponseValidate turns it into the fallback reply.
                     response = ex.Message;
@@ -239,7 +244,7 @@ namespace engineeringTool.BusinessL
 
             if (IsRunningFromNetworkDrive())
             {
-                return @"\\" + pathAssembly;
+                return pathAssembly;
             }
             return pathAssembly;
         }
