@@ -119,7 +119,7 @@ namespace engineeringTool.CommonProperties
             }
             else if (targetTreeViewData.property.type == (int)EngineeringToolTreeTypeEnum.OBJECT)
             {
-                return AggregationLayer.DeteleObjectAggregations(targetTreeViewData.property.melvobexId, targetTreeViewData.property.containerId, targetTreeViewData.id, ItemAggregation.OBJECT.ToString());
+                return AggregationLayer.DeteleObjectAggregations(targetTreeViewData.property.melvobexId, targetTreeViewData.property.containerId, targetTreeViewData.id, targetTreeViewData.parentNode.property.type == (int)EngineeringToolTreeTypeEnum.TEMPLATE ? ItemAggregation.TEMPLATEOBJECT.ToString() : ItemAggregation.OBJECT.ToString());
             }
             else
             {
@@ -153,15 +153,20 @@ namespace engineeringTool.CommonProperties
                                 node.aggregations = new List<Aggregations>();
                             }
                             // A binary object that already has aggregations keeps its list only
-                            // when no BOOLEAN or STRING item is supplied. Each matching item
-                            // replaces the whole list, so [BOOLEAN, STRING] leaves just [STRING].
+                            // when no BOOLEAN or STRING item is supplied. The first matching item
+                            // replaces the whole list and later ones are added to it.
                             if (node.aggregations.Count > 0 && (node.objectProperty.type == BacnetObjectTypes.OBJECT_BINARY_INPUT.ToString() || node.objectProperty.type == BacnetObjectTypes.OBJECT_BINARY_VALUE.ToString() || node.objectProperty.type == BacnetObjectTypes.OBJECT_BINARY_OUTPUT.ToString()))
                             {
+                                bool replaced = false;
                                 foreach (Aggregations aggregation in aggregations)
                                 {
                                     if (aggregation.aggregationType == (int)AggregationTypeEnum.BOOLEAN || aggregation.aggregationType == (int)AggregationTypeEnum.STRING)
                                     {
-                                        node.aggregations = new List<Aggregations>();
+                                        if (!replaced)
+                                        {
+                                            node.aggregations = new List<Aggregations>();
+                                            replaced = true;
+                                        }
                                         node.aggregations.Add(aggregation);
                                     }
                                 }
@@ -203,22 +208,18 @@ namespace engineeringTool.CommonProperties
             }
             else
             {
-                // A childless start node is matched only against analog input, output and value,
-                // not multistate. Items are appended to any list it already has, so a repeated
-                // call adds the same aggregations again.
+                // A childless start node is matched against analog and multistate types. Its list
+                // is rebuilt, so a repeated call does not add the same aggregations again.
                 if (treeNode.property.type == (int)EngineeringToolTreeTypeEnum.OBJECT)
                 {
                     if (treeNode.status == (int)CommonEnum.STATUSENUM.ACTIVE)
                     {
                         if (treeNode.aggregations != null || treeNode.aggregations == null)
                         {
-                            if (treeNode.aggregations == null)
-                            {
-                                treeNode.aggregations = new List<Aggregations>();
-                            }
+                            treeNode.aggregations = new List<Aggregations>();
                             foreach (Aggregations aggregation in aggregations)
                             {
-                                if (treeNode.objectProperty.type == BacnetObjectTypes.OBJECT_ANALOG_INPUT.ToString() || treeNode.objectProperty.type == BacnetObjectTypes.OBJECT_ANALOG_OUTPUT.ToString() || treeNode.objectProperty.type == BacnetObjectTypes.OBJECT_ANALOG_VALUE.ToString())
+                                if (Utilities.CheckAnalogAndMultistateObjectType(treeNode.objectProperty.type))
                                 {
                                     if (aggregation.aggregationType == (int)AggregationTypeEnum.STRING || aggregation.aggregationType == (int)AggregationTypeEnum.COUNTER || aggregation.aggregationType == (int)AggregationTypeEnum.ACCUMULATE || aggregation.aggregationType == (int)AggregationTypeEnum.AVERAGE)
                                     {
