@@ -58,8 +58,7 @@ namespace engineeringTool.CommonProperties
                         {
                             foreach (Aggregations aggregations in targetTreeviewData.aggregations)
                             {                               
-                                // Only a stored type above zero fills the row. The Add below runs
-                                // for every stored entry.
+                                // Only a stored type above zero fills and adds a row.
                                 if(aggregations.aggregationType > 0)
                                 {                                    
                                     // All rows built in this loop share the same option list
@@ -72,13 +71,16 @@ namespace engineeringTool.CommonProperties
                                     aggregationDataGridObject.minusPercentage = aggregations.minusPercentage.ToString();
                                     aggregationDataGridObject.matchValueWith = aggregations.matchValueWith.ToString();
                                     aggregationDataGridObject.delayTime = aggregations.delayTime.ToString();
+                                    aggregationDataGrid.Add(aggregationDataGridObject);
                                 }
-                                aggregationDataGrid.Add(aggregationDataGridObject);
                             }
                             // Sets the add and delete buttons from the final row count. Two rows
                             // mean delete only; any other count means add only.
                             RemoveAndPlusButtonHideShow(aggregationDataGrid);
-                            return aggregationDataGrid;
+                            if (aggregationDataGrid.Count > 0)
+                            {
+                                return aggregationDataGrid;
+                            }
                         }
                     }                    
                 }
