@@ -46,7 +46,7 @@ namespace engineeringTool.CommonProperties
                         {
                             if (item != null)
                             {
-                                if (item.ToString() == eachAvailableCategoryInDevice.categoryId.ToString())
+                                if (item.ToString() == eachAvailableCategoryInDevice.categoryId?.ToString())
                                 {
                                     if (!categoryTypes.Contains(eachAvailableCategoryInDevice))
                                     {
