@@ -1366,7 +1366,7 @@ namespace engineeringTool.Entities
                                         bool isExist = CheckExistingContainerbyClientId(item.containerClientId, dtContainer);
                                         if (isExist)
                                         {
-                                            containerDeleteQueryDesign += DesignDeleteContainerQueryForBulkDelete(item.containerClientId, siteId);
+                                            containerDeleteQueryDesign += DesignContainerQueryForDelete(item.containerClientId, siteId);
                                         }
                                         // AssignClientId falls back to the server id when the
                                         // server sent no client id, so every inserted row has a
@@ -1531,7 +1531,7 @@ namespace engineeringTool.Entities
                                     bool isExist = CheckExistingContainerbyClientId(item.containerClientId, dtContainer);
                                     if (isExist)
                                     {
-                                        containerDeleteQueryDesign += ContainerLayer.DesignDeleteContainerQueryForBulkDelete(item.containerClientId, UserDetail.GetSiteId());
+                                        containerDeleteQueryDesign += ContainerLayer.DesignContainerQueryForDelete(item.containerClientId, UserDetail.GetSiteId());
                                     }
                                     containerInsertQueryDesign += DesignSaveContainerQueryForBulkSave(item.id, AssignClientId(item.id, item.containerClientId.ToString()), item.name, parentId, item.templateClientId, item.templateId, item.description != null?item.description.ToString(): string.Empty, item.comment != null ? item.comment.ToString() : string.Empty, item.containerType.ToString(), item.categoryType, companyId.ToString(), siteId, 1, userId.ToString());
 
@@ -1547,8 +1547,10 @@ namespace engineeringTool.Entities
                                             if (agg.aggregationType > 0)
                                             {
                                                 if(!defaultTemplateAggregationExist)
+                                                {
                                                 containerTemplateInsertQueryDesign += AggregationLayer.DesignBulkTemplateAggregation(string.Empty, item.containerClientId.ToString(), ItemAggregation.TEMPLATEOBJECT.ToString(), agg.aggregationType.ToString(), agg.matchValueWith.ToString(), agg.plusPercentage.ToString(), agg.minusPercentage.ToString(), agg.delayTime.ToString(), agg.aggregationOperator.ToString(), agg.sequenceNumber.ToString(), 1, companyId, siteId, userId.ToString());
                                                 containerTemplateInsertQueryDesign += DesignDefaultContainerQueryForBulkSave(item.containerClientId.ToString(), agg.aggregationType.ToString(), agg.matchValueWith.ToString(), agg.plusPercentage.ToString(), agg.minusPercentage.ToString(), agg.delayTime.ToString(), agg.aggregationOperator.ToString(), agg.sequenceNumber.ToString(), 1, companyId, siteId, userId.ToString());
+                                                }
                                             }
                                         }
                                     }
