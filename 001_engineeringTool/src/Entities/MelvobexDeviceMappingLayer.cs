@@ -447,8 +447,8 @@ namespace engineeringTool.Entities
             SQLiteQuary += " ,'" + Utilities.GetCurrentDataTimeMilisecond() + "'";
             SQLiteQuary += " ,'" + userId.ToString() + "'";
             SQLiteQuary += " ,'" + companyId.ToString() + "'";
-            SQLiteQuary += " ,'" + jsonClassOfObjectProperties.ToString() + "'";
-            SQLiteQuary += " ,'" + jsonAllObjectProperties.ToString() + "'";
+            SQLiteQuary += " ,'" + Utilities.handleSingleQuotes(jsonClassOfObjectProperties.ToString()) + "'";
+            SQLiteQuary += " ,'" + Utilities.handleSingleQuotes(jsonAllObjectProperties.ToString()) + "'";
             SQLiteQuary += " ,'" + templateClientId.ToString() + "'";
             SQLiteQuary += " ,'" + objectControllerType + "'";
             SQLiteQuary += " ,'" + siteId.ToString() + "');";
@@ -558,8 +558,8 @@ namespace engineeringTool.Entities
             SQLiteQuary += " ,'" + Utilities.GetCurrentDataTimeMilisecond() + "'";
             SQLiteQuary += " ,'" + userId + "'";
             SQLiteQuary += " ,'" + companyId.ToString() + "'";
-            SQLiteQuary += " ,'" + jsonClassOfObjectProperties + "'";
-            SQLiteQuary += " ,'" + jsonAllObjectProperties + "'";
+            SQLiteQuary += " ,'" + Utilities.handleSingleQuotes(jsonClassOfObjectProperties) + "'";
+            SQLiteQuary += " ,'" + Utilities.handleSingleQuotes(jsonAllObjectProperties) + "'";
             SQLiteQuary += " ,'" + templateClientId + "'";
             SQLiteQuary += " ,'" + oMinValue + "'";
             SQLiteQuary += " ,'" + oMaxValue + "'";
@@ -664,8 +664,8 @@ namespace engineeringTool.Entities
             SQLiteQuary += " ,'" + Utilities.GetCurrentDataTimeMilisecond() + "'";
             SQLiteQuary += " ,'" + userId.ToString() + "'";
             SQLiteQuary += " ,'" + companyId.ToString() + "'";
-            SQLiteQuary += " ,'" + jsonClassOfObjectProperties.ToString() + "'";
-            SQLiteQuary += " ,'" + jsonAllObjectProperties.ToString() + "'";
+            SQLiteQuary += " ,'" + Utilities.handleSingleQuotes(jsonClassOfObjectProperties.ToString()) + "'";
+            SQLiteQuary += " ,'" + Utilities.handleSingleQuotes(jsonAllObjectProperties.ToString()) + "'";
             SQLiteQuary += " ,'" + templateClientId.ToString() + "'";
             SQLiteQuary += " ,'" + objectControllerType + "'";
             SQLiteQuary += " ,'" + siteId.ToString() + "');";
@@ -1936,7 +1936,6 @@ namespace engineeringTool.Entities
             DataTable dt = new DataTable();
             try
             {
-                DeleteMappingLocal(siteId);
                 string SQLiteQuary = string.Empty;
                 SQLiteQuary += " INSERT INTO tbl_melvobexMapping ";
                 SQLiteQuary += " (createdDatetime ";
@@ -1946,12 +1945,13 @@ namespace engineeringTool.Entities
                 SQLiteQuary += " ,siteId )";
                 SQLiteQuary += " VALUES";
                 SQLiteQuary = SQLiteQuary + " ('" + Utilities.GetCurrentDataTimeMilisecond() + "'";
-                SQLiteQuary = SQLiteQuary + " ,'" + userId + "'";
-                SQLiteQuary = SQLiteQuary + " ,'" + description + "'";
-                SQLiteQuary = SQLiteQuary + " ,'" + name + "'";
+                SQLiteQuary = SQLiteQuary + " ,'" + Utilities.handleSingleQuotes(userId) + "'";
+                SQLiteQuary = SQLiteQuary + " ,'" + Utilities.handleSingleQuotes(description) + "'";
+                SQLiteQuary = SQLiteQuary + " ,'" + Utilities.handleSingleQuotes(name) + "'";
                 SQLiteQuary = SQLiteQuary + " ,'" + siteId + "');";
+                SQLiteQuary = SQLiteQuary + " DELETE FROM tbl_melvobexMapping WHERE siteId=@siteId AND rowid <> last_insert_rowid();";
                 SQLiteQuary += " select last_insert_rowid() as 'rowId' ";
-                dt = DataLayer.SQLiteCallbQuary(SQLiteQuary);
+                dt = DataLayer.SQLiteCallbQuary(SQLiteQuary, new System.Data.SQLite.SQLiteParameter("@siteId", siteId));
             }
             catch (Exception ex)
             {
@@ -2340,7 +2340,7 @@ namespace engineeringTool.Entities
             string SQLiteQuary = string.Empty;
             try
             {
-                SQLiteQuary = SQLiteQuary + " update tbl_melvobexContainerObjectMapping set modifiedObjectName='" + modifiedObjectName + "',objectName='" + objectName + "'";
+                SQLiteQuary = SQLiteQuary + " update tbl_melvobexContainerObjectMapping set modifiedObjectName='" + Utilities.handleSingleQuotes(modifiedObjectName) + "',objectName='" + Utilities.handleSingleQuotes(objectName) + "'";
                 SQLiteQuary = SQLiteQuary + " WHERE tbl_melvobexContainerObjectMapping.objectClientId ='" + objectClientId + "'";
                 SQLiteQuary = SQLiteQuary + " AND tbl_melvobexContainerObjectMapping.melvobexId ='" + melvobexId + "'";
                 SQLiteQuary = SQLiteQuary + " AND tbl_melvobexContainerObjectMapping.containerId ='" + containerId + "'";
@@ -2421,7 +2421,7 @@ namespace engineeringTool.Entities
             string SQLiteQuary = string.Empty;
             try
             {
-                SQLiteQuary = SQLiteQuary + " UPDATE tbl_melvobexContainerObjectMapping SET createdDatetime=" + Utilities.GetCurrentDataTimeMilisecond() + ", modifiedObjectName='" + tObjectName + "',instanceId='" + tObjectId + "',objectClientId='" + tClientId + "'";
+                SQLiteQuary = SQLiteQuary + " UPDATE tbl_melvobexContainerObjectMapping SET createdDatetime=" + Utilities.GetCurrentDataTimeMilisecond() + ", modifiedObjectName='" + Utilities.handleSingleQuotes(tObjectName) + "',instanceId='" + tObjectId + "',objectClientId='" + tClientId + "'";
                 SQLiteQuary = SQLiteQuary + " WHERE tbl_melvobexContainerObjectMapping.objectClientId ='" + objectClientId + "'";
                 SQLiteQuary = SQLiteQuary + " AND tbl_melvobexContainerObjectMapping.melvobexId ='" + melvobexId + "'";
                 SQLiteQuary = SQLiteQuary + " AND tbl_melvobexContainerObjectMapping.containerId ='" + containerId + "'";
