@@ -58,9 +58,14 @@ namespace engineeringTool.Entities
 
             // Moving items in target order fixes one position per step. Example: [c,a,b]
             // ascending, a 1→0 gives [a,c,b], b 2→1 gives [a,b,c], c already sits at 2.
-            foreach (var item in sortedItemsList)
+            for (int i = 0; i < sortedItemsList.Count; i++)
             {
-                Move(IndexOf(item), sortedItemsList.IndexOf(item));
+                var oldIndex = i;
+                while (!EqualityComparer<T>.Default.Equals(Items[oldIndex], sortedItemsList[i]))
+                {
+                    oldIndex++;
+                }
+                Move(oldIndex, i);
             }
         }
     }
