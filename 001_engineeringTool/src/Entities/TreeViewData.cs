@@ -392,7 +392,7 @@ namespace engineeringTool.Entities
             set
             {
                 _otherControllerDetail = value;
-                NotifyPropertyChanged("otherControllerObject");
+                NotifyPropertyChanged("otherControllerDetail");
             }
         }
         /// <summary>
