@@ -143,16 +143,13 @@ namespace engineeringTool.Mapping
                 // Walks the tree depth first, going into child nodes after each node.
                 foreach (TreeViewData treeView in observableCollectionBACnetTree)
                 {
-                    if (treeView.property.type == (int)DataType.MELVOBEX)
+                    if (treeView.property.type == (int)DataType.MELVOBEX || treeView.property.type == (int)DataType.MIVONO)
                     {
-                        if (treeView.property.type == (int)DataType.MIVONO)
+                        deleteItems.Add(new DeleteItem
                         {
-                            deleteItems.Add(new DeleteItem
-                            {
-                                itemClientId = Utilities.GetIpFromIpPort(treeView.property.ipAddress) + "_" + treeView.property.deviceId,
-                                itemType = DeleteMappingItem.BACNET_DEVICE,
-                            });
-                        }
+                            itemClientId = Utilities.GetIpFromIpPort(treeView.property.ipAddress) + "_" + treeView.property.deviceId,
+                            itemType = DeleteMappingItem.BACNET_DEVICE,
+                        });
                     }
                     if (treeView.childNodes != null && treeView.childNodes.Count > 0)
                     {
