@@ -463,11 +463,10 @@ namespace engineeringTool.Mapping
                 // A null table or one with no rows returns false without running the filter.
                 if (dtMappingContainer != null && dtMappingContainer.Rows.Count > 0)
                 {
-                    // The second argument is compared against createdDatetime, not against a
-                    // device id column. The result is true when any row's createdDatetime is at or
-                    // after it. A value containing a single quote breaks the filter expression, so
-                    // Select throws, which is logged and gives false.
-                    DataRow[] drc = dtMappingContainer.Select("createdDatetime>='" + melvobexClientId + "'");
+                    // The second argument is compared against the melvobexId column. The result is
+                    // true when any row's melvobexId equals it. A value containing a single quote
+                    // breaks the filter expression, so Select throws, which is logged and gives false.
+                    DataRow[] drc = dtMappingContainer.Select("melvobexId='" + melvobexClientId + "'");
                     if (drc != null && drc.Length > 0)
                         return true;
                 }
