@@ -95,9 +95,9 @@ namespace engineeringTool.Mapping
                                     {
                                         foreach (DataRow drMSTPController in mstpDataRows.Rows)
                                         {
-                                            // Each MS/TP child gets the parsed address of its IP
-                                            // controller, not an address from its own row.
-                                            TreeViewData mstpControllerNetworkDevice = DesignBACnetDeviceInTreeViewData(drMSTPController, dtNetworkDeviceObjects, ipControllerNetworkDevice, bacnetAddress, false);
+                                            // Each MS/TP child gets the parsed address from its own row.
+                                            var mstpBacnetAddress = BACnetUtility.GetInstance().GetBacnetAddress(drMSTPController["bacnetAddress"].ToString());
+                                            TreeViewData mstpControllerNetworkDevice = DesignBACnetDeviceInTreeViewData(drMSTPController, dtNetworkDeviceObjects, ipControllerNetworkDevice, mstpBacnetAddress, false);
                                             if (mstpControllerNetworkDevice != null)
                                             {
                                                 // This code runs inside Task.Run, so changes to the
@@ -152,7 +152,10 @@ namespace engineeringTool.Mapping
                             string deviceKey = LanNo.property.lanNumber.ToString() + drTrendDevice.otherControllerDetail.nodeNumber.ToString();
                             if (!TrendOnUI.trendConcurrentDevices.ContainsKey(deviceKey))
                             {
-                                LanNo.childNodes.Add(drTrendDevice);
+                                Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
+                                {
+                                    LanNo.childNodes.Add(drTrendDevice);
+                                }));
                                 TrendOnUI.trendConcurrentDevices.TryAdd(deviceKey, deviceKey);
                             }
                         }
@@ -799,7 +802,7 @@ namespace engineeringTool.Mapping
                             // ErrorCodes.ExceptionOccurred.
                             int trendlANPort = networkDevice.property != null ? int.Parse(networkDevice.property.port) : 0;
                             string deviceProperties = networkDevice.objectProperty != null ? networkDevice.objectProperty.allObjectProperties : string.Empty;
-                            if (deviceProperties.Length > 0)
+                            if (string.IsNullOrEmpty(deviceProperties))
                             {
                                 deviceProperties = networkDevice.otherControllerDetail != null ? networkDevice.otherControllerDetail.deviceProperties : string.Empty;
                             }
