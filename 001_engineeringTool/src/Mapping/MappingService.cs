@@ -259,7 +259,7 @@ namespace engineeringTool.Mapping
         {
             List<ModifiedTrendDevice> modifiedTrendDevices = null;
             TreeViewData protocolStackItem = collectionBACnetTree.Where(device => device.property.type == (int)TreeViewElementStatus.TREE_PROTOCOL).FirstOrDefault();
-            if (protocolStackItem != null)
+            if (protocolStackItem != null && protocolStackItem.childNodes != null)
             {
                 List<TreeViewData> ipNetworkItems = protocolStackItem.childNodes.Where(device => device.property.type == (int)ControllerType.IP_NETWORK).ToList();
                 if (ipNetworkItems != null && ipNetworkItems.Count > 0)
@@ -314,7 +314,10 @@ namespace engineeringTool.Mapping
         private TrendDriverDetails DesignTrendDetails(TreeViewData item)
         {
             TrendDriverDetails trendDriverDetails = new TrendDriverDetails();
-            trendDriverDetails.nodeNumber = item.otherControllerDetail.nodeNumber;
+            if (item.otherControllerDetail != null)
+            {
+                trendDriverDetails.nodeNumber = item.otherControllerDetail.nodeNumber;
+            }
             trendDriverDetails.cncPorts = DesignCncPorts(item);
             return trendDriverDetails;
         }
