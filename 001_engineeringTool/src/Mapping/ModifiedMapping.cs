@@ -572,7 +572,7 @@ namespace engineeringTool.Mapping
 							energyUnitRateConversion = SetObjectEnergyTypeAndConversion(row["energyType"].ToString(), row["conversionValue"].ToString()), 
 							isUsed = Utilities.ConvertIntToBoolen(row["isUsed"].ToString()),
 							objectControllerType = Utilities.GetObejctControllerType(row["objectControllerType"].ToString()),
-							aggregations = BindAggregationObjectDataByObjectClientId(dtAggregation, row["serverDeviceId"].ToString(), row["containerId"].ToString(),
+							aggregations = BindAggregationObjectDataByObjectClientId(dtAggregation, row["melvobexId"].ToString(), row["containerId"].ToString(),
 							row["objectClientId"].ToString(), row["objectType"].ToString(), ItemAggregation.OBJECT.ToString()),
 							decimalplace = row["oDecimalPlace"].ToString(),
 							increment = row["oIncrementValue"].ToString(),
@@ -1294,7 +1294,8 @@ namespace engineeringTool.Mapping
 					// reported, and nodes of the collected type are not searched further down.
 					if (node.lastUpdatedDateTime != null &&
 						node.lastUpdatedDateTime.Length > 0 &&
-						!(long.Parse(node.lastUpdatedDateTime) < long.Parse(lastDateTime)))
+						!(long.Parse(node.lastUpdatedDateTime) < long.Parse(lastDateTime)) &&
+						node.childNodes != null)
 					{
 						modifiedTrendObjects = BindModifiedTrendObjects(node.childNodes, modifiedTrendObjects, lastDateTime);
 					}
