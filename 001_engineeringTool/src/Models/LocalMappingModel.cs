@@ -19,7 +19,7 @@ namespace engineeringTool.Models
         public bool isVisible { get; set; }
         public override string ToString()
         {
-            return siteName.ToString();
+            return siteName ?? string.Empty;
         }
     }
 }
