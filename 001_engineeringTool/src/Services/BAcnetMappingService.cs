@@ -60,22 +60,29 @@ namespace engineeringTool.Services
                         // RoutedSource is taken here.
                         foreach (MappingBacnetDevice item in bacnetDevices)
                         {
-                            BacnetAddress bacnetAdd = JsonConvert.DeserializeObject<BacnetAddress>(item.bacnetAddress);
-                            if (item.controllerType == 1.ToString() && bacnetAdd.RoutedSource == null)
+                            try
                             {
-                                TreeViewData device = BACnetDevices(_bacnetDevices, item, true, bacnetTreeview);
-                                if (device != null)
+                                BacnetAddress bacnetAdd = JsonConvert.DeserializeObject<BacnetAddress>(item.bacnetAddress);
+                                if (item.controllerType == 1.ToString() && bacnetAdd.RoutedSource == null)
                                 {
-                                    // childNodes is null when the device has no objects, since
-                                    // DesignLocalMappingTypes returns null for an empty list.
-                                    if (device.childNodes == null)
+                                    TreeViewData device = BACnetDevices(_bacnetDevices, item, true, bacnetTreeview);
+                                    if (device != null)
                                     {
-                                        device.childNodes = new ObservableCollection<TreeViewData>();
-                                    }
-                                    _bacnetDevices.childNodes.Add(device);
+                                        // childNodes is null when the device has no objects, since
+                                        // DesignLocalMappingTypes returns null for an empty list.
+                                        if (device.childNodes == null)
+                                        {
+                                            device.childNodes = new ObservableCollection<TreeViewData>();
+                                        }
+                                        _bacnetDevices.childNodes.Add(device);
 
-                                    DataDetail.InsertBACnetDevice(item.ip + "_" + item.deviceId, bacnetAdd);
+                                        DataDetail.InsertBACnetDevice(item.ip + "_" + item.deviceId, bacnetAdd);
+                                    }
                                 }
+                            }
+                            catch (Exception ex)
+                            {
+                                LoggingService.Error(ex);
                             }
                         }
                         // The second pass takes MS/TP devices (controllerType "2") and any routed
