@@ -93,11 +93,10 @@ namespace engineeringTool.Services
             int result = -1;
             try
             {
-                // Update when a URL is already stored for this type, insert otherwise. A stored
-                // URL that is an empty string counts as absent, so a second row with the same type
-                // is added.
-                string dbUrl = GetUrlByUrlType(type);
-                if (dbUrl.Length > 0)
+                // Update when a row is already stored for this type, insert otherwise. A stored
+                // URL that is an empty string still counts as present, so it is updated in place.
+                DataTable dtType = ReadConfigurationType(type);
+                if (dtType != null && dtType.Rows.Count > 0)
                 {
                     string sqlQuery = "UPDATE tbl_configurationURL SET  url='" + EscapeSql(url) + "' WHERE type='" + EscapeSql(type) + "';";
                     result = DataLayer.SQLiteCallbQuaryWithBoolStatus(sqlQuery);
