@@ -325,9 +325,10 @@ namespace engineeringTool.Services
                                     string previousContainerClientId = GetContainerClientId(dtResultContainers, item.id);
                                     // The delete-and-insert happens only when the container is not
                                     // yet stored locally. A container that is already known keeps
-                                    // its local rows here. Template-type containers are still
-                                    // queued for object loading below, whether or not they were
-                                    // inserted.
+                                    // its container rows here, but its template objects are queued
+                                    // for deletion so the reload below replaces them. Template-type
+                                    // containers are still queued for object loading below,
+                                    // whether or not they were inserted.
                                     if ( previousContainerClientId.Length == 0)
                                     {
                                         DeleteContainerAndRelatedItemQuery(item.containerClientId, ref deletedAndInsertQuery);
@@ -335,6 +336,12 @@ namespace engineeringTool.Services
                                     }
                                     if (CheckContainerType(item.containerType, 2))
                                     {
+                                        if (previousContainerClientId.Length > 0)
+                                        {
+                                            deletedAndInsertQuery.deleteTemplateObject = deletedAndInsertQuery.deleteTemplateObject + DesignDeleteTemplateObject(previousContainerClientId);
+                                            deletedAndInsertQuery.deleteTemplateObjectAggregationObject = deletedAndInsertQuery.deleteTemplateObjectAggregationObject + DesignDeleteTemplateObjectAggregation(previousContainerClientId);
+                                            deletedAndInsertQuery.deleteTemplateObjectAggregationObjectMapping = deletedAndInsertQuery.deleteTemplateObjectAggregationObjectMapping + DesignDeleteTemplateObjectAggregationMapping(previousContainerClientId);
+                                        }
                                         templateIds = AddTemplateContainerId(item, templateIds);
                                         tempalteContainers.Add(item);
                                     }
@@ -346,13 +353,14 @@ namespace engineeringTool.Services
                                 foreach (var item in responseObject.modifiedContainers)
                                 {
                                     string previousContainerClientId = GetContainerClientId(dtResultContainers, item.id);
-                                    // Same rule as for new containers: rows are written only when
-                                    // no local row matches the server id or the client id.
+                                    // A modified container replaces its local rows, which are
+                                    // found by the stored client id when one matches.
                                     if (previousContainerClientId.Length == 0)
                                     {
-                                        DeleteContainerAndRelatedItemQuery(item.containerClientId, ref deletedAndInsertQuery);
-                                        InsertContainerAndRelatedItemQuery(item, ref deletedAndInsertQuery);
+                                        previousContainerClientId = item.containerClientId;
                                     }
+                                    DeleteContainerAndRelatedItemQuery(previousContainerClientId, ref deletedAndInsertQuery);
+                                    InsertContainerAndRelatedItemQuery(item, ref deletedAndInsertQuery);
                                     if (CheckContainerType(item.containerType, 2))
                                     {
                                         templateIds = AddTemplateContainerId(item, templateIds);
@@ -368,6 +376,7 @@ namespace engineeringTool.Services
                             // site mappings because they are found through
                             // tbl_containerSiteAggregationMapping.
                             ExecuteBulkQuery(deletedAndInsertQuery.deleteTemplateObjectAggregationObject);
+                            ExecuteBulkQuery(deletedAndInsertQuery.deleteTemplateObjectAggregationObjectMapping);
                             ExecuteBulkQuery(deletedAndInsertQuery.deleteTemplateObject);
                             ExecuteBulkQuery(deletedAndInsertQuery.deleteContainerAggregationObject);
                             ExecuteBulkQuery(deletedAndInsertQuery.deleteSiteContainerAggregationMappingObject);
