@@ -55,12 +55,12 @@ namespace engineeringTool.Services
                     {
                         bool isObjectAlreadyExist = false;
                         // A target with no children gets an empty collection here. Duplicate
-                        // checking and adding happen only in the else branch.
+                        // checking and adding follow for every item.
                         if (targetItemOfTreeView.childNodes == null)
                         {
                             targetItemOfTreeView.childNodes = new ObservableCollection<TreeViewData>();
                         }
-                        else if (targetItemOfTreeView.childNodes != null)
+                        if (targetItemOfTreeView.childNodes != null)
                         {
                             // Duplicates are found by the existing child's modifiedOName equal to
                             // the dragged objectName. Every child needs a non-null objectProperty;
@@ -516,7 +516,7 @@ namespace engineeringTool.Services
                         {
                             // Objects directly under a device node are not restored. Only objects
                             // inside containers count.
-                            if (item.parentNode != null && item.parentNode.types != Convert.ToString((int)CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE))
+                            if (item.parentNode != null && item.parentNode.types != CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE.ToString())
                             {
                                 item.status = changeStatus;
                                 item.lastUpdatedDateTime = Utilities.GetCurrentDataTimeMilisecond();
@@ -527,7 +527,7 @@ namespace engineeringTool.Services
                         //Pinpointing the object which is there in container
                         else if (item.id == tragetItem.id && item.status == changeStatus)
                         {
-                            if (item.parentNode != null && item.parentNode.types != Convert.ToString((int)CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE))
+                            if (item.parentNode != null && item.parentNode.types != CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE.ToString())
                             {
                                 updatedObjectItem = item;
                                 return updatedObjectItem;
@@ -580,7 +580,7 @@ namespace engineeringTool.Services
                     {
                         if (item.id == selectedObject.id && item.status == (int)DragAndDropServicesStatus.STATUS_ACTIVE)
                         {
-                            if (item.parentNode != null && item.parentNode.types != Convert.ToString((int)CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE))
+                            if (item.parentNode != null && item.parentNode.types != CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE.ToString())
                             {
                                 // Results are added to the caller's list, which must not be null
                                 // once a match exists.
@@ -613,7 +613,7 @@ namespace engineeringTool.Services
                         // are counted. Nodes directly under a MELVOBEX_DEVICE are ignored.
                         if (item.id == selectedObject.id && item.status == (int)DragAndDropServicesStatus.STATUS_ACTIVE && item.property.containerId != selectedObject.property.containerId)
                         {
-                            if (item.parentNode != null && item.parentNode.types != Convert.ToString((int)CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE))
+                            if (item.parentNode != null && item.parentNode.types != CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE.ToString())
                             {
                                 updatedObjectItem.Add(item);
                             }
@@ -637,7 +637,7 @@ namespace engineeringTool.Services
                         // container of it.
                         if (item.id == selectedObject.id && item.status == (int)DragAndDropServicesStatus.STATUS_ACTIVE && item.property.melvobexId == selectedObject.property.melvobexId)
                         {
-                            if (item.parentNode != null && item.parentNode.types != Convert.ToString((int)CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE))
+                            if (item.parentNode != null && item.parentNode.types != CustomEnumOfMelvobexMapping.MELVOBEX_DEVICE.ToString())
                             {
                                 updatedObjectItem.Add(item);
                             }
