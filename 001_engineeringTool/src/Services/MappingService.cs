@@ -336,9 +336,9 @@ namespace engineeringTool.Services
                             subChildNode.status = mappingContainer.status;
                             subChildNode.parentNode = parentNode;
                             subChildNode.property = Utilities.SetCommanProperty(string.Empty, mappingDevice.deviceClientId, mappingContainer.containerClientId, string.Empty, string.Empty, string.Empty, string.Empty, false, true, true, true, Utilities.ContainerTypeId(mappingContainer.containerType), string.Empty, string.Empty, true, mappingContainer.id != null ? mappingContainer.id : mappingContainer.containerClientId, mappingContainer.containerClientId != null ? mappingContainer.containerClientId : mappingContainer.containerClientId, mappingContainer.templateClientId != null ? mappingContainer.templateClientId : string.Empty, mappingContainer.templateId != null ? mappingContainer.templateId : mappingContainer.templateClientId,"");
-                            // Unlike top-level containers, every aggregation is kept here without
-                            // filtering by device.
-                            subChildNode.aggregations = FindDeviceAggregation(mappingContainer.aggregations);
+                            // As for top-level containers, only rows tagged with this device are
+                            // kept.
+                            subChildNode.aggregations = FindAggregation(mappingContainer.aggregations, mappingDevice);
                             // The full sub-container list is passed down again, so the depth
                             // follows the parent chain in the data.
                             subChildNode.childNodes = GetMappedSubContainers(mappingDevice,mappingRoot, mappingContainers, subChildNode, deviceType);
@@ -739,9 +739,9 @@ namespace engineeringTool.Services
             List<Aggregations> aggregationList = new List<Aggregations>();
             if (mappingAggregations != null && mappingAggregations.Count > 0)
             {
-                // Rows equal in these seven fields collapse to the first one. The device entry is
-                // not part of the key.
-                IEnumerable<MappingAggregation> updatedMappingAggregration = mappingAggregations.GroupBy(o => new { o.sequenceNumber, o.plusPercentage, o.minusPercentage, o.matchValueWith, o.delayTimeSeconds, o.aggregationType, o.aggregationOperator }).Select(o => o.FirstOrDefault());
+                // Rows of this device that are equal in these seven fields collapse to the first
+                // one.
+                IEnumerable<MappingAggregation> updatedMappingAggregration = mappingAggregations.Where(o => o.devices != null && o.devices.deviceClientId == device.deviceClientId).GroupBy(o => new { o.sequenceNumber, o.plusPercentage, o.minusPercentage, o.matchValueWith, o.delayTimeSeconds, o.aggregationType, o.aggregationOperator }).Select(o => o.FirstOrDefault());
 
                 foreach (MappingAggregation mappingAggregation in updatedMappingAggregration)
                 {
@@ -2338,8 +2338,7 @@ namespace engineeringTool.Services
              return null;
         }
         /// <summary>
-        /// Checks only top-level device nodes. Mivono nodes that DataDetail cannot resolve are
-        /// skipped.
+        /// Checks only top-level device nodes. Nodes that DataDetail cannot resolve are skipped.
         /// </summary>
         public List<ModifiedMappingDevice> BindModifiedDevice(ObservableCollection<TreeViewData> mivonoDevice, ObservableCollection<TreeViewData> melvobexDevice, string lastDateTime)
         {
@@ -2366,6 +2365,10 @@ namespace engineeringTool.Services
                     if (device.lastUpdatedDateTime != null && device.lastUpdatedDateTime.Length > 0 && long.Parse(device.lastUpdatedDateTime) >= long.Parse(lastDateTime))
                     {
                         BsmDevice bsmDevice = DataDetail.GetDevice(device.id);
+                        if (bsmDevice == null)
+                        {
+                            continue;
+                        }
                         ModifiedMappingDevice modifiedMappingDevice = BindBsmDevice(bsmDevice);
                         modifiedMappingDevices.Add(modifiedMappingDevice);
                     }
@@ -2415,6 +2418,10 @@ namespace engineeringTool.Services
                             {
                                 List<ModifiedAggregationOrContainerDevice> mappingMelvobexDeviceItem = null;
                                 Container applicationTemplate = DataDetail.GetContainerByIdorClientId(item.id);
+                                if (applicationTemplate == null)
+                                {
+                                    continue;
+                                }
                                 // Devices come from every copy in the trees, not only the changed
                                 // ones.
                                 mappingMelvobexDeviceItem = BindParentContainerDevices(categoryCollection, applicationTemplate);
