@@ -238,7 +238,7 @@ namespace engineeringTool.Services
             sqlQuery += " ,'" + EscapeSql(site.portfolio.name) + "'";
             sqlQuery += " ,'" + EscapeSql(site.name) + "'";
             sqlQuery += " ,'" + EscapeSql(site.address.address1) + "'";
-            sqlQuery += " ,'" + EscapeSql(site.address.address1) + "'";
+            sqlQuery += " ,'" + EscapeSql(site.address.address2) + "'";
             sqlQuery += " ,'" + EscapeSql(site.address.city) + "'";
             sqlQuery += " ,'" + EscapeSql(site.address.country) + "'";
             sqlQuery += " ,'" + EscapeSql(site.address.postbox) + "'";
