@@ -391,9 +391,9 @@ namespace engineeringTool.Views
                     {
                         foreach (var subItem in item.childNodes)
                         {
-                            // The || skips the conversion for nodes with children, so types is
-                            // parsed as a number only on leaf nodes. A null string converts to 0.
-                            if (subItem.childNodes.Count > 0 || Convert.ToInt32(subItem.types) == (int)NavigationTreeViewTypes.OBJECT)
+                            // The || skips the type check for nodes with children, so the
+                            // property type is compared only on leaf nodes.
+                            if (subItem.childNodes.Count > 0 || subItem.property.type == (int)NavigationTreeViewTypes.OBJECT)
                                 totalCount += 1;
                         }
                     }
