@@ -103,6 +103,9 @@ namespace engineeringTool.Views
                                             DialogResult = true;
                                             return;
                                         }
+
+                                        busyIndicator.IsBusy = false;
+                                        CustomMessageBox.Show(FixStrings.MessageBoxInformationString, updatedPassword != null ? updatedPassword.message : UserMessages.NoResponseFromServerString, MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
                                     }
                                     else
                                     {
