@@ -412,15 +412,17 @@ namespace engineeringTool.Views
                             {
                                 if (objectItem.property.type == 9)
                                 {
-                                    // The target check uses the dialog's own item type,
-                                    // treeViewData.objectProperty.type, for every selected item
-                                    // rather than the type of objectItem.
-                                    if (objectAggregationServiceCall.CheckTargetObjectType(treeViewData.objectProperty.type, item.selectedAggregationTypes.type))
+                                    // The target check uses the type of each selected item,
+                                    // objectItem.objectProperty.type.
+                                    if (objectAggregationServiceCall.CheckTargetObjectType(objectItem.objectProperty.type, item.selectedAggregationTypes.type))
                                     {
-                                        // This reads as: the type is 1, 2, 3 or 5. Type 4 and any
-                                        // other type are left out, so for example a type 4 row is
-                                        // dropped for every selected item here.
+                                        // This reads as: the type is 1, 2, 3 or 5. Type 4 is
+                                        // added by the next branch, as in the single-item path.
                                         if (!(int.Parse(item.selectedAggregationTypes.type.ToString()) != 5 && int.Parse(item.selectedAggregationTypes.type.ToString()) != 3 && int.Parse(item.selectedAggregationTypes.type.ToString()) != 2) || int.Parse(item.selectedAggregationTypes.type.ToString()) == 1)
+                                        {
+                                            objectItem.aggregations.Add(objectAggregationServiceCall.DesignAggregationClassObject(item));
+                                        }
+                                        else if (int.Parse(item.selectedAggregationTypes.type.ToString()) == 4)
                                         {
                                             objectItem.aggregations.Add(objectAggregationServiceCall.DesignAggregationClassObject(item));
                                         }
@@ -472,7 +474,19 @@ namespace engineeringTool.Views
                         // the children get the rows as filtered for that item. IsBusy is set
                         // before the await so the indicator shows while it runs, and the
                         // continuation resumes on the UI thread, where it is cleared.
-                        await objectAggregationDatabaseCall.ApplyAggregationOnObject(treeViewData.aggregations, treeViewData, string.Empty);
+                        try
+                        {
+                            await objectAggregationDatabaseCall.ApplyAggregationOnObject(treeViewData.aggregations, treeViewData, string.Empty);
+                        }
+                        catch (Exception ex)
+                        {
+                            busyIndicator.IsBusy = false;
+                            SetBusyIndicatorMessage(string.Empty);
+                            EtLogs.WriteLine(FixStrings.TraceErrorString + Utilities.GetCurrentMethodName() + ex.Message);
+                            CustomMessageBox.Show(FixStrings.TraceErrorString, ex.Message,
+                                MessageBoxButton.OK, MessageBoxImage.Error, this);
+                            return;
+                        }
                         busyIndicator.IsBusy = false;
                         SetBusyIndicatorMessage(string.Empty);
                     }
@@ -588,6 +602,10 @@ namespace engineeringTool.Views
         private void CategoryUnitTypeId_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             UnitType selectedUnit = CategoryUnitTypeId.SelectedItem as UnitType;
+            if (selectedUnit == null)
+            {
+                return;
+            }
             unitTypeId = objectUnitTypeServiceCall.BindUnits(selectedUnit.categoryId.Trim(' '));
             if (unitTypeId != null)
             {
