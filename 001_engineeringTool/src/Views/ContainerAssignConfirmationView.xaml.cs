@@ -65,6 +65,12 @@ namespace engineeringTool.Views
             for (int i = 0; i < DgRenameContainer.Items.Count; i++)
             {
                 DataGridRow row = (DataGridRow)DgRenameContainer.ItemContainerGenerator.ContainerFromIndex(i);
+                if (row == null)
+                {
+                    DgRenameContainer.ScrollIntoView(DgRenameContainer.Items[i]);
+                    DgRenameContainer.UpdateLayout();
+                    row = (DataGridRow)DgRenameContainer.ItemContainerGenerator.ContainerFromIndex(i);
+                }
 
                 var dg = (row).DataContext as SameContainer;
                 DataGridCellsPresenter presenter = Utilities.GetVisualChild<DataGridCellsPresenter>(row);
