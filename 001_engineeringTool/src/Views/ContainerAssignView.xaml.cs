@@ -362,7 +362,7 @@ namespace engineeringTool.Views
         private bool CheckCompositeContainerInExistContainer(TreeViewData sourceContainer, Container checkedContainer)
         {
             bool isSameContainer = false;
-            if (sourceContainer != null)
+            if (sourceContainer != null && sourceContainer.childNodes != null)
             {
                 foreach (TreeViewData container in sourceContainer.childNodes)
                 {
