@@ -70,7 +70,7 @@ namespace engineeringTool.Views
                     {
                         Container parentContainer = cmbContainers.SelectedItem as Container;
                         int containerTypeId = ContainerTypeId();
-                        string parentId = parentContainer != null ? parentContainer.id : string.Empty;
+                        string parentId = ParentContainers(parentContainer);
                         string parentName = parentId != null ? parentId.Length > 0 ? parentContainer.name : string.Empty : string.Empty;
                         Models.ContainerModel.UpdateContainerRootObject containerUpdateRootObject = Entities.DesignJsonClass
                             .UpdateContainerClass(previousContainer.id, UserDetail.GetCompanyId(), sites, parentId, InputContainerName.Text.Trim(' '), InputContainerDescription.Text.Trim(' '), string.Empty,
@@ -111,6 +111,8 @@ namespace engineeringTool.Views
                                 if (serverResponse != null && serverResponse.responseHeader != null && serverResponse.responseHeader.error != null && serverResponse.responseHeader.error.statusCode == Properties.Resources.TOKEN_CHANGE_STATUS)
                                 {
                                     Controls.CustomMessageBox.Show(Controls.MessageBoxType.Information.ToString(), serverResponse.responseHeader.error.message, MessageBoxButton.OK, MessageBoxImage.Information, this);
+                                    EnableCloseButton();
+                                    mouseCount = 0;
                                     parentWindow?.MuiLogout.RaiseEvent(new RoutedEventArgs(MenuItem.ClickEvent));
                                     return;
                                 }
@@ -193,6 +195,8 @@ namespace engineeringTool.Views
                                 if (serverResponse != null && serverResponse.responseHeader != null && serverResponse.responseHeader.error != null && serverResponse.responseHeader.error.statusCode == Properties.Resources.TOKEN_CHANGE_STATUS)
                                 {
                                     Controls.CustomMessageBox.Show(Controls.MessageBoxType.Information.ToString(), serverResponse.responseHeader.error.message, MessageBoxButton.OK, MessageBoxImage.Information, this);
+                                    EnableCloseButton();
+                                    mouseCount = 0;
                                     parentWindow?.MuiLogout.RaiseEvent(new RoutedEventArgs(MenuItem.ClickEvent));
                                     return;
                                 }
@@ -259,7 +263,7 @@ namespace engineeringTool.Views
                     {
                         SetContainerType((int)InputContainerType.GROUP);
                     }
-                    if (previousContainer != null && previousContainer.parentIdName != null)
+                    if (previousContainer != null && previousContainer.parentIdName != null && previousContainer.parentIdName.id != null)
                     {
                         // The stored parent reference may be a server id or a client id, so both
                         // are matched. After a match it is rewritten to the server id when the
