@@ -115,6 +115,7 @@ namespace engineeringTool.Views
                     // under the same id.
                     Models.ContainerModel.Container previousContainer = DataDetail.GetLocalContainer(selectedContainer.id);
                     previousContainer.name = selectedContainer.headerName;
+                    previousContainer.description = InputDescription.Text.Trim(' ');
                     DataDetail.AddUpdateLocalContainer(selectedContainer.id, previousContainer);
                     BusyIndicatorUI.CloseBusyIndicator(busyIndicator);
                     CustomMessageBox.Show(MessageBoxType.Information.ToString(), Properties.Resources.CONTAINER_HAS_UPDATED_SUCCESSFULLY, MessageBoxButton.OK, MessageBoxImage.Information, this);
