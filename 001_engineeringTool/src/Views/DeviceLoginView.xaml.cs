@@ -404,6 +404,11 @@ namespace engineeringTool.Views
                                                 Tag = ipToolWindowResponse;
                                                 DialogResult = true;
                                             }
+                                            else
+                                            {
+                                                busyIndicator.IsBusy = false;
+                                                CustomMessageBox.Show(FixStrings.MessageBoxInformationString, updatedPassword != null && !string.IsNullOrEmpty(updatedPassword.message) ? updatedPassword.message : UserMessages.NoResponseFromServerString, MessageBoxButton.OK, MessageBoxImage.Information, this);
+                                            }
                                         }
                                         else
                                         {
