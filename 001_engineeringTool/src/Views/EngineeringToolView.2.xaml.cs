@@ -141,7 +141,7 @@ namespace engineeringTool.Views
                     // reopened it with an empty message.
                     BusyIndicatorUI.CloseBusyIndicator(busyIndicators);
                 }
-                else if (tragetItemOfContainer.parentNode.property.type != (int)BsmTypes.NETWORK_CONTROLLER_DEVICE && tragetItemOfContainer.property.type == (int)BsmTypes.LOG_ACTION_CONTROL_PANE)  // Actual Target is container
+                else if (tragetItemOfContainer.parentNode != null && tragetItemOfContainer.parentNode.property.type != (int)BsmTypes.NETWORK_CONTROLLER_DEVICE && tragetItemOfContainer.property.type == (int)BsmTypes.LOG_ACTION_CONTROL_PANE)  // Actual Target is container
                 {
                     // A container that still holds nested containers is not a leaf and refuses
                     // objects. A null result is treated the same as an empty list.
