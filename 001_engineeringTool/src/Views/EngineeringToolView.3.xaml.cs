@@ -34,7 +34,7 @@ namespace engineeringTool.Views
             // present, so it may be null when previousItem is null.
             if (previousItem != null)
             {
-                if (previousItem.property.type != (int)CategoryType.INPUT || !(previousItem.property.type == (int)CategoryType.OUTPUT))
+                if (previousItem.property.type != (int)CategoryType.INPUT && !(previousItem.property.type == (int)CategoryType.OUTPUT))
                 {
                     //Refeesh parent for all property upper side showing selectdobject count
                     GetMelvobexItemProperties(previousItem);
