@@ -263,8 +263,8 @@ namespace engineeringTool.Views
                                 addContainerResult.Add(await AddContainerInMapping(item, selectedMappedContainer, containers));
                             }
                             // A failed add still puts a null entry in the list, so this branch
-                            // runs whenever modifiedContainer had at least one item.
-                            if (addContainerResult.Count > 0)
+                            // runs only when at least one add returned a node.
+                            if (addContainerResult.Count(result => result != null) > 0)
                             {
                                 BusyIndicatorUI.CloseBusyIndicator(busyIndicator);
                                 EnableCloseButton();
