@@ -134,8 +134,8 @@ namespace engineeringTool.Views
                 {
                     if (LanValidation())
                     {
-                        // Marks the trend client as busy with a single request; the catch block
-                        // below clears it again.
+                        // Marks the trend client as busy with a single request; it is cleared when
+                        // the flow ends or in the catch block below.
                         engineeringView.trendClient.sendingSingleRequest = true;
                         busyIndicator.IsBusy = true;
                         // Duplicate check against existing child nodes. int.Parse cannot fail here
@@ -195,6 +195,7 @@ namespace engineeringTool.Views
                             // dialog stays open.
                             CustomMessageBox.Show(FixStrings.MessageBoxInformationString, FixStrings.LAN_OPTION_ALREADY_EXIST, MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
                         }
+                        engineeringView.trendClient.sendingSingleRequest = false;
                     }
                 }
             }
