@@ -123,7 +123,7 @@ namespace engineeringTool.Views
                 {
                     BusyIndicatorUI.SetBusyIndicatorMessage(string.Empty);
                     //if parent then do not delete
-                    if (Utilities.DeleteingContainerIsParent(selectedContainer.containerClientId.ToString(), selectedContainer.containerId, tempCategories) == 0)
+                    if (Utilities.DeleteingContainerIsParent(selectedContainer.containerClientId.ToString(), selectedContainer.containerId, savedContainers) == 0)
                     {
                         //To physical delete a container on server side
                         if (selectedContainer.containerId.Length > 0)
