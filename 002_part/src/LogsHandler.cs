@@ -44,6 +44,7 @@ public class LogsHandler : Object
         {
             // true opens the file in append mode, so earlier content in the file is kept.
             handler = new FileHandler(fileName, true);
+            handler.setFormatter(formatter);
         }
         catch (IOException e)
         {
@@ -185,6 +186,7 @@ public class LogsHandler : Object
                 .append(message)
                 .append(" ")
                 .append(exceptionAsString)
+                .append(java.lang.System.lineSeparator())
                 .toString();
         }
     }

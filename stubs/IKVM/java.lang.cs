@@ -126,6 +126,8 @@ namespace java.lang
     {
         public static java.io.PrintStream @out { get; } = new java.io.PrintStream(global::System.Console.Out);
 
+        public static string lineSeparator() => global::System.Environment.NewLine;
+
         public static void arraycopy(object src, int srcPos, object dest, int destPos, int length)
             => global::System.Array.Copy((global::System.Array)src, srcPos, (global::System.Array)dest, destPos, length);
     }

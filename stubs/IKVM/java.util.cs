@@ -205,6 +205,10 @@ namespace java.util.logging
 
     public abstract class Handler : java.lang.Object
     {
+        protected Formatter formatter;
+
+        public void setFormatter(Formatter newFormatter) { formatter = newFormatter; }
+
         public abstract void publish(LogRecord record);
     }
 
@@ -240,10 +244,15 @@ namespace java.util.logging
 
         public override void publish(LogRecord record)
         {
-            string line = record.getMillis() + " " + record.getLoggerName() + " " + record.getLevel() + " " + record.getMessage();
-            if (record.getThrown() != null)
-                line += Environment.NewLine + record.getThrown();
-            lock (writer) writer.WriteLine(line);
+            // As Java's StreamHandler: the formatter's text is written as it is, line end included.
+            string line = formatter?.format(record);
+            if (line == null)
+            {
+                line = record.getMillis() + " " + record.getLoggerName() + " " + record.getLevel() + " " + record.getMessage() + Environment.NewLine;
+                if (record.getThrown() != null)
+                    line += record.getThrown() + Environment.NewLine;
+            }
+            lock (writer) writer.Write(line);
         }
     }
 
