@@ -68,9 +68,9 @@ public class TTransport : LogsHandler
 				return trendDevice;
 			}
 		}
-		// When nothing connected, the kept exception is replaced by a generic "connection
-		// refused". The message checks below then see only that text.
-		if (num == 0)
+		// When nothing connected and no exception was kept, a generic "connection refused" is
+		// used. The message checks below then see only that text.
+		if (num == 0 && ex == null)
 		{
 			ex = new java.lang.Exception("connection refused");
 		}
@@ -114,12 +114,13 @@ public class TTransport : LogsHandler
 	private TestTrendTCPClient getDevice(string ip)
 	{
 		TestTrendTCPClient testTrendTCPClient = (TestTrendTCPClient)this.devices.get(ip);
-		// A terminated client runs the discovery-based connect again. The client returned is still
-		// the one looked up first.
+		// A terminated client runs the discovery-based connect again. The client returned is the
+		// one stored for the IP afterwards.
 		if (testTrendTCPClient != null && testTrendTCPClient.isTerminated())
 		{
 			log(new StringBuilder().append("getDevice-- 73").append(ip).append("---------Device found but not initialized, initializing").toString());
 			initTCPConnection();
+			testTrendTCPClient = (TestTrendTCPClient)this.devices.get(ip);
 		}
 		if (testTrendTCPClient != null)
 		{
