@@ -177,11 +177,11 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 		System.Threading.Thread.MemoryBarrier();
 		this.log(java.lang.Object.instancehelper_getClass(this), new StringBuilder().append("getObjectProperties--214--request").append(n).toString());
 		byte[] data = Utility.hexStringToByteArray(n);
-		this.sendData(data);
 		object obj = this.pauseLock;
 		System.Threading.Monitor.Enter(obj);
 		try
 		{
+			this.sendData(data);
 			// Bounded wait. On timeout the method returns whatever responseData holds, which is
 			// normally null because sendData cleared it.
 			java.lang.Object.instancehelper_wait(this.pauseLock, 6000L);
@@ -223,11 +223,11 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 		System.Threading.Thread.MemoryBarrier();
 		this.log(java.lang.Object.instancehelper_getClass(this), new StringBuilder().append("getObjectsList--191--request").append(n).toString());
 		byte[] data = Utility.hexStringToByteArray(n);
-		this.sendData(data);
 		object obj = this.pauseLock;
 		System.Threading.Monitor.Enter(obj);
 		try
 		{
+			this.sendData(data);
 			// Object lists may arrive over many packets, so this wait allows 15 s instead of 6 s.
 			java.lang.Object.instancehelper_wait(this.pauseLock, 15000L);
 		}
@@ -266,11 +266,11 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 		System.Threading.Thread.MemoryBarrier();
 		this.log(new StringBuilder().append("LOGS PRESENT VALUE REQUEST- ").append(n).toString());
 		byte[] data = Utility.hexStringToByteArray(n);
-		this.sendData(data);
 		object obj = this.pauseLock;
 		System.Threading.Monitor.Enter(obj);
 		try
 		{
+			this.sendData(data);
 			java.lang.Object.instancehelper_wait(this.pauseLock, 6000L);
 		}
 		finally
@@ -307,11 +307,11 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 		System.Threading.Thread.MemoryBarrier();
 		this.log(java.lang.Object.instancehelper_getClass(this), new StringBuilder().append("getMSTPName---169--").append(n).toString());
 		byte[] data = Utility.hexStringToByteArray(n);
-		this.sendData(data);
 		object obj = this.pauseLock;
 		System.Threading.Monitor.Enter(obj);
 		try
 		{
+			this.sendData(data);
 			java.lang.Object.instancehelper_wait(this.pauseLock, 6000L);
 		}
 		finally
@@ -348,11 +348,11 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 		System.Threading.Thread.MemoryBarrier();
 		this.log(java.lang.Object.instancehelper_getClass(this), new StringBuilder().append("getOutstationSpecifications---187--").append(n).toString());
 		byte[] data = Utility.hexStringToByteArray(n);
-		this.sendData(data);
 		object obj = this.pauseLock;
 		System.Threading.Monitor.Enter(obj);
 		try
 		{
+			this.sendData(data);
 			java.lang.Object.instancehelper_wait(this.pauseLock, 6000L);
 		}
 		finally
@@ -389,11 +389,11 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 		System.Threading.Thread.MemoryBarrier();
 		this.log(java.lang.Object.instancehelper_getClass(this), new StringBuilder().append("refreshIQEcoList---180--").append(n).toString());
 		byte[] data = Utility.hexStringToByteArray(n);
-		this.sendData(data);
 		object obj = this.pauseLock;
 		System.Threading.Monitor.Enter(obj);
 		try
 		{
+			this.sendData(data);
 			java.lang.Object.instancehelper_wait(this.pauseLock, 6000L);
 		}
 		finally
@@ -430,11 +430,11 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 		System.Threading.Thread.MemoryBarrier();
 		this.log(java.lang.Object.instancehelper_getClass(this), new StringBuilder().append("refreshLan---198--").append(n).toString());
 		byte[] data = Utility.hexStringToByteArray(n);
-		this.sendData(data);
 		object obj = this.pauseLock;
 		System.Threading.Monitor.Enter(obj);
 		try
 		{
+			this.sendData(data);
 			java.lang.Object.instancehelper_wait(this.pauseLock, 6000L);
 		}
 		finally
@@ -941,6 +941,7 @@ public class TestTrendTCPClient : LogsHandler, AbstractClient, java.lang.Runnabl
 				int first = this.socket.getInputStream().read();
 				if (first == -1)
 				{
+					this.socket.close();
 					continue;
 				}
 				ByteArrayOutputStream packet = new ByteArrayOutputStream();
