@@ -3,6 +3,7 @@ using IKVM.Runtime;
 using java.lang;
 using java.net;
 using java.util;
+using java.util.concurrent;
 using System.Runtime.CompilerServices;
 using utils;
 
@@ -397,7 +398,7 @@ public class TestTrendUDPClient : LogsHandler, AbstractClient, Runnable
     })]
     static TestTrendUDPClient()
     {
-        trendDevices = new ArrayList();
+        trendDevices = new CopyOnWriteArrayList();
         testTrendUDPClient = null;
     }
 

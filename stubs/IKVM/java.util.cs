@@ -296,3 +296,12 @@ namespace java.util.logging
         }
     }
 }
+
+namespace java.util.concurrent
+{
+    /// <summary>The driver's list written by its receive thread while callers read it; the stand-in's
+    /// ArrayList already locks and iterates over a snapshot.</summary>
+    public class CopyOnWriteArrayList : ArrayList
+    {
+    }
+}
