@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SQLite;
+using engineeringTool.BusinessL;
 using System.IO;
 using engineeringTool.Database;
 using engineeringTool.Models;
@@ -88,6 +90,27 @@ namespace engineeringTool.Tests
             string id = users.CheckBSMMappingByName("O'Brien's").Result;
             DataRow row = users.GetBSMMappingById(id).Result.Rows[0];
             AppDomain.CurrentDomain.SetData("result", row["name"] + " " + row["mappingData"]);
+        }
+
+        [Fact]
+        public void WriteWhoseCommitFailsReportsFailure()
+        {
+            // Another connection still reading keeps the commit from taking the write lock.
+            Assert.Equal("-1|0", Run(WriteWhileAnotherConnectionReads));
+        }
+
+        private static void WriteWhileAnotherConnectionReads()
+        {
+            int result;
+            using (SQLiteConnection reader = new SQLiteConnection(Config.ConnectionString()))
+            {
+                reader.Open();
+                new SQLiteCommand("BEGIN; SELECT COUNT(*) FROM tbl_apiCall;", reader).ExecuteScalar();
+                result = DataLayer.SQLiteCallbQuaryWithBoolStatus("INSERT INTO tbl_apiCall (apiType, userId, siteId, createdDatetime) VALUES ('MAPPING', 'user-1', 'site-3', 1)");
+                new SQLiteCommand("ROLLBACK;", reader).ExecuteNonQuery();
+            }
+            DataTable rows = DataLayer.SQLiteCallbQuary("SELECT * FROM tbl_apiCall WHERE siteId = 'site-3'");
+            AppDomain.CurrentDomain.SetData("result", result + "|" + rows.Rows.Count);
         }
     }
 }
