@@ -5,8 +5,10 @@ using engineeringTool.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Xunit;
 using static engineeringTool.Entities.TestAndScanMapping;
@@ -247,6 +249,39 @@ namespace Tests
             GetInformationRootObject info = Information(row);
             Assert.Equal(0, info.commandStatus);
             Assert.NotEqual(0, info.response.tokenStatus);
+        }
+
+        [Fact]
+        public void A_command_whose_first_connection_is_dropped_is_answered_on_a_retry()
+        {
+            // The device resets the first connection without a reply, then answers the next one.
+            var listener = new TcpListener(IPAddress.Parse(DeviceIp), 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Task.Run(() =>
+            {
+                Socket first = listener.AcceptSocket();
+                new StreamReader(new NetworkStream(first)).ReadLine();
+                first.LingerState = new LingerOption(true, 0);
+                first.Close();
+                using (TcpClient second = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = second.GetStream();
+                    string line = new StreamReader(stream).ReadLine();
+                    var writer = new StreamWriter(stream) { NewLine = "\n" };
+                    writer.WriteLine(device.Answer(line).ToString(Formatting.None));
+                    writer.Flush();
+                    stream.Read(new byte[256], 0, 256);
+                }
+            });
+            string command = Utilities.JsonObjectToString(DesignJsonClass.PrepareCommands(EdgeDevice.FactoryUserName, Utilities.ConvertPlainTextToBase64(EdgeDevice.FactoryPassword), PhysicalDeviceCommand.CommandAuthLogin));
+            string response = string.Empty;
+
+            int status = Utilities.ConnectSocket(DeviceIp, port, command, ref response);
+            listener.Stop();
+
+            Assert.Equal(1, status);
+            Assert.Equal(1, JsonConvert.DeserializeObject<CommanResponseRootObject>(response).commandStatus);
         }
     }
 }
