@@ -498,5 +498,25 @@ namespace Tests
             Assert.False(AggregationServiceCall.GetInstance().GridValidations(grid, ref message));
             Assert.Equal(UserMessages.BothSelectedAggregationTypesString, message);
         }
+
+        [Fact]
+        public async Task ObjectAggregations_AppliedToChildrenKeepBothBinaryRules()
+        {
+            // CommonPropertiesView, Aggregation tab, "apply on child objects": a binary object that already has a rule.
+            TreeViewData container = new TreeViewData { property = new Property { type = 3 } };
+            TreeViewData binary = new TreeViewData { property = new Property { type = (int)EngineeringToolTreeTypeEnum.OBJECT }, parentNode = container };
+            binary.objectProperty.type = System.IO.BACnet.BacnetObjectTypes.OBJECT_BINARY_INPUT.ToString();
+            binary.aggregations = new List<Aggregations> { new Aggregations { aggregationType = (int)AggregationTypeEnum.STRING } };
+            container.childNodes.Add(binary);
+            List<Aggregations> rules = new List<Aggregations>
+            {
+                new Aggregations { aggregationType = (int)AggregationTypeEnum.BOOLEAN },
+                new Aggregations { aggregationType = (int)AggregationTypeEnum.STRING },
+            };
+
+            await AggregationDatabaseCall.GetInstance().ApplyAggregationOnObject(rules, container, string.Empty);
+
+            Assert.Equal(new[] { (int)AggregationTypeEnum.BOOLEAN, (int)AggregationTypeEnum.STRING }, binary.aggregations.Select(a => a.aggregationType));
+        }
     }
 }

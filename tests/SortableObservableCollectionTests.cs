@@ -21,5 +21,14 @@ namespace engineeringTool.Tests
             names.Sort(n => n, ListSortDirection.Descending);
             Assert.Equal(new[] { "c", "b", "a" }, names);
         }
+
+        [Fact]
+        public void SortOrdersRepeatedValues()
+        {
+            var names = new SortableObservableCollection<string>(new List<string> { "a", "b", "c", "a" });
+
+            names.Sort(n => n, ListSortDirection.Ascending);
+            Assert.Equal(new[] { "a", "a", "b", "c" }, names);
+        }
     }
 }
