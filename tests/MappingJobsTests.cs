@@ -500,6 +500,26 @@ namespace Tests
         }
 
         [Fact]
+        public async Task TrendOutstationStoredLocally_KeepsItsSpecification()
+        {
+            // TrendOnUI: a found outstation is stored for the selected site with the specification read from it.
+            UserDetail.SetSiteId(HeadOffice);
+            TreeViewData outstation = new TreeViewData
+            {
+                id = "10.0.0.5_8",
+                headerName = "O 8 - AHU Controller",
+                deviceId = 8,
+                property = Utilities.SetCommanProperty("10.0.0.5_8", string.Empty, string.Empty, string.Empty, "10.0.0.5", "8", "5", false, false, false, false, 994, "", "", true, "", "", "", "", ""),
+                otherControllerDetail = new TrendControllerDetail { nodeNumber = 8, deviceProperties = "{\"name\":\"AHU Controller\"}" }
+            };
+
+            Assert.True(await LocalMappingRetrieveService.GetInstance().UpdateInsertDevice(outstation) > 0);
+
+            DataRow stored = NetworkDeviceDatabaseLayer.GetInstance().GetNetworkDevice(HeadOffice, outstation.id).Rows.Cast<DataRow>().Single();
+            Assert.Equal("{\"name\":\"AHU Controller\"}", stored["deviceProperties"].ToString());
+        }
+
+        [Fact]
         public async Task ObjectAggregations_AppliedToChildrenKeepBothBinaryRules()
         {
             // CommonPropertiesView, Aggregation tab, "apply on child objects": a binary object that already has a rule.
