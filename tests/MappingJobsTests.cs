@@ -444,6 +444,35 @@ namespace Tests
         }
 
         [Fact]
+        public async Task ContainerAggregations_OfTwoDevicesSharingContainers_OpenUnderTheirOwnDevice()
+        {
+            await SignInWithDevicesAndContainers();
+            string secondDeviceId = await CreateDevice("AHU 2", "1");
+            Trees trees = new Trees();
+            TreeViewData ahu1 = DeviceNode(melvobexDeviceId);
+            TreeViewData ahu2 = DeviceNode(secondDeviceId);
+            trees.Melvobex.Add(ahu1);
+            trees.Melvobex.Add(ahu2);
+            // Heating with Boilers in it under both devices: the same rule on both copies of Heating, its own rule on each copy of Boilers.
+            TreeViewData heating1 = ContainerNode(heating, ahu1);
+            TreeViewData heating2 = ContainerNode(heating, ahu2);
+            heating1.aggregations = new List<Aggregations> { new Aggregations { aggregationType = 1, sequenceNumber = 1 } };
+            heating2.aggregations = new List<Aggregations> { new Aggregations { aggregationType = 1, sequenceNumber = 1 } };
+            ContainerNode(boilers, heating1).aggregations = new List<Aggregations> { new Aggregations { aggregationType = 2, sequenceNumber = 1 } };
+            ContainerNode(boilers, heating2).aggregations = new List<Aggregations> { new Aggregations { aggregationType = 3, sequenceNumber = 1 } };
+
+            MappingRoot mapping = await DesignMapping(trees, "Head office mapping", "Plant");
+            Trees opened = await Bind(JsonConvert.DeserializeObject<MappingRoot>(Utilities.JsonObjectToString(mapping)));
+
+            foreach (var expected in new[] { new { device = melvobexDeviceId, boilersRule = 2 }, new { device = secondDeviceId, boilersRule = 3 } })
+            {
+                TreeViewData openedHeating = opened.Melvobex.Single(d => d.id == expected.device).childNodes.Single(c => c.id == heating.containerClientId);
+                Assert.Equal(1, openedHeating.aggregations.Single().aggregationType);
+                Assert.Equal(expected.boilersRule, openedHeating.childNodes.Single(c => c.id == boilers.containerClientId).aggregations.Single().aggregationType);
+            }
+        }
+
+        [Fact]
         public async Task OpenFromServer_WithAChangedTokenGivesTheTokenChangeStatus()
         {
             await SignInWithDevicesAndContainers();
