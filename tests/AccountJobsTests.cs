@@ -313,6 +313,31 @@ namespace Tests
         }
 
         [Fact]
+        public async Task Container_RenamedOnTheServerIsRenamedLocallyByTheIncrementalSync()
+        {
+            await LogIn(Engineer, EngineerPassword);
+            SelectSite(new Sites { id = HeadOffice, name = "Head Office", bsmSiteType = "3", includeEnergyUnitRates = true });
+            ContainerService containers = ContainerService.GetInstance();
+            ContainerResponseRootObject created = await containers.SaveContainerOnServer(DesignJsonClass.SaveContainerClassObject(UserDetail.GetCompanyId(), UserDetail.GetSiteId(), UserDetail.GetUserId(), string.Empty,
+                "Lighting", "All lighting", string.Empty, Utilities.GetClientId(FixStrings.ContainerPrefixString), string.Empty, string.Empty, "1"));
+            Assert.Equal("SUCCESS", created.responseHeader.status);
+            await Task.Delay(5);
+            // The full fetch stores the site's containers and records the CONTAINER sync time.
+            await containers.GetContainerFromServer();
+            Assert.Equal("Lighting", (await containers.GetContainers()).Single(c => c.id == created.id).name);
+            await Task.Delay(5);
+            // Renamed on the platform by another client.
+            ContainerResponseRootObject renamed = await containers.UpdateContainerOnServer(DesignJsonClass.UpdateContainerClassObject(created.id, string.Empty, "Lights", "All lighting"));
+            Assert.Equal("SUCCESS", renamed.responseHeader.status);
+            await Task.Delay(5);
+
+            // Container management opens: the changes since the last sync are applied.
+            await containers.GetModifiedContainerFromServer();
+
+            Assert.Equal("Lights", (await containers.GetContainers()).Single(c => c.id == created.id).name);
+        }
+
+        [Fact]
         public async Task Container_ServerRefusalIsReportedWithItsMessage()
         {
             await LogIn(Engineer, EngineerPassword);
