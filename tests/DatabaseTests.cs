@@ -62,6 +62,22 @@ namespace engineeringTool.Tests
         }
 
         [Fact]
+        public void ConfigurationUrlStoredEmptyIsReplacedByTheUrlSetLater()
+        {
+            Assert.Equal("http://127.0.0.1:5001/set|1", Run(StoreEmptyAuthUrlThenSetIt));
+        }
+
+        private static void StoreEmptyAuthUrlThenSetIt()
+        {
+            ConfigurationService service = ConfigurationService.GetInstance();
+            service.DeleteConfiguration();
+            // A service list from the server may carry a type with an empty URL.
+            service.SaveConfigurationURL(string.Empty, ConfigUrl.AUTH.ToString());
+            service.UpdateConfigurationURL("http://127.0.0.1:5001/set", ConfigUrl.AUTH.ToString());
+            AppDomain.CurrentDomain.SetData("result", service.GetUrlByUrlType(ConfigUrl.AUTH.ToString()) + "|" + service.ReadConfigurationType(ConfigUrl.AUTH.ToString()).Rows.Count);
+        }
+
+        [Fact]
         public void SavedMappingIsFoundByIdAndUpdated()
         {
             Assert.Equal("{\"v\":2}|second", Run(SaveFindAndUpdateMapping));
