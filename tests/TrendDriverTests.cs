@@ -118,6 +118,20 @@ namespace engineeringTool.Tests
         }
 
         [Fact]
+        public void AfterTheControllerDropsTheConnectionTheNextRequestConnectsAgain()
+        {
+            var controller = fixture.Connected();
+            fixture.Controller.DropConnections();
+            // Time for the driver's reader to see the end of the stream.
+            System.Threading.Thread.Sleep(1000);
+
+            var outstation = fixture.Transport.getOutstationName(controller, 4, 8);
+
+            Assert.NotNull(outstation);
+            Assert.Equal("AHU Controller", outstation.getName());
+        }
+
+        [Fact]
         public void RefusedConnectionMeansTheCncPortIsBlocked()
         {
             // Nothing listens on 127.0.0.3.

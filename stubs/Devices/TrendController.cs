@@ -111,6 +111,16 @@ namespace Devices
                 clients.ForEach(c => c.Close());
         }
 
+        /// <summary>Closes the TCP connections the driver has open to it, as a controller that restarts does.</summary>
+        public void DropConnections()
+        {
+            lock (clients)
+            {
+                clients.ForEach(c => c.Close());
+                clients.Clear();
+            }
+        }
+
         private void AnswerWhoIs()
         {
             while (!stopped)
