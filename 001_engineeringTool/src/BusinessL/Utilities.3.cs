@@ -240,25 +240,7 @@ namespace engineeringTool.BusinessL
                 entryAssembly = new System.Diagnostics.StackTrace().GetFrames().Last().GetMethod().Module.Assembly;
             }
 
-            var pathAssembly = Path.GetDirectoryName(entryAssembly.Location);
-
-            if (IsRunningFromNetworkDrive())
-            {
-                return pathAssembly;
-            }
-            return pathAssembly;
-        }
-
-        private static bool IsRunningFromNetworkDrive()
-        {
-            string exeLocation = AppDomain.CurrentDomain.BaseDirectory;
-            char driveLetter = exeLocation.First();
-            // A path that does not start with a drive letter, such as a UNC path, counts as a
-            // network location.
-            if (!char.IsLetter(driveLetter)) return true;
-            var driveInfo = new DriveInfo(driveLetter.ToString());
-            if (driveInfo.DriveType == DriveType.Network) return true;
-            return false;
+            return Path.GetDirectoryName(entryAssembly.Location);
         }
 
         public static string GetDbPath()
