@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using DataType = engineeringTool.Models.DeviceType;
 
 namespace engineeringTool.Mapping
 {
@@ -143,7 +142,7 @@ namespace engineeringTool.Mapping
                 // Walks the tree depth first, going into child nodes after each node.
                 foreach (TreeViewData treeView in observableCollectionBACnetTree)
                 {
-                    if (treeView.property.type == (int)DataType.MELVOBEX || treeView.property.type == (int)DataType.MIVONO)
+                    if (treeView.property.type == ConfigurationProperties.ipController || treeView.property.type == ConfigurationProperties.MSTPController)
                     {
                         deleteItems.Add(new DeleteItem
                         {
