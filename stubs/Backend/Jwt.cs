@@ -1,5 +1,5 @@
 // Stands in for the cloud platform's token service: issues and checks the HS256 JWT access tokens the program
-// decodes with System.IdentityModel.Tokens.Jwt (BusinessL/Utilities.2.cs TokenDecode strips exactly the header
+// decodes with System.IdentityModel.Tokens.Jwt (BusinessL/Utilities.TextAndIds.cs TokenDecode strips exactly the header
 // {"alg":"HS256","typ":"JWT"}, so no other header field may be added).
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
