@@ -1,5 +1,5 @@
 // Stands in for a Trend IP controller and the outstations on its LANs, for the Trend driver
-// (002_part): it answers the UDP who-is broadcast on port 65534 with an I-Am naming its TCP port,
+// (TrendTCPDriver): it answers the UDP who-is broadcast on port 65534 with an I-Am naming its TCP port,
 // and the driver's TCP frames (gl, rl, os, om, ol, ap) from its own small set of outstations and
 // objects below. Frame layouts: shared notes, trend.md §3. Give it a loopback address that is not
 // assigned to an interface (e.g. 127.0.0.2), so the driver does not take its replies for its own.

@@ -1,5 +1,5 @@
 // Stands in for the IKVM runtime (IKVM.Attributes, IKVM.Runtime, ikvm.internal) that the Trend driver
-// (002_part) was translated against. Only the members the driver calls; see README.md, "Stand-ins".
+// (TrendTCPDriver) was translated against. Only the members the driver calls; see README.md, "Stand-ins".
 using System;
 
 namespace IKVM.Attributes

@@ -1,4 +1,4 @@
-// Stands in for java.io of the IKVM runtime the Trend driver (002_part) was translated against:
+// Stands in for java.io of the IKVM runtime the Trend driver (TrendTCPDriver) was translated against:
 // only the members the driver calls, with Java semantics over .NET.
 using System;
 

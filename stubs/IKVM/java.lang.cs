@@ -1,4 +1,4 @@
-// Stands in for java.lang of the IKVM runtime the Trend driver (002_part) was translated against:
+// Stands in for java.lang of the IKVM runtime the Trend driver (TrendTCPDriver) was translated against:
 // only the members the driver and the program call, with Java semantics over .NET.
 using System.Collections.Concurrent;
 using System.Globalization;

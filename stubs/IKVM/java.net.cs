@@ -1,4 +1,4 @@
-// Stands in for java.net of the IKVM runtime the Trend driver (002_part) was translated against:
+// Stands in for java.net of the IKVM runtime the Trend driver (TrendTCPDriver) was translated against:
 // only the members the driver calls, over .NET sockets, failing with Java's exceptions and messages.
 //
 // Setting: TREND_BROADCAST_OVERRIDE=<ip>[:<port>] sends what the driver broadcasts to

@@ -1,4 +1,4 @@
-// Stands in for java.util and java.util.logging of the IKVM runtime the Trend driver (002_part) was
+// Stands in for java.util and java.util.logging of the IKVM runtime the Trend driver (TrendTCPDriver) was
 // translated against: only the members the driver and the program call, over .NET collections.
 using System;
 using System.Collections;
