@@ -63,7 +63,7 @@ namespace engineeringTool.Services
                             try
                             {
                                 BacnetAddress bacnetAdd = JsonConvert.DeserializeObject<BacnetAddress>(item.bacnetAddress);
-                                if (item.controllerType == 1.ToString() && bacnetAdd.RoutedSource == null)
+                                if (item.controllerType == ConfigurationProperties.ipController.ToString() && bacnetAdd.RoutedSource == null)
                                 {
                                     TreeViewData device = BACnetDevices(_bacnetDevices, item, true, bacnetTreeview);
                                     if (device != null)
@@ -94,7 +94,7 @@ namespace engineeringTool.Services
                             try
                             {
                                 BacnetAddress bacnetAdd = JsonConvert.DeserializeObject<BacnetAddress>(item.bacnetAddress);
-                                if (item.controllerType == 2.ToString() || bacnetAdd.RoutedSource != null)
+                                if (item.controllerType == ConfigurationProperties.MSTPController.ToString() || bacnetAdd.RoutedSource != null)
                                 {
                                     // Matches on IP address only. If several IP devices share an
                                     // address, the first one added wins. If none matches, the node
