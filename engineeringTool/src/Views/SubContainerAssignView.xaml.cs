@@ -264,7 +264,7 @@ namespace engineeringTool.Views
                             }
                             // A failed add still puts a null entry in the list, so this branch
                             // runs only when at least one add returned a node.
-                            if (addContainerResult.Count(result => result != null) > 0)
+                            if (addContainerResult.Any(result => result != null))
                             {
                                 BusyIndicatorUI.CloseBusyIndicator(busyIndicator);
                                 EnableCloseButton();
