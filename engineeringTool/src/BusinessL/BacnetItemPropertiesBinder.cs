@@ -100,7 +100,7 @@ namespace engineeringTool.BusinessL
                     bacnetDeviceProperties.version = tv.otherControllerDetail.trendDevice.getDeviceSpecifications().getVersion();
                 }
                 bacnetDeviceProperties.lanNo = tv.property.lanNumber.ToString();
-                bacnetDeviceProperties.nodeNo = tv.otherControllerDetail.nodeNumber.ToString();
+                bacnetDeviceProperties.nodeNo = tv.otherControllerDetail?.nodeNumber.ToString();
                 bacnetDeviceProperties.trendPort = null;
                 if (tv.otherControllerDetail != null)
                 {
