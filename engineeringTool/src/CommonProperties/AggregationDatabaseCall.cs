@@ -108,14 +108,14 @@ namespace engineeringTool.CommonProperties
             return bulkQuery;
         }
         /// <summary>
-        /// Devices are deleted by node id and objects by melvobexId, containerId and id. Every
-        /// other node type falls through to a container delete.
+        /// A device's own rules are deleted by node id and objects by melvobexId, containerId and
+        /// id. Every other node type falls through to a container delete.
         /// </summary>
         public string DesignDeleteAggregation(TreeViewData targetTreeViewData)
         {
             if (targetTreeViewData.property.type == (int)EngineeringToolTreeTypeEnum.DEVICE)
             {
-                return AggregationLayer.DeteleDeviceAggregations(targetTreeViewData.id);
+                return AggregationLayer.DeteleDeviceAggregations(targetTreeViewData.id, ItemAggregation.DEVICE.ToString());
             }
             else if (targetTreeViewData.property.type == (int)EngineeringToolTreeTypeEnum.OBJECT)
             {
@@ -248,7 +248,7 @@ namespace engineeringTool.CommonProperties
         {
             return Task.Run(() =>
             {
-                string bulkQuery = string.Empty;
+                string bulkQuery = DesignDeleteAggregation(root);
                 root.aggregations = new List<Aggregations>();
                 if (isChildDeleted)
                 {
@@ -270,6 +270,7 @@ namespace engineeringTool.CommonProperties
                 if (item.aggregations != null)
                 {
                     item.aggregations = new List<Aggregations>();
+                    bulkQuery += DesignDeleteAggregation(item);
                 }
                 if (item.childNodes.Count > 0)
                 {
