@@ -146,10 +146,10 @@ namespace engineeringTool.Mapping
                         TreeViewData drTrendDevice = BindTrendDevice(row, dtNetworkDeviceObjects, LanNo, 994);
                         if (drTrendDevice != null)
                         {
-                            // The key is the LAN number text followed by the node number text,
-                            // e.g. LAN 5 and node 12 give "512". A device whose key is already in
+                            // The key is the LAN number text, "_" and the node number text,
+                            // e.g. LAN 5 and node 12 give "5_12". A device whose key is already in
                             // the shared TrendOnUI.trendConcurrentDevices map is not added again.
-                            string deviceKey = LanNo.property.lanNumber.ToString() + drTrendDevice.otherControllerDetail.nodeNumber.ToString();
+                            string deviceKey = LanNo.property.lanNumber.ToString() + "_" + drTrendDevice.otherControllerDetail.nodeNumber.ToString();
                             if (!TrendOnUI.trendConcurrentDevices.ContainsKey(deviceKey))
                             {
                                 Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>

@@ -69,9 +69,9 @@ namespace engineeringTool.Services
                                 TreeViewData newTrendDevice = BindTrendDevice(mapedTrendDevice, trendLanNo, ((int)ControllerTypes.TREND_CONTROLLER_ORION_LABS).ToString(), (int)BACnetObjectTypes.TREND_DEVICE);
                                 if (newTrendDevice != null)
                                 {
-                                    // The key is the LAN number followed directly by the node
-                                    // number, so LAN 2 and node 15 give "215".
-                                    string trendDeiceConcatId = $"{trendLanNo.property.lanNumber}{newTrendDevice.otherControllerDetail.nodeNumber}";
+                                    // The key is the LAN number, "_" and the node number, so
+                                    // LAN 2 and node 15 give "2_15".
+                                    string trendDeiceConcatId = $"{trendLanNo.property.lanNumber}_{newTrendDevice.otherControllerDetail.nodeNumber}";
                                     // A device whose key is already registered is not added again,
                                     // so binding the same list twice leaves one node per key. The
                                     // key is recorded only after the node is added.

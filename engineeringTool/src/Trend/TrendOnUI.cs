@@ -180,10 +180,10 @@ namespace engineeringTool.Trend
             {
                 var ports = trendTree.getPorts();
                 var trendPortList = GetTrendPorts(ports);
-                // The key is the LAN number and the node number joined with no separator. For
-                // example, LAN 5 and node 12 give "512". RemoveDeviceFromDictionary must be passed
+                // The key is the LAN number and the node number joined by "_". For
+                // example, LAN 5 and node 12 give "5_12". RemoveDeviceFromDictionary must be passed
                 // a key built the same way.
-                string dicKey = (trendTree.getLan() > 0 ? trendTree.getLan() : treeViewData.property.lanNumber) + "" + trendTree.getNode() + "";
+                string dicKey = (trendTree.getLan() > 0 ? trendTree.getLan() : treeViewData.property.lanNumber) + "_" + trendTree.getNode() + "";
                 EtLogs.WriteLine(FixStrings.TraceInformationString + Utilities.GetCurrentMethodName() + "TrendConcurrentDevices add -" + dicKey, FixStrings.LOG_IN_FILE);
                 // This is the LAN, the device id and the node joined as digits. For example, LAN
                 // 5, device id 7 and node 12 give "5712". It is later read with uint.Parse, which

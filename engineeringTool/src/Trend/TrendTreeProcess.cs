@@ -54,11 +54,11 @@ namespace engineeringTool.Trend
                                 if (mappedDevice != null)
                                 {
                                     // The duplicate key is the LAN number and node number joined
-                                    // as text, for example LAN 2 and node 15 give "215". A record
+                                    // by "_", for example LAN 2 and node 15 give "2_15". A record
                                     // whose key is already in trendConcurrentDevices is built but
                                     // dropped. The key is registered only when the node is
                                     // actually added.
-                                    string key = trendLanNo.property.lanNumber.ToString() + mappedDevice.otherControllerDetail.nodeNumber.ToString();
+                                    string key = trendLanNo.property.lanNumber.ToString() + "_" + mappedDevice.otherControllerDetail.nodeNumber.ToString();
                                     if (!TrendOnUI.trendConcurrentDevices.ContainsKey(key))
                                     {
                                         trendLanNo.childNodes.Add(mappedDevice);

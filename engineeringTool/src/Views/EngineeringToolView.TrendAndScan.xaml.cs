@@ -149,7 +149,7 @@ namespace engineeringTool.Views
                     EtLogs.WriteLine(MessageBoxType.Information.ToString() + Utilities.GetCurrentMethodName() + "Device Deleting : " + treeViewData.headerName + "/" + treeViewData.id, FixStrings.LOG_IN_FILE_AND_WINDOW);
                     // The key is the LAN number followed by the node number as text. For example,
                     // LAN "12" and node 5 give "125".
-                    trendOnUI.RemoveDeviceFromDictionary(treeViewData.parentNode.property.lanNumber + treeViewData.otherControllerDetail.nodeNumber.ToString());
+                    trendOnUI.RemoveDeviceFromDictionary(treeViewData.parentNode.property.lanNumber + "_" + treeViewData.otherControllerDetail.nodeNumber.ToString());
 
                     //save delete item for mapping
                     DeletedItemFromMapping.AddDeletedItem(treeViewData.id, string.Empty, string.Empty, DeleteMappingItem.TREND_DEVICE);
@@ -168,7 +168,7 @@ namespace engineeringTool.Views
                             if (item.property.type == 993 || item.property.type == 994)
                             {
                                 EtLogs.WriteLine(MessageBoxType.Information.ToString() + Utilities.GetCurrentMethodName() + "Device Deleting : " + item.headerName + "/" + item.id, FixStrings.LOG_IN_FILE_AND_WINDOW);
-                                trendOnUI.RemoveDeviceFromDictionary(item.parentNode.property.lanNumber + item.otherControllerDetail.nodeNumber.ToString());
+                                trendOnUI.RemoveDeviceFromDictionary(item.parentNode.property.lanNumber + "_" + item.otherControllerDetail.nodeNumber.ToString());
                                 DeletedItemFromMapping.AddDeletedItem(item.id, string.Empty, string.Empty, DeleteMappingItem.TREND_DEVICE);
                                 treeViewData.childNodes.Remove(item);
                             }

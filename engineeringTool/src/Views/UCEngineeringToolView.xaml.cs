@@ -233,7 +233,7 @@ namespace engineeringTool.Views
                             {
                                 // The key is the LAN number and the node number joined without a
                                 // separator. For example, LAN 12 and node 5 give "125".
-                                trendOnUI.RemoveDeviceFromDictionary(item.parentNode.property.lanNumber.ToString() + item.otherControllerDetail.nodeNumber.ToString());
+                                trendOnUI.RemoveDeviceFromDictionary(item.parentNode.property.lanNumber.ToString() + "_" + item.otherControllerDetail.nodeNumber.ToString());
                             }
                         }
 
@@ -307,7 +307,7 @@ namespace engineeringTool.Views
                                     FixStrings.LOG_IN_FILE_AND_WINDOW
                                     );
 
-                                trendOnUI.RemoveDeviceFromDictionary(item.parentNode.property.lanNumber.ToString() + item.otherControllerDetail.nodeNumber.ToString());
+                                trendOnUI.RemoveDeviceFromDictionary(item.parentNode.property.lanNumber.ToString() + "_" + item.otherControllerDetail.nodeNumber.ToString());
                                 // Only the id is recorded. The two other fields are passed as
                                 // empty strings.
                                 DeletedItemFromMapping.AddDeletedItem(item.id, string.Empty, string.Empty, DeleteMappingItem.TREND_DEVICE);
