@@ -912,10 +912,9 @@ namespace engineeringTool.Views
                         // keeps the typed rate until BindPreviousEnergyData rebuilds the list.
                         energyUnitRateConversion.conversionValue = Convert.ToDouble(ConversionRate.Text.ToString());
                         List<TreeViewData> treeViewDatas = new List<TreeViewData>();
-                        // selectObjectKeyValues is filled only in Aggregation_Selected. If that
-                        // tab was never selected, it is still the empty dictionary created with
-                        // the window. The Unit tab keeps a separate one.
-                        treeViewDatas = await objEnergyTypeServiceCall.ApplyEnergyUnitOnObject(energyUnitRateConversion, treeViewDatas, selectObjectKeyValues);
+                        // The rate goes to the main view's selection, the items whose stored
+                        // rate the tab shows.
+                        treeViewDatas = await objEnergyTypeServiceCall.ApplyEnergyUnitOnObject(energyUnitRateConversion, treeViewDatas, engineeringToolView.selectedSentinlItemsForMove);
                         busyIndicator.IsBusy = false;
                         CustomMessageBox.Show(FixStrings.MessageBoxInformationString, UserMessages.EnergyTypeSuccessUpdatedString,
                    MessageBoxButton.OK, MessageBoxImage.Asterisk, this);
