@@ -62,7 +62,7 @@ namespace engineeringTool.Views
                     // instead.
                     if (this.selectedSentinlItemsForMove.Count <= 1 && seletedMelvobexItems != null)
                     {
-                        DeletedItemFromMapping.AddDeletedObjectItem(deviceActionOn, seletedMelvobexItems.property.clientId, seletedMelvobexItems.parentNode.id, seletedMelvobexItems.property.melvobexId);
+                        DeletedItemFromMapping.AddDeletedObjectItem(deviceActionOn, seletedMelvobexItems.property.clientId, seletedMelvobexItems.parentNode?.id, seletedMelvobexItems.property.melvobexId);
                         if (seletedMelvobexItems.parentNode != null)
                         {
 
@@ -95,7 +95,7 @@ namespace engineeringTool.Views
                         foreach (var item in this.selectedSentinlItemsForMove.Keys.ToList())
                         {
 
-                            DeletedItemFromMapping.AddDeletedObjectItem(deviceActionOn, item.property.clientId, item.parentNode.id, item.property.melvobexId);
+                            DeletedItemFromMapping.AddDeletedObjectItem(deviceActionOn, item.property.clientId, item.parentNode?.id, item.property.melvobexId);
                             if (item.parentNode != null)
                             {
                                 System.Windows.Application.Current.Dispatcher.Invoke(
