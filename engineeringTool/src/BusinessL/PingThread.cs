@@ -98,8 +98,8 @@ namespace engineeringTool.BusinessL
 
         /// <summary>
         /// Returns "Router/AP (title)" from the first &lt;title&gt; tag. On an HTTP error response
-        /// it returns the WWW-Authenticate value instead. Returns "" when there is no title or no
-        /// response.
+        /// it returns the WWW-Authenticate value instead. Returns "" when there is no title, no
+        /// response or a page it cannot read.
         /// </summary>
         private string GetPageTitle(string ip)
         {
@@ -163,6 +163,10 @@ namespace engineeringTool.BusinessL
                 }
                 else
                     return "";
+            }
+            catch (Exception)
+            {
+                return "";
             }
 
         }
