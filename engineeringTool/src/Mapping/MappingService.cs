@@ -423,7 +423,7 @@ namespace engineeringTool.Mapping
             }
             catch (Exception ex)
             {
-
+                return null;
             }
             return trendObject;
         }
