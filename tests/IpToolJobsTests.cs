@@ -98,6 +98,38 @@ namespace Tests
         }
 
         [Fact]
+        public void Discovery_keeps_a_host_whose_page_title_spans_two_lines()
+        {
+            var page = new TcpListener(IPAddress.Parse("127.0.0.4"), 80);
+            try { page.Start(); } catch (SocketException) { return; }
+            Task.Run(() =>
+            {
+                while (true)
+                {
+                    using (TcpClient client = page.AcceptTcpClient())
+                    {
+                        var reader = new StreamReader(client.GetStream());
+                        while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                        string body = "<html><head><title>\r\nRouter</title></head></html>\r\n";
+                        byte[] bytes = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                        client.GetStream().Write(bytes, 0, bytes.Length);
+                    }
+                }
+            });
+            try
+            {
+                var finished = new TaskCompletionSource<List<IPInfo>>();
+                new NetworkScanner().ScanIPs(IPAddress.Parse("127.0.0.4"), false, (count, ips) => finished.TrySetResult(ips), 4000, 1, 1);
+                Assert.True(finished.Task.Wait(TimeSpan.FromSeconds(30)), "the sweep did not finish");
+                Assert.Equal("127.0.0.4", Assert.Single(finished.Task.Result).IP);
+            }
+            finally
+            {
+                page.Stop();
+            }
+        }
+
+        [Fact]
         public void Login_with_a_wrong_password_is_refused_and_the_right_one_gives_a_token()
         {
             CommanResponseRootObject refused = Login(EdgeDevice.FactoryUserName, "Wrong#123");

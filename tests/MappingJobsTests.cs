@@ -567,5 +567,24 @@ namespace Tests
 
             Assert.Equal(new[] { (int)AggregationTypeEnum.BOOLEAN, (int)AggregationTypeEnum.STRING }, binary.aggregations.Select(a => a.aggregationType));
         }
+        [Fact]
+        public async Task DeviceAggregationsDeleted_LeaveTheStoredRulesOfItsChildrenUnlessTheyAreDeletedToo()
+        {
+            // CommonPropertiesView, Aggregation tab, Delete on a device: first without its children, then with them.
+            UserDetail.SetSiteId(HeadOffice);
+            TreeViewData device = new TreeViewData { id = "dev-1", property = new Property { type = (int)EngineeringToolTreeTypeEnum.DEVICE }, aggregations = new List<Aggregations>() };
+            TreeViewData objectNode = new TreeViewData { id = "obj-1", property = new Property { type = (int)EngineeringToolTreeTypeEnum.OBJECT, melvobexId = "dev-1", containerId = "cont-1" }, parentNode = device, aggregations = new List<Aggregations>() };
+            device.childNodes.Add(objectNode);
+            string rows = AggregationLayer.DesignBulkItemAggregation(string.Empty, string.Empty, "dev-1", ItemAggregation.DEVICE.ToString(), "2", "0", "0", "0", "0", string.Empty, "1", 1, 0, UserDetail.GetCompanyId(), HeadOffice, UserDetail.GetUserId())
+                + AggregationLayer.DesignBulkItemAggregation("obj-1", "cont-1", "dev-1", ItemAggregation.OBJECT.ToString(), "2", "0", "0", "0", "0", string.Empty, "1", 1, 0, UserDetail.GetCompanyId(), HeadOffice, UserDetail.GetUserId());
+            Assert.True(ContainerLayer.SaveBulkContainer(rows) > 0);
+            Func<IEnumerable<string>> storedTypes = () => AggregationLayer.GetItemAggregationBySiteId(HeadOffice).Rows.Cast<DataRow>().Select(row => row["itemType"].ToString());
+
+            await AggregationDatabaseCall.GetInstance().MelvobexDeviceItemAggregationDelete(device, false);
+            Assert.Equal(new[] { ItemAggregation.OBJECT.ToString() }, storedTypes());
+
+            await AggregationDatabaseCall.GetInstance().MelvobexDeviceItemAggregationDelete(device, true);
+            Assert.Empty(storedTypes());
+        }
     }
 }

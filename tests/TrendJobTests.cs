@@ -89,6 +89,45 @@ namespace engineeringTool.Tests
         }
 
         [Fact]
+        public void OutstationsWhoseLanAndNodeDigitsJoinAlikeAreBothAdded()
+        {
+            var trendOnUI = new TrendOnUI(null);
+            trendOnUI.ClearDeviceFromDictionary();
+            System.Func<int, int, TreeViewData> bind = (lan, node) =>
+            {
+                var outstation = new TrendDevice();
+                outstation.setName("AHU Controller");
+                outstation.setIp(fixture.Controller.Ip);
+                outstation.setLan(lan);
+                outstation.setNode(node);
+                return trendOnUI.BindTrendTreeViewData(new TreeViewData { property = new Property { type = (int)ControllerTypes.TREND_LOG_CHILD_NODE, lanNumber = lan } }, outstation, CustomEnumOfMelvobexMapping.TREND_IP_DEVICE);
+            };
+
+            Assert.NotNull(bind(2, 15));
+            Assert.NotNull(bind(21, 5));
+        }
+
+        [Fact]
+        public void OutstationWithoutItsControllerDetailStillShowsItsProperties()
+        {
+            var node = new TreeViewData { headerName = "O 8 - AHU Controller", property = new Property { lanNumber = Lan } };
+
+            var properties = BacnetItemPropertiesBinder.GetTrendDeviceProperties(node);
+
+            Assert.Equal("O 8 - AHU Controller", properties.deviceName);
+            Assert.Equal(Lan.ToString(), properties.lanNo);
+        }
+
+        [Fact]
+        public void TrendObjectWithoutANumericIdIsLeftOutOfTheChangedObjects()
+        {
+            var node = new TreeViewData { id = "o-1", property = new Property() };
+            node.objectProperty.objectId = "S";
+
+            Assert.Null(engineeringTool.Mapping.MappingService.DesignModifiedTrendObject(node));
+        }
+
+        [Fact]
         public async Task OutstationThatDoesNotAnswerIsNotAdded()
         {
             // Node 9 is a valid outstation number, but nothing answers for it on LAN 4.
