@@ -790,7 +790,7 @@ namespace engineeringTool.Mapping
                         DataTable dtDeviceDatabase = networkDeviceDatabaseService.GetNetworkDevice(UserDetail.GetSiteId(), networkDevice.id);
                         if (DeviceExistInDatabase(dtDeviceDatabase, networkDevice.id))
                         {
-                            Query += networkDeviceDatabaseService.DesignNetworkDeviceUpdateDetailQuery(0, networkDevice.id, networkDevice.headerName, networkDevice.otherControllerDetail.deviceProperties, UserDetail.GetSiteId());
+                            Query += networkDeviceDatabaseService.DesignNetworkDeviceUpdateDetailQuery(0, networkDevice.id, networkDevice.headerName, networkDevice.otherControllerDetail != null ? networkDevice.otherControllerDetail.deviceProperties : networkDevice.objectProperty?.allObjectProperties, UserDetail.GetSiteId());
                         }
                         else
                         {
