@@ -549,6 +549,26 @@ namespace Tests
         }
 
         [Fact]
+        public async Task BacnetDeviceFoundAgain_StoresItsNewName()
+        {
+            // BACnetClientProcess: a scanned controller is stored for the site, and stored again when a later scan finds it.
+            UserDetail.SetSiteId(HeadOffice);
+            TreeViewData controller = new TreeViewData
+            {
+                id = "10.0.0.7_1001",
+                headerName = "AHU 1",
+                property = Utilities.SetCommanProperty("10.0.0.7_1001", string.Empty, string.Empty, string.Empty, "10.0.0.7", "1001", "47808", false, false, false, false, 2, "", "", true, "", "", "", "", ""),
+            };
+            Assert.True(await LocalMappingRetrieveService.GetInstance().UpdateInsertDevice(controller) > 0);
+
+            controller.headerName = "AHU 1 North";
+            Assert.True(await LocalMappingRetrieveService.GetInstance().UpdateInsertDevice(controller) > 0);
+
+            DataRow stored = NetworkDeviceDatabaseLayer.GetInstance().GetNetworkDevice(HeadOffice, controller.id).Rows.Cast<DataRow>().Single();
+            Assert.Equal("AHU 1 North", stored["deviceName"].ToString());
+        }
+
+        [Fact]
         public async Task ObjectAggregations_AppliedToChildrenKeepBothBinaryRules()
         {
             // CommonPropertiesView, Aggregation tab, "apply on child objects": a binary object that already has a rule.
